@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Destroys this object on the first frame it has no child transforms.
+/// </summary>
+public class CFX_AutodestructWhenNoChildren : MonoBehaviour {
+
+	void Update ()
+    {
+        if (transform.childCount == 0)
+            GameObject.Destroy(gameObject);
+	}
+}

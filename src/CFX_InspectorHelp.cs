@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CFX_InspectorHelp : MonoBehaviour {
+    public bool Locked;
+    public string Title;
+    public string HelpText;
+    public int MsgType;
+
+    /// <summary>
+    /// Adds an Inspector context-menu entry that only clears Locked.
+    /// </summary>
+    [ContextMenu("Unlock editing")]
+    void Unlock() {
+        Locked = false;
+    }
+
+}

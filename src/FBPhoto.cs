@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FBPhoto : MonoBehaviour
+{
+    public string imageLink;
+    public Sprite downloadedSprite;
+
+    public Image PhotoFrame;
+
+    private void Start()
+    {
+        StartCoroutine(LoadPhoto());
+    }
+
+    /// <summary>
+    /// The link is loaded once in Start. No error check is made, so a failed download still makes a
+    /// sprite from whatever texture WWW returns.
+    /// </summary>
+    IEnumerator LoadPhoto()
+    {
+        Texture2D temp = new Texture2D(0, 0);
+
+        WWW www = new WWW(imageLink);
+
+        yield return www;
+
+        temp = www.texture;
+
+        downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+
+        PhotoFrame.sprite = downloadedSprite;
+    }
+}

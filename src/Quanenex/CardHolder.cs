@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Quanenex {
+	/// <summary>
+	/// Adds nothing to BaseClass.
+	/// </summary>
+	public class CardHolder : BaseClass {
+	}
+}

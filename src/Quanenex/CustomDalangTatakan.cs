@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.Events;
+
+namespace Quanenex
+{
+    /// <summary>
+    /// Shows one costume part per body slot (Kepala, Badan, Tangan, Kaki); each slot holds named
+    /// groups whose objects are toggled together.
+    /// </summary>
+    public class CustomDalangTatakan : BaseClass
+    {
+        public List<DalangObjectGroup> GroupKepala;
+        public List<DalangObjectGroup> GroupBadan;
+        public List<DalangObjectGroup> GroupTangan;
+        public List<DalangObjectGroup> GroupKaki;
+        public void Start()
+        {
+            loadCostums();
+        }
+        void OnEnable()
+        {
+            loadCostums();
+        }
+
+        /// <summary>
+        /// Runs from both Start and OnEnable, so the first enable calls it twice; it must stay
+        /// idempotent, which holds because it only toggles objects on and off.
+        /// </summary>
+        public void loadCostums()
+        {
+            // The Badan "Default" group is opened before the Data check, so the body is shown even
+            // when no save data exists; that group must exist in GroupBadan.
+            OpenTatakan(AtributType.Badan, "Default");
+
+            if (Data == null) return;
+            // The per-slot checks below do nothing yet, so a saved costume choice never changes
+            // what is shown here.
+            if (Data.SaveData.UsedCostums != null)
+            {
+                if (Data.SaveData.UsedCostums.Kepala != null)
+                {
+                }
+                if (Data.SaveData.UsedCostums.Badan != null)
+                {
+                }
+                if (Data.SaveData.UsedCostums.Tangan != null)
+                {
+                }
+                if (Data.SaveData.UsedCostums.Kaki != null)
+                {
+                }
+            }
+
+
+        }
+        /// <summary>
+        /// Hides every object in all four slots and shows nothing afterwards; a caller must open a
+        /// group again to show any part.
+        /// </summary>
+        public void unloadAllTatakan()
+        {
+            for (int i = 0; i < GroupKepala.Count; i++)
+            {
+
+                for (int j = 0; j < GroupKepala[i].acceccory.Length; j++)
+                {
+                    GroupKepala[i].acceccory[j].SetActive(false);
+                }
+
+            }
+
+            for (int i = 0; i < GroupBadan.Count; i++)
+            {
+
+                for (int j = 0; j < GroupBadan[i].acceccory.Length; j++)
+                {
+                    GroupBadan[i].acceccory[j].SetActive(false);
+                }
+
+            }
+
+            for (int i = 0; i < GroupTangan.Count; i++)
+            {
+
+                for (int j = 0; j < GroupTangan[i].acceccory.Length; j++)
+                {
+                    GroupTangan[i].acceccory[j].SetActive(false);
+                }
+
+            }
+
+            for (int i = 0; i < GroupKaki.Count; i++)
+            {
+
+                for (int j = 0; j < GroupKaki[i].acceccory.Length; j++)
+                {
+                    GroupKaki[i].acceccory[j].SetActive(false);
+                }
+
+            }
+        }
+        /// <summary>
+        /// Hides every group in the chosen slot, then shows the group whose name equals id, so at
+        /// most one group per slot is visible.
+        /// </summary>
+        public void OpenTatakan(AtributType itemPosId, string id)
+        {
+            if (itemPosId == AtributType.Kepala)
+            {
+                for (int i = 0; i < GroupKepala.Count; i++)
+                {
+
+                    for (int j = 0; j < GroupKepala[i].acceccory.Length; j++)
+                    {
+                        GroupKepala[i].acceccory[j].SetActive(false);
+                    }
+
+                }
+
+                // List.Find returns null when no group has this name, and the loop below then
+                // throws a NullReferenceException after the slot has already been hidden.
+                DalangObjectGroup findItem = GroupKepala.Find(c => c.name == id);
+                for (int i = 0; i < findItem.acceccory.Length; i++)
+                {
+                    findItem.acceccory[i].SetActive(true);
+                }
+            }
+            if (itemPosId == AtributType.Badan)
+            {
+                for (int i = 0; i < GroupBadan.Count; i++)
+                {
+
+                    for (int j = 0; j < GroupBadan[i].acceccory.Length; j++)
+                    {
+                        GroupBadan[i].acceccory[j].SetActive(false);
+                    }
+
+                }
+
+                DalangObjectGroup findItem = GroupBadan.Find(c => c.name == id);
+                for (int i = 0; i < findItem.acceccory.Length; i++)
+                {
+                    findItem.acceccory[i].SetActive(true);
+                }
+            }
+            if (itemPosId == AtributType.Tangan)
+            {
+                for (int i = 0; i < GroupTangan.Count; i++)
+                {
+
+                    for (int j = 0; j < GroupTangan[i].acceccory.Length; j++)
+                    {
+                        GroupTangan[i].acceccory[j].SetActive(false);
+                    }
+
+                }
+
+                DalangObjectGroup findItem = GroupTangan.Find(c => c.name == id);
+                for (int i = 0; i < findItem.acceccory.Length; i++)
+                {
+                    findItem.acceccory[i].SetActive(true);
+                }
+            }
+            if (itemPosId == AtributType.Kaki)
+            {
+                for (int i = 0; i < GroupKaki.Count; i++)
+                {
+
+                    for (int j = 0; j < GroupKaki[i].acceccory.Length; j++)
+                    {
+                        GroupKaki[i].acceccory[j].SetActive(false);
+                    }
+
+                }
+
+                DalangObjectGroup findItem = GroupKaki.Find(c => c.name == id);
+                for (int i = 0; i < findItem.acceccory.Length; i++)
+                {
+                    findItem.acceccory[i].SetActive(true);
+                }
+            }
+
+
+
+
+        }
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Quanenex
+{
+    public class EventObject : BaseClass
+    {
+	}
+}

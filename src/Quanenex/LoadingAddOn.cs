@@ -1,0 +1,82 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Quanenex
+{
+    /// <summary>
+    /// Chains callbacks onto UICallback by calling its methods by name through reflection; renaming
+    /// those methods breaks the calls only at runtime.
+    /// </summary>
+    public static class UICallbackExtension
+    {
+        private static Action onCompleteAction;
+        
+        public static UICallback OnComplete(this UICallback u , Action action)
+        {
+            InvokeMethode<UICallback>(u, "AddOnCompleteAction", action);
+            return u;
+        }
+
+        public static UICallback OnStart(this UICallback u , Action action)
+        {
+            InvokeMethode<UICallback>(u, "AddOnStartAction", action);
+            return u;
+        }
+        
+        /// <summary>
+        /// Registers through "AddOnStartAction", the same method OnStart uses.
+        /// </summary>
+        public static UICallback OnMiddle(this UICallback u , Action action)
+        {
+            InvokeMethode<UICallback>(u, "AddOnStartAction", action);
+            return u;
+        }
+
+        public static void Start(this UICallback u)
+        {
+            InvokeMethode<UICallback>(u, "StartFunction", null);
+        }
+        
+        
+        public static void InvokeMethode<T>(T obj,  string methodName ,Action action)
+        {
+            Type myPrivateObjectType = obj.GetType();
+            // GetMethod returns null when the name is not found, and the Invoke below then throws
+            // a NullReferenceException.
+            System.Reflection.MethodInfo ss = myPrivateObjectType.GetMethod(methodName, System.Reflection.BindingFlags.Instance| System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if(action!=null){
+            ss.Invoke(obj, new object[]{action});
+            }else{
+            ss.Invoke(obj, null);
+            }
+        }
+        
+    }
+
+    public class LoadingRandomImage : BaseClass
+    {
+
+        public GameObject[] LoadingObject;
+        public void SetLoadingImage()
+        {
+            // The max is exclusive, so every index 0..Length-1 can be picked; an empty array gives
+            // 0, which then fails when indexed.
+            int Random = UnityEngine.Random.Range(0, LoadingObject.Length);
+            loadLoadingObject(Random);
+
+        }
+
+        /// <summary>
+        /// Hides all pictures first so exactly one stays active; id must be within the array.
+        /// </summary>
+        public void loadLoadingObject(int id)
+        {
+            for (int i = 0; i < LoadingObject.Length; i++)
+            {
+                LoadingObject[i].SetActive(false);
+            }
+            LoadingObject[id].SetActive(true);
+        }
+    }
+}

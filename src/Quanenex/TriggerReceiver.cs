@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace Quanenex
+{
+    // Forwards trigger events to the assigned behaviour
+    // ---------------------------------------------------------------------------------------------------- //
+    public class TriggerReceiver : BaseClass
+    {
+        /// <summary>
+        /// Behaviour must be assigned. Each trigger event is passed on with no null check.
+        /// </summary>
+        public BasicBehaviour Behaviour;
+
+        public void OnTriggerEnter2D(Collider2D collision)
+        {
+            Behaviour.DoTriggerEnter(collision);
+        }
+
+        public void OnTriggerExit2D(Collider2D collision)
+        {
+            Behaviour.DoTriggerExit(collision);
+        }
+    }
+}

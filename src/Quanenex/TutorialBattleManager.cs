@@ -1,0 +1,9 @@
+using UnityEngine;
+namespace Quanenex{
+	/// <summary>
+	/// BattleManager for the tutorial battle; it adds nothing to it.
+	/// </summary>
+	public class TutorialBattleManager : BattleManager
+	{
+	}
+}

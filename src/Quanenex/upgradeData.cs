@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+
+namespace Quanenex
+{
+    [Serializable]
+    public class ValueUpgrade
+    {
+        public int Level;
+        public float Value;
+    }
+
+    [Serializable]
+    public class Ras
+    {
+        public RasType Type;
+
+        /// <summary>
+        /// Gives a 1-based number, so the first RasType maps to 1.
+        /// </summary>
+        public int Value
+        {
+            get
+            {
+                int v = (int)Type + 1;
+                return v;
+            }
+        }
+    }
+
+    [Serializable]
+    public class FrameIcon
+    {
+        public int Level;
+        public Sprite Icon;
+    }
+}

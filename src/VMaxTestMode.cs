@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class VMaxTestMode : ScriptableObject
+{
+	/// <summary>
+	/// Both fields are hidden in the Inspector. The mode defaults to no test mode.
+	/// </summary>
+	[HideInInspector]
+	public VMaxTestModeType mode = VMaxTestModeType.Test_Mode_Not_Available;
+	
+	[HideInInspector]
+	public string deviceIDFAList;
+}
+
+public enum VMaxTestModeType
+{
+	Test_Mode_Not_Available,
+	Test_Mode_via_ADVID,
+	Test_Mode_via_ID_FROM_NETWORKS,
+	Test_Mode_via_ID_FOR_ALL_DEVICES
+}
