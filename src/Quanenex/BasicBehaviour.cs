@@ -222,7 +222,7 @@ namespace Quanenex
                     {
                         if (DalangCostums.Kepala.effects[i].effect == EffectType.Damage)
                             Damage += Damage * DalangCostums.Kepala.effects[i].jumlah;
-                        else if (DalangCostums.Kepala.effects[i].effect == EffectType.HP)
+                        else if (DalangCostums.Kepala.effects[i].effect == EffectType.Health)
                             Health += Health * DalangCostums.Kepala.effects[i].jumlah;
                     }
                 }
@@ -236,7 +236,7 @@ namespace Quanenex
                     {
                         if (DalangCostums.Badan.effects[i].effect == EffectType.Damage)
                             Damage += Damage * DalangCostums.Badan.effects[i].jumlah;
-                        else if (DalangCostums.Badan.effects[i].effect == EffectType.HP)
+                        else if (DalangCostums.Badan.effects[i].effect == EffectType.Health)
                             Health += Health * DalangCostums.Badan.effects[i].jumlah;
                     }
                 }
@@ -250,7 +250,7 @@ namespace Quanenex
                     {
                         if (DalangCostums.Tangan.effects[i].effect == EffectType.Damage)
                             Damage += Damage * DalangCostums.Tangan.effects[i].jumlah;
-                        else if (DalangCostums.Tangan.effects[i].effect == EffectType.HP)
+                        else if (DalangCostums.Tangan.effects[i].effect == EffectType.Health)
                             Health += Health * DalangCostums.Tangan.effects[i].jumlah;
                     }
                 }
@@ -264,7 +264,7 @@ namespace Quanenex
                     {
                         if (DalangCostums.Kaki.effects[i].effect == EffectType.Damage)
                             Damage += Damage * DalangCostums.Kaki.effects[i].jumlah;
-                        else if (DalangCostums.Kaki.effects[i].effect == EffectType.HP)
+                        else if (DalangCostums.Kaki.effects[i].effect == EffectType.Health)
                             Health += Health * DalangCostums.Kaki.effects[i].jumlah;
                     }
                 }

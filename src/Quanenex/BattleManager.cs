@@ -180,7 +180,7 @@ namespace Quanenex
 				for (int i = 0; i < _playerData.Count; i++)
                 {
 					// Any card that is not a Hero is treated as a spell, whatever its other type.
-					if (_playerData[i].CardType == CardType.Hero)
+					if (_playerData[i].CardType == CardType.Character)
                     {
 						BattleReadyCharacterData _currentCharacter = new BattleReadyCharacterData();
 						_currentCharacter.CharacterData = Resources.GetCharacterResource(_playerData[i].CardID);
@@ -208,7 +208,7 @@ namespace Quanenex
             {
 				for (int i = 0; i < _enemyData.Count; i++)
                 {
-					if (_enemyData[i].CardType == CardType.Hero)
+					if (_enemyData[i].CardType == CardType.Character)
                     {
 						BattleReadyCharacterData _currentCharacter = new BattleReadyCharacterData();
 						_currentCharacter.CharacterData = Resources.GetCharacterResource(_enemyData[i].CardID);

@@ -286,7 +286,7 @@ namespace Quanenex {
                     }
                 }
 
-                Sound.playBGM(Sound.m_BGMMenu);
+                Sound.playBGM(Sound.m_BGMMenu, true);
             }
 
             Battle.RemoveAllCharacter();

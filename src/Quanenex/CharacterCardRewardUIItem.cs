@@ -25,7 +25,7 @@ namespace Quanenex
             // Assumes the card already exists in the save data, because _save is used below
             // without a null check.
             CardData _save = Data.SaveData.GetCard(_data.CardData.CardID);
-            if (_data.CardData.CardType == C.CardType.Character)
+            if (_data.CardData.CardType == CardType.Character)
             {
             	BasicBehaviour _charObj = Resources.GetCharacterResource(_data.CardData.CardID);
                 if (_charObj != null)
@@ -71,7 +71,7 @@ namespace Quanenex
         /// </summary>
         public void InitializeInTutorial(CardRewardData _data)
 		{
-            if (_data.CardData.CardType == C.CardType.Character)
+            if (_data.CardData.CardType == CardType.Character)
             {
             	BasicBehaviour _charObj = Resources.GetCharacterResource(_data.CardData.CardID);
                 if (_charObj != null)

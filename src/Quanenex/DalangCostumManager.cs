@@ -169,7 +169,7 @@ namespace Quanenex
             if (this.Kepala != null)
                 for (int i = 0; i < this.Kepala.effects.Length; i++)
                 {
-                    if (Kepala.effects[i].effect == EffectType.HP)
+                    if (Kepala.effects[i].effect == EffectType.Health)
                     {
 
                         if (Kepala.effects[i].classEffect == ClassEffectType.Fighter && _class.Contains(Language.GetLocalizedText("di_class_Fighter")))
@@ -186,7 +186,7 @@ namespace Quanenex
             if (this.Badan != null)
                 for (int i = 0; i < Badan.effects.Length; i++)
                 {
-                    if (Badan.effects[i].effect == EffectType.HP)
+                    if (Badan.effects[i].effect == EffectType.Health)
                     {
                         if (Badan.effects[i].classEffect == ClassEffectType.Fighter && _class.Contains(Language.GetLocalizedText("di_class_Fighter")))
                             _health += _health * Badan.effects[i].jumlah;
@@ -202,7 +202,7 @@ namespace Quanenex
             if (this.Tangan != null)
                 for (int i = 0; i < Tangan.effects.Length; i++)
                 {
-                    if (Tangan.effects[i].effect == EffectType.HP)
+                    if (Tangan.effects[i].effect == EffectType.Health)
                     {
                         if (Tangan.effects[i].classEffect == ClassEffectType.Fighter && _class.Contains(Language.GetLocalizedText("di_class_Fighter")))
                             _health += _health * Tangan.effects[i].jumlah;
@@ -218,7 +218,7 @@ namespace Quanenex
             if (this.Kaki != null)
                 for (int i = 0; i < Kaki.effects.Length; i++)
                 {
-                    if (Kaki.effects[i].effect == EffectType.HP)
+                    if (Kaki.effects[i].effect == EffectType.Health)
                     {
                         if (Kaki.effects[i].classEffect == ClassEffectType.Fighter && _class.Contains(Language.GetLocalizedText("di_class_Fighter")))
                             _health += _health * Kaki.effects[i].jumlah;

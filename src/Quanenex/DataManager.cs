@@ -909,7 +909,7 @@ namespace Quanenex
                            saveData.CardInventory[i].CardID == "Thunder Storm" ||
                            saveData.CardInventory[i].CardID == "Hand Crusher")
                         {
-                            if(saveData.CardInventory[i].CardType == CardType.Null)
+                            if(saveData.CardInventory[i].CardType == CardType.Character)
                             {
                                 saveData.CardInventory[i].CardType = CardType.Spell;
                             }

@@ -392,7 +392,7 @@ namespace Quanenex
                         Stars[i].material = Resources.MaterialNormalUI;
                     }
 
-                    if (_CharResource.GetStats().Rank == CharacterRank.Common)
+                    if (_CharResource.GetStats().Rank == CharacterRank.Basic)
                     {
                         Ranks.text = Language.GetLocalizedText("di_Common");
                     }
@@ -457,7 +457,7 @@ namespace Quanenex
                     }
                     // English uses the constant; other languages use the localized faction text.
                     string SIHIR_FACTION_Improved = SIHIR_FACTION;
-                    if (Language.ActiveLanguage != LanguageCode.English)
+                    if (Language.ActiveLanguage != Languages.English)
                     {
                         SIHIR_FACTION_Improved = Language.GetLocalizedText("di_faction_Sihir");
                     }
@@ -540,7 +540,7 @@ namespace Quanenex
                     {
                         Stars[i].material = Resources.MaterialNormalUI;
                     }
-                    if (_SpellResource.GetStats().Rank == CharacterRank.Common)
+                    if (_SpellResource.GetStats().Rank == CharacterRank.Basic)
                     {
                         Ranks.text = Language.GetLocalizedText("di_Common");
                     }
@@ -750,7 +750,7 @@ namespace Quanenex
                 _count = 2;
             }
 
-            if (CurrentCardRank == CharacterRank.Common)
+            if (CurrentCardRank == CharacterRank.Basic)
             {
                 if (Inventory.HaveEnoughCoins(CurrentFrameBuyPrice))
                 {

@@ -43,7 +43,7 @@ namespace Quanenex
 
                 CardData = _data;
                 int _maxLevel = 0;
-                if (_data.CardType == CARD_TYPE.CHARACTER)
+                if (_data.CardType == CardType.Character)
                 {
                     BasicBehaviour _characterBehaviour = Resources.GetCharacterResource(_data.CardID);
                     // getManaUsage takes true for the enemy side, hence the negated PlayerCard.
@@ -259,12 +259,12 @@ namespace Quanenex
             for (int i = 0; i < PlayerCardsItem.Count; i++)
             {
                 int _power = 0;
-                if (PlayerCardsItem[i].CardType == CARD_TYPE.CHARACTER)
+                if (PlayerCardsItem[i].CardType == CardType.Character)
                 {
                     BasicBehaviour _basic = Resources.GetCharacterResource(PlayerCardsItem[i].CardID);
                     if (_basic != null)
                     {
-                        if (_basic.GetStats().Rank == CharacterRank.Normal)
+                        if (_basic.GetStats().Rank == CharacterRank.Basic)
                         {
                             _power += Normal_Rank_Power;
                         }
@@ -285,7 +285,7 @@ namespace Quanenex
                     SpellBehavior _basic = Resources.GetSpellResource(PlayerCardsItem[i].CardID);
                     if (_basic != null)
                     {
-                        if (_basic.GetStats().Rank == CharacterRank.Normal)
+                        if (_basic.GetStats().Rank == CharacterRank.Basic)
                         {
                             _power += Normal_Rank_Power;
                         }
@@ -389,12 +389,12 @@ namespace Quanenex
                 for (int i = 0; i < EnemyCardsItem.Count; i++)
                 {
                     int _power = 0;
-                    if (EnemyCardsItem[i].CardType == CARD_TYPE.CHARACTER)
+                    if (EnemyCardsItem[i].CardType == CardType.Character)
                     {
                         BasicBehaviour _basic = Resources.GetCharacterResource(EnemyCardsItem[i].CardID);
                         if (_basic != null)
                         {
-                            if (_basic.GetStats().Rank == CharacterRank.Normal)
+                            if (_basic.GetStats().Rank == CharacterRank.Basic)
                             {
                                 _power += Normal_Rank_Power;
                             }
@@ -415,7 +415,7 @@ namespace Quanenex
                         SpellBehavior _basic = Resources.GetSpellResource(EnemyCardsItem[i].CardID);
                         if (_basic != null)
                         {
-                            if (_basic.GetStats().Rank == CharacterRank.Normal)
+                            if (_basic.GetStats().Rank == CharacterRank.Basic)
                             {
                                 _power += Normal_Rank_Power;
                             }

@@ -9,10 +9,8 @@ using UnityEngine.UI;
 using UnityEngine.SocialPlatforms.GameCenter;
 #endif
 
-#if UNITY_ANDROID || UNITY_IOS
 using GooglePlayGames.BasicApi.SavedGame;
 using System.Collections.Generic;
-#endif
 
 using System.IO;
 

@@ -39,7 +39,7 @@ namespace Quanenex
         }
         
         
-        public static void InvokeMethode<T>(T obj,  string methodName ,Action action)
+        public static void InvokeMethode<T>(this T obj,  string methodName ,Action action = null)
         {
             Type myPrivateObjectType = obj.GetType();
             // GetMethod returns null when the name is not found, and the Invoke below then throws

@@ -28,7 +28,7 @@ namespace Quanenex
             if (_data != null)
             {
                 this.CardData = _data;
-                if (_data.CardType == CardDataType.Character)
+                if (_data.CardType == CardType.Character)
                 {
                     BasicBehaviour _charResource = Resources.GetCharacterResource(_data.CardID);
                     ManaUsage.text = _charResource.GetStats().getManaUsage(true).ToString();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -358,7 +357,7 @@ namespace Quanenex
 					LeagueData [_index].LeagueDatas.Add (_league);
 				}
 				LeagueData [_index].LeagueDatas.Sort (SortLeagueDataByWin);
-				PVPUI.RenderLeagueItem (LeagueData [_index].id, _index, LeagueData [_index].LeagueDatas, _canCenter);
+				UI.PVPUI.RenderLeagueItem (LeagueData [_index].id, _index, LeagueData [_index].LeagueDatas, _canCenter);
 				if (onComplete != null) {
 					onComplete ();
 				}
@@ -403,7 +402,7 @@ namespace Quanenex
 					N["character5_level"].AsInt,
 					N["character6_id"],
 					N["character6_level"].AsInt);
-				PVPUI.PlayerDetail.OpenPanel (_data);
+				UI.PVPUI.PlayerDetail.OpenPanel (_data);
 			} else {
 				Debug.Log ("Stream Failed Get User Detail");
 			}

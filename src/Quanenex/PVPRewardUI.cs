@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
-using UI;
-using Prosperous;
 namespace Quanenex
 {
     /// <summary>

@@ -696,7 +696,7 @@ namespace Quanenex
             {
                 PVPLeagueItem _leagueItem = null;
                 int _newRank = _myRankinThis;
-                int _newUserID = _lastData.UserID;
+                string _newUserID = _lastData.UserID;
                 string _userName = _lastData.UserName;
                 int _win = _lastData.Win;
                 #region Check Available Object

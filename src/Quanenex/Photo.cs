@@ -27,7 +27,7 @@ namespace Quanenex
         /// </summary>
         public void RefreshPhoto()
         {
-            if (myType == fotoType.mine)
+            if (myType == fotoType.Hero)
             {
                 Photos.sprite = FindObjectOfType<ProfilePhoto>().MyFacebookPhoto;
             }

@@ -1,6 +1,4 @@
-using Data;
 using DG.Tweening;
-using UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -60,7 +60,7 @@ namespace Quanenex
                 {
                     if (DalangCostums.Kepala.effects[i].classEffect == ClassEffectType.Dalang)
                     {
-                        if (DalangCostums.Kepala.effects[i].effect == EffectType.Boost_Health)
+                        if (DalangCostums.Kepala.effects[i].effect == EffectType.Health)
                         {
                             healthVal += healthVal * DalangCostums.Kepala.effects[i].jumlah;
                         }
@@ -74,7 +74,7 @@ namespace Quanenex
                 {
                     if (DalangCostums.Badan.effects[i].classEffect == ClassEffectType.Dalang)
                     {
-                        if (DalangCostums.Badan.effects[i].effect == EffectType.Boost_Health)
+                        if (DalangCostums.Badan.effects[i].effect == EffectType.Health)
                         {
                             healthVal += healthVal * DalangCostums.Badan.effects[i].jumlah;
                         }
@@ -88,7 +88,7 @@ namespace Quanenex
                 {
                     if (DalangCostums.Tangan.effects[i].classEffect == ClassEffectType.Dalang)
                     {
-                        if (DalangCostums.Tangan.effects[i].effect == EffectType.Boost_Health)
+                        if (DalangCostums.Tangan.effects[i].effect == EffectType.Health)
                         {
                             healthVal += healthVal * DalangCostums.Tangan.effects[i].jumlah;
                         }
@@ -102,7 +102,7 @@ namespace Quanenex
                 {
                     if (DalangCostums.Kaki.effects[i].classEffect == ClassEffectType.Dalang)
                     {
-                        if (DalangCostums.Kaki.effects[i].effect == EffectType.Boost_Health)
+                        if (DalangCostums.Kaki.effects[i].effect == EffectType.Health)
                         {
                             healthVal += healthVal * DalangCostums.Kaki.effects[i].jumlah;
                         }

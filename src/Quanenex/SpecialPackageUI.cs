@@ -3,7 +3,6 @@ using Facebook.Unity;
 using System;
 using UnityEngine.Networking;
 using Quanenex;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;

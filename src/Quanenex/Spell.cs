@@ -16,7 +16,7 @@ namespace Quanenex
 			get
 			{
 				float Value = 0;
-				if (Type == SpeedType.Stable)
+				if (Type == SpeedType.Very_Slow)
 				{
 					Value = 1;
 				}
@@ -55,7 +55,7 @@ namespace Quanenex
 			get
 			{
 				float Value = 0;
-				if (Type == SpeedType.Stable)
+				if (Type == SpeedType.Very_Slow)
 				{
 					Value = 3.5f;
 				}

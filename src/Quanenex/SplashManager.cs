@@ -9,7 +9,7 @@ using UnityEngine.UI;
 namespace Quanenex
 {
     #region Enum
-    public enum BuildType
+    public enum SplashBuildType
     {
         Hard,
         Soft,
@@ -23,7 +23,7 @@ namespace Quanenex
     public class SplashManager : MonoBehaviour
     {
         // Value Section
-        public BuildType Build;
+        public SplashBuildType Build;
 
         public CanvasGroup TheCanvas;
         public Text TipsText;

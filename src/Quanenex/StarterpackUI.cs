@@ -72,7 +72,7 @@ namespace Quanenex
             // Stamped and saved on open, so the daily limit counts even if nothing is bought.
             Data.SaveData.LastStarterPackActive = System.DateTime.Now;
             Data.SaveGameData();
-            Background.OpenPanel(Container, 0.8f)
+            UI.OpenPanel(Background, Container, 0.8f)
                 .OnStart(() => { })
                     .OnMiddle(() => { })
                         .OnComplete(() => { })
@@ -80,7 +80,7 @@ namespace Quanenex
         }
         public void ClosePanel()
         {
-            Background.ClosePanel(Container)
+            UI.ClosePanel(Background, Container)
                 .OnStart(() => { })
                     .OnMiddle(() => { })
                         .OnComplete(() => { })

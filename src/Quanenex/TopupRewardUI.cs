@@ -93,7 +93,7 @@ namespace Quanenex
         #region Function
         void OpenPanel()
         {
-            Background.OpenPanel(Container, 1f)
+            UI.OpenPanel(Background, Container, 1f)
                 .OnStart(() => {
                     // Marked as the chest reward window, so other screens treat this like a chest
                     // reward.
@@ -130,7 +130,7 @@ namespace Quanenex
         }
         public void ClosePanel()
         {
-            Background.ClosePanel(Container)
+            UI.ClosePanel(Background, Container)
                 .OnStart(() => {
                     State.UIWindowPosition = UIWindowPosition.Shop;
                 })

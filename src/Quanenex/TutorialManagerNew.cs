@@ -47,7 +47,7 @@ namespace Quanenex {
                     MoveNextTutorialID();
                 }
 
-                if (currentTutorial.saveState != saveType.saveNone) {
+                if (currentTutorial.saveState != saveType.ignore) {
                     if (currentTutorial.saveState == saveType.saveThisState) {
                         Data.SaveData.SavedTutorial = currentTutorial.tutorialID;
                     }

@@ -138,13 +138,13 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Development and any unlisted build show all four languages. A regional build shows
+        /// International and any unlisted build show all four languages. A regional build shows
         /// English plus its own language only.
         /// </summary>
         public void setGameLanguageButton()
         {
             GlobalManager gm = GlobalManager.Instance;
-            if(gm.Build == BuildType.Development)
+            if(gm.Build == BuildType.International)
             {
                 EnglishButton.gameObject.SetActive(true);
                 IndonesiaButton.gameObject.SetActive(true);

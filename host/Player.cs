@@ -1,0 +1,113 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// Typed commands that play the player's part: each one gives the input to the engine stand-in,
+    /// then lets the game run for a moment so that what it started (fades, loads) can finish.
+    /// </summary>
+    public class Player
+    {
+        public const float CommandTime = 1f;
+        private readonly TextWriter m_Out;
+
+        public Player(TextWriter output)
+        {
+            m_Out = output;
+        }
+
+        /// <summary>Runs one command line; returns false on quit.</summary>
+        public bool Do(string line)
+        {
+            string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return true;
+            }
+            switch (words[0])
+            {
+                case "click":
+                    Report(EventSystem.Click(Find(words[1])), words[1]);
+                    break;
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                    break;
+                case "tap":
+                    Input.Tap(new Vector3(Number(words[1]), Number(words[2]), 0));
+                    break;
+                case "drag":
+                    EventSystem.Drag(Find(words[1]), Find(words[2]));
+                    break;
+                case "type":
+                    InputField field = Find(words[1]) != null ? Find(words[1]).GetComponent<InputField>() : null;
+                    Report(field != null, words[1]);
+                    if (field != null)
+                    {
+                        field.text = words.Length > 2 ? words[2] : string.Empty;
+                    }
+                    break;
+                case "wait":
+                    Engine.Run(Number(words[1]));
+                    return !Application.QuitRequested;
+                case "show":
+                    Show();
+                    return true;
+                case "quit":
+                    return false;
+                default:
+                    m_Out.WriteLine("commands: click NAME | key KEY | tap X Y | drag FROM TO | type FIELD TEXT | wait SECONDS | show | quit");
+                    return true;
+            }
+            Engine.Run(CommandTime);
+            return !Application.QuitRequested;
+        }
+
+        private void Report(bool done, string name)
+        {
+            if (!done)
+            {
+                m_Out.WriteLine("(nothing active named " + name + ")");
+            }
+        }
+
+        private static float Number(string word)
+        {
+            return float.Parse(word, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The active object of that name, or at that path; the last one made wins.</summary>
+        public static GameObject Find(string name)
+        {
+            GameObject found = GameObject.Find(name);
+            if (found != null)
+            {
+                return found;
+            }
+            return UnityEngine.Object.FindObjectsOfType<Transform>()
+                .Where(t => t.gameObject.activeInHierarchy && t.name == name)
+                .Select(t => t.gameObject).LastOrDefault();
+        }
+
+        /// <summary>Prints the screen: the scene, the texts that show and the buttons that can be clicked.</summary>
+        public void Show()
+        {
+            m_Out.WriteLine("== scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                if (text.enabled && !string.IsNullOrEmpty(text.text))
+                {
+                    m_Out.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
+                }
+            }
+            string[] buttons = UnityEngine.Object.FindObjectsOfType<Button>()
+                .Where(b => b.interactable).Select(b => b.name).Distinct().ToArray();
+            m_Out.WriteLine("  buttons: " + string.Join(", ", buttons));
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using Quanenex;
+using UnityEngine;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        /// <summary>The main menu: GlobalManager with its managers (kept across scenes), the loading screen and every screen of UserInterface.</summary>
+        private static void UI()
+        {
+            s_Made.Clear();
+            Camera();
+            GlobalManager global = Build.Data(Build.Add<GlobalManager>());
+            Members(global, false);
+            LoadingManager loading = Build.Data(Build.Add<LoadingManager>());
+            Engine.FillPlaceholders(loading);
+            loading.LoadingCanvas.gameObject.SetActive(false);
+            UserInterface ui = Build.Data(Build.Add<UserInterface>());
+            Members(ui, true);
+            Engine.FillPlaceholders(ui);
+            ui.LoadingBackground.gameObject.SetActive(false);
+            Build.Wire(global.gameObject, loading.gameObject, ui.gameObject);
+        }
+
+        private static void Tutorial()
+        {
+            s_Made.Clear();
+            Camera();
+        }
+
+        private static void Battle()
+        {
+            s_Made.Clear();
+            Camera();
+        }
+
+        private static void ChallengeBattle()
+        {
+            s_Made.Clear();
+            Camera();
+        }
+    }
+}
