@@ -53,14 +53,18 @@ namespace Host
         }
 
         /// <summary>
-        /// Every script a manager or a screen names by type, made as its own object under the parent
-        /// unless the scene has one already; screens get a hidden Background (see Build.Panel).
+        /// Every script that a manager or a screen names by type, made as its own object under it
+        /// unless the scene has one already (then the same object is handed on); screens get a hidden
+        /// Background (see Build.Panel). What is made is filled the same way in turn. Battle units and
+        /// spells are prefabs, never scene objects.
         /// </summary>
         private static void Members(MonoBehaviour owner, bool panels)
         {
             foreach (FieldInfo field in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (!typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) || field.GetValue(owner) as UnityEngine.Object != null)
+                if (!typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) || field.FieldType.Assembly != typeof(BaseClass).Assembly || field.GetValue(owner) as UnityEngine.Object != null
+                    || typeof(BasicBehaviour).IsAssignableFrom(field.FieldType) || typeof(SpellBehavior).IsAssignableFrom(field.FieldType)
+                    || field.FieldType.IsAbstract || field.IsDefined(typeof(HideInInspector), true))
                 {
                     continue;
                 }
@@ -69,6 +73,7 @@ namespace Host
                     made = panels ? Build.Panel(field.FieldType, owner.transform, field.Name) : (MonoBehaviour)Build.Object(field.Name, owner.transform).AddComponent(field.FieldType);
                     s_Made[field.FieldType] = made;
                     Build.Data(made);
+                    Members(made, panels);
                 }
                 field.SetValue(owner, made);
             }

@@ -19,8 +19,24 @@ namespace Host
             Members(ui, true);
             Engine.FillPlaceholders(ui);
             ui.LoadingBackground.gameObject.SetActive(false);
+            Chapter(ui);
+            Inventory(ui);
+            Shop(ui);
+            Costume(ui);
+            Pvp(ui);
+            Social(ui);
+            Menu(ui);
             Build.Wire(global.gameObject, loading.gameObject, ui.gameObject);
         }
+
+        // Each screen's own objects, Inspector values and wired buttons, one file a part (UI.*.cs).
+        static partial void Chapter(UserInterface ui);
+        static partial void Inventory(UserInterface ui);
+        static partial void Shop(UserInterface ui);
+        static partial void Costume(UserInterface ui);
+        static partial void Pvp(UserInterface ui);
+        static partial void Social(UserInterface ui);
+        static partial void Menu(UserInterface ui);
 
         private static void Tutorial()
         {
