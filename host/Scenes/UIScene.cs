@@ -12,6 +12,7 @@ namespace Host
             Camera();
             GlobalManager global = Build.Data(Build.Add<GlobalManager>());
             Members(global, false);
+            Cards(global.m_Resource);
             LoadingManager loading = Build.Data(Build.Add<LoadingManager>());
             Engine.FillPlaceholders(loading);
             loading.LoadingCanvas.gameObject.SetActive(false);
@@ -29,6 +30,9 @@ namespace Host
             Build.Wire(global.gameObject, loading.gameObject, ui.gameObject);
         }
 
+        // The cards, spells and their prefabs that ResourceManager hands out (Cards.cs).
+        static partial void Cards(ResourceManager resources);
+
         // Each screen's own objects, Inspector values and wired buttons, one file a part (UI.*.cs).
         static partial void Chapter(UserInterface ui);
         static partial void Inventory(UserInterface ui);
@@ -37,23 +41,5 @@ namespace Host
         static partial void Pvp(UserInterface ui);
         static partial void Social(UserInterface ui);
         static partial void Menu(UserInterface ui);
-
-        private static void Tutorial()
-        {
-            s_Made.Clear();
-            Camera();
-        }
-
-        private static void Battle()
-        {
-            s_Made.Clear();
-            Camera();
-        }
-
-        private static void ChallengeBattle()
-        {
-            s_Made.Clear();
-            Camera();
-        }
     }
 }
