@@ -42,7 +42,9 @@ namespace Host
                     Input.Tap(new Vector3(Number(words[1]), Number(words[2]), 0));
                     break;
                 case "drag":
-                    EventSystem.Drag(Find(words[1]), Find(words[2]));
+                    // The drop target may be one that the drag itself shows (a drop receiver): a hidden
+                    // one is named too, and takes the drop only if it is active by then.
+                    EventSystem.Drag(Find(words[1]), Find(words[2]) ?? Hidden(words[2]));
                     break;
                 case "type":
                     InputField field = Find(words[1]) != null ? Find(words[1]).GetComponent<InputField>() : null;
@@ -94,7 +96,25 @@ namespace Host
                 .Select(t => t.gameObject).LastOrDefault();
         }
 
-        /// <summary>Prints the screen: the scene, the texts that show and the buttons that can be clicked.</summary>
+        /// <summary>A hidden object of that name under an active one; the last one made wins.</summary>
+        private static GameObject Hidden(string name)
+        {
+            return UnityEngine.Object.FindObjectsOfType<Transform>()
+                .SelectMany(t => t.GetComponentsInChildren<Transform>(true))
+                .Where(t => t.name == name).Select(t => t.gameObject).LastOrDefault();
+        }
+
+        // A button's name, and its icon when its own Image shows a sprite (e.g. a sound toggle's on/off).
+        private static string Label(Button button)
+        {
+            Image icon = button.GetComponent<Image>();
+            return icon != null && icon.sprite != null ? button.name + " (" + icon.sprite.name + ")" : button.name;
+        }
+
+        /// <summary>
+        /// Prints the screen: the scene, the texts that show, the buttons that can be clicked, the open
+        /// panels (scripts whose Background shows) and the pictures (Images showing a sprite).
+        /// </summary>
         public void Show()
         {
             m_Out.WriteLine("== scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -106,8 +126,16 @@ namespace Host
                 }
             }
             string[] buttons = UnityEngine.Object.FindObjectsOfType<Button>()
-                .Where(b => b.interactable).Select(b => b.name).Distinct().ToArray();
+                .Where(b => b.interactable).Select(Label).Distinct().ToArray();
             m_Out.WriteLine("  buttons: " + string.Join(", ", buttons));
+            string[] panels = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+                .Where(p => Build.Field<Image>(p, "Background") != null && Build.Field<Image>(p, "Background").gameObject.activeInHierarchy)
+                .Select(p => p.name).Distinct().ToArray();
+            m_Out.WriteLine("  panels: " + string.Join(", ", panels));
+            string[] pictures = UnityEngine.Object.FindObjectsOfType<Image>()
+                .Where(i => i.enabled && i.sprite != null && i.GetComponent<Button>() == null)
+                .Select(i => i.name + " (" + i.sprite.name + ")").Distinct().ToArray();
+            m_Out.WriteLine("  pictures: " + string.Join(", ", pictures));
         }
     }
 }

@@ -39,10 +39,7 @@ namespace Host
         private static void Splash()
         {
             Camera();
-            SplashManager splash = Build.Add<SplashManager>();
-            splash.timer = 1f;
-            splash.TipsList = new[] { "" };
-            Build.Data(splash);
+            Build.Data(Build.Add<SplashManager>());
         }
 
         private static Camera Camera()

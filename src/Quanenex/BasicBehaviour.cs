@@ -405,6 +405,11 @@ namespace Quanenex
             IsDead = true;
 
             Anim.SetTrigger("dead");
+
+            // A fallen enemy may leave a drop for the player to tap.
+            DropItem drops = FindObjectOfType<DropItem>();
+            if (!IsHero && drops != null)
+                drops.ShowDropItem(transform.position);
         }
 
         /// <summary>

@@ -313,13 +313,13 @@ namespace Quanenex {
             SpawnTextAnim[_index].SetTrigger("Show");
         }
         /// <summary>
-        /// Retries until an inactive entry is found; when every entry is active this recursion
-        /// never ends.
+        /// Retries until an inactive entry is found; when every entry is active the drawn one is
+        /// reused.
         /// </summary>
         private int GetSpawnTextRandomIndex() {
             int _random = Random.Range(0, SpawnTextAnim.Count);
 
-            if (SpawnTextAnim[_random].gameObject.activeInHierarchy) {
+            if (SpawnTextAnim[_random].gameObject.activeInHierarchy && SpawnTextAnim.Exists(a => !a.gameObject.activeInHierarchy)) {
                 return GetSpawnTextRandomIndex();
             }
             return _random;

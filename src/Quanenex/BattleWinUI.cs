@@ -206,11 +206,10 @@ namespace Quanenex
 
         private IEnumerator PlaceReward()
         {
-            // Every party member gets the stage experience from Resources.currentStageData, not
-            // the BattleBridgeData stage used for the other rewards.
+            // Every party member gets the experience of the stage fought, as the other rewards do.
             for (int i = 0; i < Data.SaveData.Party.Count; i++)
             {
-                Resources.increaseCharacterXP(Data.SaveData.Party[i], Resources.currentStageData.Experience, i);
+                Resources.increaseCharacterXP(Data.SaveData.Party[i], Loading.BattleBridgeData.BattleStageData.Experience, i);
             }
             Debug.Log("ini udh masuk place reward");
             // Waits one frame after the XP update before the card animations start.

@@ -7,7 +7,7 @@ namespace Quanenex
     public class ChallangeBattleLogic : BaseClass
     {
         public string[] theID;
-        private TutorialEnemyAvatar _cea;
+        private ChallangeEnemyAvatar _cea;
 
         /// <summary>
         /// Caches the enemy card IDs. Each spawner reads a fixed index, so fewer than three IDs
@@ -22,8 +22,8 @@ namespace Quanenex
                 theID[i] = Battle.TestingEnemyCardData[i].CardID;
             }
 
-            // Throws if EnemySpawner is not a TutorialEnemyAvatar.
-            _cea = (TutorialEnemyAvatar)Battle.EnemySpawner;
+            // Throws if EnemySpawner is not a ChallangeEnemyAvatar.
+            _cea = (ChallangeEnemyAvatar)Battle.EnemySpawner;
 
             StartCoroutine(firstSpawnLogic());
         }

@@ -346,9 +346,8 @@ namespace Quanenex {
         /// </summary>
         public override void TemptSkillHeal() {
 
-            // This is BattleManager's own list, not a copy, so the RemoveAt below removes
-            // characters from it.
-            List<BasicBehaviour> _kembaran = BattleManager.Instance.InstantiatedPlayerCharacter;
+            // A copy of BattleManager's list, so the RemoveAt below only keeps the picks distinct.
+            List<BasicBehaviour> _kembaran = new List<BasicBehaviour>(BattleManager.Instance.InstantiatedPlayerCharacter);
             var _chance = UnityEngine.Random.value;
             if (_chance < 0.25f) {
 

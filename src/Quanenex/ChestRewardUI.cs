@@ -224,7 +224,7 @@ namespace Quanenex
             List<string> cardid = new List<string>();
             
             CardRewardData card = Data.SaveData.GenerateFreeRandomCard(baseFrame, null);
-            card.AdditionalStock = baseFrame / 2;
+            card.AdditionalStock = baseFrame;
             
             cardid.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );

@@ -156,6 +156,14 @@ namespace Quanenex
                    
                    containerData.costumeItemUi.unlocked = costumeSave.costume[i].unlocked;
                    containerData.costumeItemUi.used = costumeSave.costume[i].used;
+                   // A saved worn costume goes back into its slot, so its bonus holds after a restart.
+                   if(containerData.costumeItemUi.used){
+                       DalangCostum worn = containerData.costumeItemUi.stats;
+                       if(worn.TipeAtribut == AtributType.Kepala) DalangCostums.setKepala(worn);
+                       if(worn.TipeAtribut == AtributType.Badan) DalangCostums.setBadan(worn);
+                       if(worn.TipeAtribut == AtributType.Tangan) DalangCostums.setTangan(worn);
+                       if(worn.TipeAtribut == AtributType.Kaki) DalangCostums.setKaki(worn);
+                   }
 
                    // Initialize adds a click listener each time, so running this loop twice would
                    // make each tile handle one click twice.

@@ -852,6 +852,11 @@ namespace Quanenex
 		public void DoAwake()
         {
             m_SaveData = LoadData();
+            // The Tutorial scene has no UserInterface.
+            if (UI == null)
+            {
+                return;
+            }
             UI.RefreshResourceText();
 
             if (SaveData.PVPData.UserName == string.Empty)
@@ -973,6 +978,7 @@ namespace Quanenex
             saveData.AddCard("Fire Bolt", CardType.Spell, 1);
 
             saveData.CurrentChapter = "Chapter 1";
+            saveData.CurrentStage = "Chapter 1 - 1";
 
             saveData.Berlangganan = false;
             saveData.OpenChestLangganan = false;

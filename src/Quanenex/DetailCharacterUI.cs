@@ -409,7 +409,7 @@ namespace Quanenex
                         Ranks.text = Language.GetLocalizedText("di_Jawara");
                     }
 
-                    // Kept for BuyFrame and for the XP requirement lookup after this branch.
+                    // Kept for BuyFrame, UpgradeCard and the XP requirement lookup after this branch.
                     CurrentCardRank = _CharResource.GetStats().Rank;
                     CurrentUpgradePrice = Resources.CharacterResource.GetCardUpgradePrice(_CharResource.GetStats().Rank, _level);
                     CurrentUpgradePriceFrame = Resources.CharacterResource.GetCardUpgradePriceFrame(_CharResource.GetStats().Rank, _level);
@@ -697,7 +697,7 @@ namespace Quanenex
         private void UpgradeCard()
         {
             Sound.PlayClickSound();
-            if (Data.SaveData.CanUpgradeCard(CardData.CardID, _CharResource.GetStats().Rank))
+            if (Data.SaveData.CanUpgradeCard(CardData.CardID, CurrentCardRank))
             {
                 // Both the coin price and the frame count must be met before anything is deducted.
                 if (Inventory.HaveEnoughCoins(CurrentUpgradePrice) && CardData.CardStock.DisplayLong >= CurrentUpgradePriceFrame)
@@ -708,7 +708,7 @@ namespace Quanenex
                     CardData.CardStock.DecreaseBy(CurrentUpgradePriceFrame);
 
 
-                    Data.SaveData.UpgradeCard(CardData.CardID, _CharResource.GetStats().Rank, () =>
+                    Data.SaveData.UpgradeCard(CardData.CardID, CurrentCardRank, () =>
                     {
                         RefreshUI(CardData, true, true);
                         Analytic.LogUpgradeCharacter(CardData.CardID, (int)CardData.CardLevel.DisplayLong);
@@ -718,7 +718,7 @@ namespace Quanenex
                         CardData.CardLevel.DisplayLong != 10 && CardData.CardLevel.DisplayLong != 20 && CardData.CardLevel.DisplayLong != 30 && CardData.CardLevel.DisplayLong != 40) {
 
 
-                        Data.SaveData.UpgradeCard(CardData.CardID, _CharResource.GetStats().Rank, () =>
+                        Data.SaveData.UpgradeCard(CardData.CardID, CurrentCardRank, () =>
                         {
                             RefreshUI(CardData, true, true);
                             Analytic.LogUpgradeCharacter(CardData.CardID, (int)CardData.CardLevel.DisplayLong);

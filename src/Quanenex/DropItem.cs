@@ -266,13 +266,15 @@ namespace Quanenex
 				index = i;
                 if (!DropItems[i].parent.activeInHierarchy)
                 {
+                    // The slot is still inactive here, so its label is found with inactive
+                    // objects included.
                     if (id == 0)
                     {
                         DropItems[i].theButton.onClick.RemoveAllListeners();
                         DropItems[i].theButton.onClick.AddListener(() =>addCoin(DropItems[i].theButton,DropItems[i].parent,index));
                         // Requires a Text component under the button; it tints the label that
                         // later shows the reward.
-                        DropItems[i].theButton.GetComponentInChildren<Text>().color = coinColor;
+                        DropItems[i].theButton.GetComponentInChildren<Text>(true).color = coinColor;
                         DropItems[i].icon.sprite = coinImage;
                         
                     }
@@ -280,7 +282,7 @@ namespace Quanenex
                     {
                         DropItems[i].theButton.onClick.RemoveAllListeners();
                         DropItems[i].theButton.onClick.AddListener(() =>addGem(DropItems[i].theButton,DropItems[i].parent,index));
-                        DropItems[i].theButton.GetComponentInChildren<Text>().color = gemColor;
+                        DropItems[i].theButton.GetComponentInChildren<Text>(true).color = gemColor;
                         DropItems[i].icon.sprite = gemImage;
 
 
@@ -289,7 +291,7 @@ namespace Quanenex
                     {
                         DropItems[i].theButton.onClick.RemoveAllListeners();
                         DropItems[i].theButton.onClick.AddListener(() =>GiveTeamHealth(DropItems[i].theButton,DropItems[i].parent,index));
-                        DropItems[i].theButton.GetComponentInChildren<Text>().color = HealTemenColor;
+                        DropItems[i].theButton.GetComponentInChildren<Text>(true).color = HealTemenColor;
                         DropItems[i].icon.sprite = BuffHealImage;
 
 
@@ -298,7 +300,7 @@ namespace Quanenex
                     {
                         DropItems[i].theButton.onClick.RemoveAllListeners();
                         DropItems[i].theButton.onClick.AddListener(() =>IncreaseTeamDamage(DropItems[i].theButton,DropItems[i].parent,index));
-                        DropItems[i].theButton.GetComponentInChildren<Text>().color = IncreaseDamageTemenColor;
+                        DropItems[i].theButton.GetComponentInChildren<Text>(true).color = IncreaseDamageTemenColor;
                         DropItems[i].icon.sprite = BuffIncreaseDamageImage;
 
                     }
@@ -306,7 +308,7 @@ namespace Quanenex
                     {
                         DropItems[i].theButton.onClick.RemoveAllListeners();
                         DropItems[i].theButton.onClick.AddListener(() =>StunEnemy(DropItems[i].theButton,DropItems[i].parent,index));
-                        DropItems[i].theButton.GetComponentInChildren<Text>().color = StunMusuhColor;
+                        DropItems[i].theButton.GetComponentInChildren<Text>(true).color = StunMusuhColor;
                         DropItems[i].icon.sprite = BuffStunEnemiesImage;
 
 
@@ -315,7 +317,7 @@ namespace Quanenex
                     {
                         DropItems[i].theButton.onClick.RemoveAllListeners();
                         DropItems[i].theButton.onClick.AddListener(() =>DecreaseEnemyDamage(DropItems[i].theButton,DropItems[i].parent,index));
-                        DropItems[i].theButton.GetComponentInChildren<Text>().color = DecreaseDamageMusuhColor;
+                        DropItems[i].theButton.GetComponentInChildren<Text>(true).color = DecreaseDamageMusuhColor;
                         DropItems[i].icon.sprite = BuffReduceDamageEnemiesImage;
 
                     }
@@ -323,7 +325,7 @@ namespace Quanenex
                     {
                         DropItems[i].theButton.onClick.RemoveAllListeners();
                         DropItems[i].theButton.onClick.AddListener(() =>SlowDownenemy(DropItems[i].theButton,DropItems[i].parent,index));
-                        DropItems[i].theButton.GetComponentInChildren<Text>().color = SlowDownMusuhColor;
+                        DropItems[i].theButton.GetComponentInChildren<Text>(true).color = SlowDownMusuhColor;
                         DropItems[i].icon.sprite = BuffSlowDownEnemiesImage;
 
 

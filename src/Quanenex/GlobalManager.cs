@@ -112,6 +112,10 @@ namespace Quanenex
             {
                 m_LanguageManager.DoStart();
             }
+            if(m_starterPack != null)
+            {
+                m_starterPack.DoStart();
+            }
         }
 
         public void DestroyGameobject()

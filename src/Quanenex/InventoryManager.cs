@@ -37,6 +37,7 @@ namespace Quanenex
         {
             Data.SaveData.Coins.IncreaseBy(_value);
             Data.SaveData.CoinsHstory.IncreaseBy(_value);
+            RefreshTopBar();
 
             if (_save)
             {
@@ -52,17 +53,19 @@ namespace Quanenex
         public void ReduceCoins(int _value)
         {
             Data.SaveData.Coins.DecreaseBy(_value);
+            RefreshTopBar();
         }
         #endregion
 
         #region Gems
         /// <summary>
-        /// Same as AddCoins. Gems bought through InApp are added to the VIP history there, not here.
+        /// Same as AddCoins. The VIP history (GemsVIPHistory) is not counted here.
         /// </summary>
         public void AddGems(int _value, bool _save = false)
         {
             Data.SaveData.Gems.IncreaseBy(_value);
             Data.SaveData.GemsHistory.IncreaseBy(_value);
+            RefreshTopBar();
 
             if (_save)
             {
@@ -78,6 +81,7 @@ namespace Quanenex
         public void ReduceGems(int _value)
         {
             Data.SaveData.Gems.DecreaseBy(_value);
+            RefreshTopBar();
         }
 
         /// <summary>
@@ -87,6 +91,17 @@ namespace Quanenex
         public void ResetVIPGems(long _value)
         {
             Data.SaveData.GemsVIPHistory.DecreaseBy(_value);
+        }
+
+        /// <summary>
+        /// The top bar shows coins and gems as they change; outside the UI scene there is none.
+        /// </summary>
+        void RefreshTopBar()
+        {
+            if (UI != null)
+            {
+                UI.RefreshResourceText();
+            }
         }
         #endregion
 

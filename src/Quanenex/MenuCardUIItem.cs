@@ -148,11 +148,12 @@ namespace Quanenex
                 return;
             }
             // The drop was not taken by a slot or the receiver, so the card goes back into the
-            // slot it came from.
+            // slot it came from, and the drag carries it no more.
             if (!UI.InventoryUI.CardDrag.DroppedAtReceiver)
             {
                 Sound.PlayClickSound();
                 UI.InventoryUI.CurrentMenuCardItem.Initialize(UI.InventoryUI.CardDrag.CardData);
+                UI.InventoryUI.CardDrag.CardData = null;
                 UI.InventoryUI.CardDrag.gameObject.SetActive(false);
             }
             UI.InventoryUI.DropReceiver.gameObject.SetActive(false);

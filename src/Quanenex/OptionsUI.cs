@@ -40,7 +40,7 @@ namespace Quanenex
         /// </summary>
         public void OpenPanel()
         {
-            if (State.UIWindowPosition == UIWindowPosition.Setting)
+            if (State.UIWindowPosition == UIWindowPosition.Setting && Background.gameObject.activeInHierarchy)
             {
                 return;
             }

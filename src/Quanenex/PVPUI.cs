@@ -474,6 +474,7 @@ namespace Quanenex
             if (Inventory.HaveEnoughGems(hargaGemSkipCoin))
             {
                 FreePVPChestCoinRemainingCooldown = 0;
+                Data.SaveData.pvpChestCoinLastActive = DateTime.Now.AddSeconds(-FreePVPCoinChestTimer);
                 Inventory.ReduceGems(hargaGemSkipCoin);
                 Data.SaveGameData();
             }
@@ -484,6 +485,7 @@ namespace Quanenex
             if (Inventory.HaveEnoughGems(hargaGemSkipGem))
             {
                 FreePVPChestGemRemainingCooldown = 0;
+                Data.SaveData.pvpChestGemsLastActive = DateTime.Now.AddSeconds(-FreePVPGemChestTimer);
                 Inventory.ReduceGems(hargaGemSkipGem);
                 Data.SaveGameData();
             }
@@ -494,6 +496,7 @@ namespace Quanenex
             if (Inventory.HaveEnoughGems(hargaGemSkipCard))
             {
                 FreePVPChestCardRemainingCooldown = 0;
+                Data.SaveData.pvpChestCardLastActive = DateTime.Now.AddSeconds(-FreePVPCardChestTimer);
                 Inventory.ReduceGems(hargaGemSkipCard);
                 Data.SaveGameData();
             }

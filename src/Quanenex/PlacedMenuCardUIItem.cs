@@ -246,10 +246,12 @@ namespace Quanenex
             if (CardData == null)
                 return;
 
-            // The drop missed the receiver, so the source tile is redrawn and the proxy is hidden.
+            // The drop missed the receiver, so the source tile is redrawn and the proxy is hidden
+            // and emptied.
             if (UI.InventoryUI.CardDrag.DroppedAtReceiver == false)
             {
                 UI.InventoryUI.CurrentPlacedMenuCardItem.Initialize();
+                UI.InventoryUI.CardDrag.CardData = null;
                 UI.InventoryUI.CardDrag.gameObject.SetActive(false);
             }
             UI.InventoryUI.DropReceiver.gameObject.SetActive(false);

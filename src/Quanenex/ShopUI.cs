@@ -33,11 +33,8 @@ namespace Quanenex
         public ChestPopup ChestPopup;
 
         [Header("VIP Chest Popup")]
+        // One content child per VIP chest, each with its own buy button: 0 is the VIP 2 chest.
         public GameObject PanelPopUpChest;
-        // One content per VIP chest: 0 is the VIP 2 chest, 3 the VIP 5 chest.
-        public GameObject[] VIPChestContent;
-        public Button VIPChestBuyButton;
-        public Button VIPChestCloseButton;
 
         private IEnumerator FreeChestCooldownFunction;
         #endregion
@@ -45,7 +42,6 @@ namespace Quanenex
         void Start()
         {
             ChestPopup.CloseButton.onClick.AddListener(CloseChestPopup);
-            VIPChestCloseButton.onClick.AddListener(() => { PanelPopUpChest.SetActive(false); });
         }
 
         #region Panel
@@ -81,20 +77,6 @@ namespace Quanenex
         {
             Container.alpha = 0f;
             Background.gameObject.SetActive(false);
-        }
-
-        public void OpenGemShopPanel()
-        {
-            UI.OpenPanel(GemShopBackground, GemShopContainer, 0.8f).OnStart(() =>
-            {
-                Sound.PlayClickSound();
-            }).OnMiddle(() =>
-            {
-
-            }).OnComplete(() =>
-            {
-
-            }).Start();
         }
 
         public void CloseGemShopPanel()
@@ -241,32 +223,14 @@ namespace Quanenex
 
         #region VIP
         /// <summary>
-        /// Shows the content of one VIP chest (0 to 3 for VIP 2 to 5) and points the buy button at
-        /// its ChestRewardUI action, which hides PanelPopUpChest once the gems are paid.
+        /// Shows the content of one VIP chest (0 to 3 for VIP 2 to 5); its buy button calls the
+        /// ChestRewardUI action, which hides PanelPopUpChest once the gems are paid.
         /// </summary>
         public void OpenVIPChest(int _index)
         {
-            for (int i = 0; i < VIPChestContent.Length; i++)
+            for (int i = 0; i < PanelPopUpChest.transform.childCount; i++)
             {
-                VIPChestContent[i].SetActive(i == _index);
-            }
-
-            VIPChestBuyButton.onClick.RemoveAllListeners();
-            if (_index == 0)
-            {
-                VIPChestBuyButton.onClick.AddListener(UI.ChestReward.GetVIP2ChestAction);
-            }
-            else if (_index == 1)
-            {
-                VIPChestBuyButton.onClick.AddListener(UI.ChestReward.GetVIP3ChestAction);
-            }
-            else if (_index == 2)
-            {
-                VIPChestBuyButton.onClick.AddListener(UI.ChestReward.GetVIP4ChestAction);
-            }
-            else if (_index == 3)
-            {
-                VIPChestBuyButton.onClick.AddListener(UI.ChestReward.GetVIP5ChestAction);
+                PanelPopUpChest.transform.GetChild(i).gameObject.SetActive(i == _index);
             }
 
             Sound.PlayClickSound();

@@ -119,9 +119,8 @@ namespace Quanenex
         }
       
         /// <summary>
-        /// This toggle writes the "sfxvolume" mixer parameter while flipping the BGM icons;
-        /// ToggleSFX writes "bgmvolume". Swapping the names would change which audio each button
-        /// controls.
+        /// This toggle writes the "bgmvolume" mixer parameter and flips the BGM icons; ToggleSFX
+        /// writes "sfxvolume".
         /// </summary>
         public void ToggleBGM()
         {
@@ -129,11 +128,11 @@ namespace Quanenex
             {
                 // -80 dB is the mixer floor and acts as mute; unmuting restores 1 dB here and 4 dB
                 // in ToggleSFX.
-                m_Mixer.SetFloat("sfxvolume", -80f);
+                m_Mixer.SetFloat("bgmvolume", -80f);
             }
             else
             {
-                m_Mixer.SetFloat("sfxvolume", 1f);
+                m_Mixer.SetFloat("bgmvolume", 1f);
             }
             BGMMuted = !BGMMuted;
 
@@ -187,11 +186,11 @@ namespace Quanenex
         {
             if (!SFXMuted)
             {
-                m_Mixer.SetFloat("bgmvolume", -80f);
+                m_Mixer.SetFloat("sfxvolume", -80f);
             }
             else
             {
-                m_Mixer.SetFloat("bgmvolume", 4f);
+                m_Mixer.SetFloat("sfxvolume", 4f);
             }
             SFXMuted = !SFXMuted;
 

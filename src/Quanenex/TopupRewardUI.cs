@@ -46,7 +46,7 @@ namespace Quanenex
 
         void Start()
         {
-
+            NextButton.onClick.AddListener(Next);
         }
 
         /// <summary>

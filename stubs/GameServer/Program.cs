@@ -243,7 +243,7 @@ namespace GameServer
 
         #region PVP
 
-        // Registers or updates the player by user_id (the console id; by name when it is empty).
+        // Registers or updates the player by user_id (the console id; by name when it is empty or new).
         // The game keeps "status" as its referal_id for every later call.
         static string UpdateUserData(Dictionary<string, string> f)
         {
@@ -253,11 +253,16 @@ namespace GameServer
             {
                 return "0";
             }
-            Player p = consoleId != "" ? players.Find(x => x.ConsoleId == consoleId) : players.Find(x => x.ConsoleId == "" && x.Name == name);
+            // A player who signs in after playing by name keeps the record made by name.
+            Player p = (consoleId != "" ? players.Find(x => x.ConsoleId == consoleId) : null) ?? players.Find(x => x.ConsoleId == "" && x.Name == name);
             if (p == null)
             {
                 p = new Player { Id = (players.Count + 1).ToString(), ConsoleId = consoleId };
                 players.Add(p);
+            }
+            if (consoleId != "")
+            {
+                p.ConsoleId = consoleId;
             }
             p.Name = name;
             p.Level = IntField(f, "level", p.Level);

@@ -21,6 +21,7 @@ namespace UnityEngine
         {
             internal Animator m_Animator;
             internal string m_Function;
+            internal object m_Argument;
             internal float m_Remaining;
             internal int m_Frame;
         }
@@ -28,17 +29,18 @@ namespace UnityEngine
         static readonly List<Pending> s_Pending = new List<Pending>();
 
         readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
-        readonly List<(string parameter, float time, string function)> m_Events = new List<(string, float, string)>();
+        readonly List<(string parameter, float time, string function, object argument)> m_Events = new List<(string, float, string, object)>();
 
         string m_State;
 
         public float speed { get; set; } = 1f;
 
         // Stand-in: when `parameter` is triggered (or set to true / non-zero), or a state of that name is played,
-        // `function` is sent to this object `time` seconds later, as a clip's animation event would.
-        public void AddEvent(string parameter, float time, string function)
+        // `function` is sent to this object `time` seconds later (with the event's argument), as a clip's animation event would.
+        // A parameter written "!name" fires when that parameter is set to false / zero (the transition out).
+        public void AddEvent(string parameter, float time, string function, object argument = null)
         {
-            m_Events.Add((parameter, time, function));
+            m_Events.Add((parameter, time, function, argument));
         }
 
         void Fire(string name)
@@ -47,7 +49,7 @@ namespace UnityEngine
             {
                 if (e.parameter == name)
                 {
-                    s_Pending.Add(new Pending { m_Animator = this, m_Function = e.function, m_Remaining = e.time, m_Frame = Time.frameCount });
+                    s_Pending.Add(new Pending { m_Animator = this, m_Function = e.function, m_Argument = e.argument, m_Remaining = e.time, m_Frame = Time.frameCount });
                 }
             }
         }
@@ -59,6 +61,10 @@ namespace UnityEngine
             if (on && !value.Equals(old))
             {
                 Fire(name);
+            }
+            else if (!on && (old == null || !value.Equals(old)))
+            {
+                Fire("!" + name);
             }
         }
 
@@ -111,7 +117,7 @@ namespace UnityEngine
                 if (p.m_Remaining <= 1e-5f)
                 {
                     s_Pending.Remove(p);
-                    a.gameObject.SendMessage(p.m_Function, null, SendMessageOptions.DontRequireReceiver);
+                    a.gameObject.SendMessage(p.m_Function, p.m_Argument, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }

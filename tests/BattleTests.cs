@@ -1,0 +1,188 @@
+using System.Linq;
+using Quanenex;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The core loop: chapter map and fight screen (J5), battle (J6, with its helpers J25) and the
+    /// result screens (J7), played with the start program's commands.
+    /// </summary>
+    public class BattleTests
+    {
+        private static SaveData Save
+        {
+            get { return GlobalManager.Instance.m_Data.SaveData; }
+        }
+
+        /// <summary>The menu, then stage 1's fight screen, then Fight and a tap once the battle has loaded.</summary>
+        private static void StartStageOne(Game game)
+        {
+            SceneManager.LoadScene("UI");
+            Engine.Step();
+            game.Do("wait 2", "click Stage1", "wait 2", "click FightButton", "wait 4", "tap 0 0", "wait 1");
+        }
+
+        /// <summary>Spawns the whole party over and over until the battle is over.</summary>
+        private static void SpawnUntilTheEnd(Game game)
+        {
+            for (int round = 0; round < 40 && BattleManager.Instance.BattleOn; round++)
+            {
+                game.Do("click Character1", "click Character2", "click Character3");
+            }
+        }
+
+        [Fact]
+        public void AStageOpensTheFightScreenAndChangingTheOpponentCostsGems()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                // Stage 2 is locked until stage 1 is won.
+                game.Do("wait 2", "click Stage2", "wait 2");
+                Assert.False(UserInterface.Instance.FightUI.Background.gameObject.activeSelf);
+                game.Do("click Stage1", "wait 2", "show");
+                Assert.Contains("PlayerPowerText: Power : 180", game.Screen.ToString());
+                Assert.Contains("EnemyPowerText: Power : 120", game.Screen.ToString());
+                Assert.Equal(2, Save.GetStageEnemiesData("Chapter 1 - 1").Count);
+
+                // From chapter 4 the enemy team is rolled to the party's size; changing it takes 10 gems.
+                Save.CurrentChapter = "Chapter 4";
+                Save.CompleteStage("Chapter 1 - 3");
+                Save.Gems = new Currency(5);
+                game.Do("click FightUI/Background/Container/CancelButton", "click Stage1", "wait 2");
+                Assert.Equal(3, Save.GetStageEnemiesData("Chapter 4 - 1").Count);
+                string before = string.Join(",", Save.GetStageEnemiesData("Chapter 4 - 1").Select(c => c.CardID + c.CardLevel.Display));
+                game.Do("click ChangeOpponentWithGemsButton", "wait 1");
+                Assert.Equal(5, Save.Gems.DisplayLong);
+                Assert.Equal(before, string.Join(",", Save.GetStageEnemiesData("Chapter 4 - 1").Select(c => c.CardID + c.CardLevel.Display)));
+
+                // Fight hands the stage to the loading screen, which loads the battle.
+                game.Do("click FightButton", "wait 4");
+                Assert.Equal("Battle", game.Scene);
+                Assert.Equal("Chapter 4 - 1", LoadingManager.Instance.BattleBridgeData.BattleStageData.ID);
+            }
+        }
+
+        [Fact]
+        public void ABattleSpendsManaPutsUnitsOnTheLaneAndEndsWhenAnAvatarFalls()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                Save.Party[3] = "Fire Bolt";
+                game.Do("wait 2", "click Stage1", "wait 2", "click FightButton", "wait 4", "tap 0 0", "wait 1");
+                BattleManager battle = BattleManager.Instance;
+                Assert.True(battle.BattleOn);
+                Assert.True(GameObject.Find("BG1") != null && GameObject.Find("BG2") == null);
+
+                // A spawn costs its mana (3, while mana refills 2 a second).
+                game.Do("click Character1");
+                Assert.InRange(battle.PlayerSpawner.Mana, 8.9f, 9.1f);
+                Assert.Single(battle.InstantiatedPlayerCharacter);
+                game.Do("wait 3");
+                Assert.NotEmpty(battle.InstantiatedEnemyCharacter);
+
+                // The spell is readied by its button and cast by a tap on the field: 4 mana.
+                Assert.Equal(10f, battle.PlayerSpawner.Mana, 1);
+                game.Do("click Spell1", "tap 0 -2");
+                Assert.InRange(battle.PlayerSpawner.Mana, 7.8f, 8.1f);
+
+                // Units meet, hit (numbers and health bars follow) and the battle ends.
+                game.Do("wait 4");
+                Assert.NotEmpty(battle.BattleUI.DamageHitHUD.HitTexts);
+                Assert.Contains(Object.FindObjectsOfType<CharacterUI>(), c => c.HealthBar.fillAmount < 1f);
+                SpawnUntilTheEnd(game);
+                Assert.False(battle.BattleOn);
+                Assert.Equal(battle.PlayerWin, battle.EnemySpawner.Health <= 0);
+                Assert.All(battle.BattleUI.HitSpark.HitSpark, s => Assert.False(s.gameObject.activeSelf));
+                game.Do("wait 6");
+                Assert.Equal("UI", game.Scene);
+            }
+        }
+
+        [Fact]
+        public void HealLeavesTheHealedUnitsInTheBattle()
+        {
+            using (Game game = new Game())
+            {
+                StartStageOne(game);
+                game.Do("click Character1", "click Character2", "click Character3");
+                BattleManager battle = BattleManager.Instance;
+                int units = battle.InstantiatedPlayerCharacter.Count;
+                Assert.True(units >= 2);
+                CharacterSkillResource heal = GlobalManager.Instance.m_Resource.GetSkill("Heal");
+                for (int i = 0; i < 30; i++)
+                {
+                    heal.OnAttack(battle.InstantiatedPlayerCharacter[0]);
+                }
+                Assert.Equal(units, battle.InstantiatedPlayerCharacter.Count);
+            }
+        }
+
+        [Fact]
+        public void AWinPaysCoinsAndExperienceAndMarksTheStage()
+        {
+            using (Game game = new Game())
+            {
+                StartStageOne(game);
+                SpawnUntilTheEnd(game);
+                game.Do("wait 6", "tap 0 0", "wait 8", "show");
+                string screen = game.Screen.ToString();
+                Assert.Contains("CoinsReward: 100", screen);
+                Assert.Contains("ExperienceReward: 200", screen);
+                Assert.Contains("LevelText: Level 2", screen);
+                Assert.Contains("xpIncreaseLabel: EXP :+200", screen);
+                // 100 for the stage, 1000 for reaching level 2; 200 XP spent on the level.
+                Assert.Equal(9100, Save.Coins.DisplayLong);
+                Assert.Equal(2, Save.PlayerLevel.DisplayLong);
+                Assert.Equal(0, Save.Experience.DisplayLong);
+                Assert.True(Save.HasStage("Chapter 1 - 1"));
+                Assert.Equal(3, Save.GetCard("Orange Magma").CardStock.DisplayLong);
+                Assert.Equal(3, Save.GetCard("Red Bucket").CardLevel.DisplayLong);
+            }
+        }
+
+        [Fact]
+        public void ALossOffersARematch()
+        {
+            using (Game game = new Game())
+            {
+                StartStageOne(game);
+                game.Do("wait 60");
+                Assert.False(BattleManager.Instance.PlayerWin);
+                game.Do("wait 6", "tap 0 0", "wait 2", "show");
+                Assert.Contains("RematchButton", game.Screen.ToString());
+                Assert.Equal(8000, Save.Coins.DisplayLong);
+                Assert.False(Save.HasStage("Chapter 1 - 1"));
+                game.Do("click RematchButton", "wait 1");
+                Assert.True(UserInterface.Instance.FightUI.Background.gameObject.activeSelf);
+                Assert.Equal("Chapter 1 - 1", UserInterface.Instance.FightUI.CurrentStageData.ID);
+            }
+        }
+
+        [Fact]
+        public void TheChaptersLastStagePaysTheChapterRewardAndOpensTheNextChapter()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                Save.CompleteStage("Chapter 1 - 1");
+                Save.CompleteStage("Chapter 1 - 2");
+                UserInterface.Instance.Chapter.InitializeStages();
+                game.Do("click Stage3", "wait 8");
+                Assert.Equal(8500, Save.Coins.DisplayLong);
+                Assert.Equal(60, Save.Gems.DisplayLong);
+                Assert.Equal(5, Save.GetCard("Si Pitung").CardStock.DisplayLong);
+                Assert.Equal("Chapter 4", Save.CurrentChapter);
+                game.Do("click ChapterReward/Background/Container/NextButton", "show");
+                Assert.Contains("ChapterName: Chapter 4", game.Screen.ToString());
+            }
+        }
+    }
+}

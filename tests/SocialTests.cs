@@ -1,0 +1,130 @@
+using System.IO;
+using Facebook.Unity;
+using GooglePlayGames;
+using Quanenex;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class SocialTests
+    {
+        private static void LoadMenu()
+        {
+            SceneManager.LoadScene("UI");
+            Engine.Step();
+        }
+
+        private static SaveData Save
+        {
+            get { return GlobalManager.Instance.m_Data.SaveData; }
+        }
+
+        [Fact]
+        public void FacebookLoginStoresTheIdSendsItToTheServerAndShowsThePicture()
+        {
+            using (GameServer server = new GameServer())
+            using (Game game = new Game())
+            {
+                FB.Sent.Clear();
+                typeof(AccessToken).GetProperty("CurrentAccessToken").SetValue(null, null);
+                LoadMenu();
+                game.Do("type NameInput Wayang", "click NameOKButton", "click OptionsTab", "click FacebookButton", "show", "wait 1");
+                Assert.Contains("NoticeText: Logged in to Facebook", game.Screen.ToString());
+                Assert.Equal(FB.LocalUserId, Save.FacebookID);
+                Assert.True(Save.LoggedInToFacebook);
+                Assert.Equal(FB.LocalUserId, server.Post("robotevolvetab/FBPhoto.php", "command", "getFB", "username", "Wayang"));
+                // The server's picture (1x1) on the menu's photo.
+                Assert.Equal(1, GameObject.Find("PlayerPhoto").GetComponent<Image>().sprite.texture.width);
+
+                game.Do("click InviteButton", "click ShareButton", "show");
+                Assert.Contains("NoticeText: Thanks for sharing!", game.Screen.ToString());
+                Assert.Contains("login", FB.Sent);
+                Assert.Contains(FB.Sent, s => s.StartsWith("feedshare "));
+                Assert.Contains(FB.Sent, s => s.StartsWith("appinvite "));
+            }
+        }
+
+        [Fact]
+        public void TheCloudSaveComesBackIntoAFreshInstall()
+        {
+            using (Game game = new Game())
+            {
+                PlayGamesPlatform.Reported.Clear();
+                PlayGamesPlatform.Instance.SignOut();
+                LoadMenu();
+                game.Do("type NameInput Wayang", "click NameOKButton", "click OptionsTab", "click GameServiceButton", "wait 1",
+                    "click AchievmentButton", "click LeaderboardButton", "click SaveGameButton", "wait 1");
+                Assert.Equal(new[] { "show achievements", "show leaderboards" }, PlayGamesPlatform.Reported);
+                Assert.True(File.Exists(Path.Combine(PlayGamesPlatform.CloudFolder, "undefined")));
+
+                // The same account on a fresh install: the load-at-start popup reads the cloud save.
+                Engine.Reset();
+                File.Delete(Path.Combine(game.Folder, "SaveData.dat"));
+                PlayGamesPlatform.Instance.SignOut();
+                Host.Scenes.Register();
+                LoadMenu();
+                Assert.Equal(string.Empty, Save.PVPData.UserName);
+                game.Do("click OptionsTab", "click GameServiceButton", "wait 1", "click LoadStartLoadButton", "wait 2", "show");
+                Assert.Equal("Wayang", Save.PVPData.UserName);
+                Assert.Contains("QuitRestartButton", game.Screen.ToString());
+                Assert.False(game.Player.Do("click QuitRestartButton"));
+
+                // The restart signs in at start and autosaves to the cloud.
+                Engine.Reset();
+                Host.Scenes.Register();
+                LoadMenu();
+                game.Do("wait 1");
+                Assert.True(File.Exists(Path.Combine(PlayGamesPlatform.CloudFolder, "autosave_1")));
+            }
+        }
+
+        [Fact]
+        public void ARewardedAdPaysTheFreeChestAndANativeAdIconLoads()
+        {
+            using (GameServer server = new GameServer())
+            using (Game game = new Game())
+            {
+                LoadMenu();
+                int shown = VMAXPlugin.AdsShown;
+                game.Do("click ShopTab", "click FreeChestButton", "wait 1", "click ChestBuyButton", "wait 5");
+                Assert.Equal(shown + 1, VMAXPlugin.AdsShown);
+                Assert.Equal(8000 + 5000, Save.Coins.DisplayLong);
+
+                // The plugin hands over the native ad's icon url; VMaxNativeUtil loads it into the icon.
+                VMaxNativeAdComponent native = GameObject.Find("NativeAd").GetComponent<VMaxNativeAdComponent>();
+                new VmaxNativeAd(native).iconImage.url = "http://ads.example/native/icon/picture";
+                game.Do("wait 1");
+                Assert.True(native.IconLoaded);
+                Assert.Equal(1, native.iconImageSprite.sprite.texture.width);
+            }
+        }
+
+        [Fact]
+        public void PushIsSetUpAndTagsAndEventsReachTheStandIns()
+        {
+            using (Game game = new Game())
+            {
+                Analytics.Events.Clear();
+                OneSignal.Tags.Clear();
+                LoadMenu();
+                Assert.Equal("YOUR_ONESIGNAL_APP_ID", OneSignal.AppId);
+                game.Do("click InventoryTab", "click CostumeButton", "click Blangkon", "click buyButton", "click CostumeCloseButton");
+                Assert.Contains(Analytics.Events, e => e.Key == "customDalang" && (string)e.Value["Kepala"] == "Blangkon");
+
+                // A first win of stage 1 tags the player's chapter and logs it.
+                game.Do("click ChapterTab", "click Stage1", "wait 2", "click FightButton", "wait 4", "tap 0 0", "wait 1");
+                for (int round = 0; round < 40 && BattleManager.Instance.BattleOn; round++)
+                {
+                    game.Do("click Character1", "click Character2", "click Character3");
+                }
+                game.Do("wait 6", "tap 0 0", "wait 8");
+                Assert.Equal("Chapter 1", OneSignal.Tags["Chapter"]);
+                Assert.Contains(Analytics.Events, e => e.Key == "completeChapter" && e.Value.ContainsKey("Chapter 1"));
+            }
+        }
+    }
+}
