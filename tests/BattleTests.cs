@@ -51,7 +51,7 @@ namespace Tests
 
                 // From chapter 4 the enemy team is rolled to the party's size; changing it takes 10 gems.
                 Save.CurrentChapter = "Chapter 4";
-                Save.CompleteStage("Chapter 1 - 3");
+                Save.CompleteStage("Chapter 1 - 5");
                 Save.Gems = new Currency(5);
                 game.Do("click FightUI/Background/Container/CancelButton", "click Stage1", "wait 2");
                 Assert.Equal(3, Save.GetStageEnemiesData("Chapter 4 - 1").Count);
@@ -174,8 +174,10 @@ namespace Tests
                 Engine.Step();
                 Save.CompleteStage("Chapter 1 - 1");
                 Save.CompleteStage("Chapter 1 - 2");
+                Save.CompleteStage("Chapter 1 - 3");
+                Save.CompleteStage("Chapter 1 - 4");
                 UserInterface.Instance.Chapter.InitializeStages();
-                game.Do("click Stage3", "wait 8");
+                game.Do("click Stage5", "wait 8");
                 Assert.Equal(8500, Save.Coins.DisplayLong);
                 Assert.Equal(60, Save.Gems.DisplayLong);
                 Assert.Equal(5, Save.GetCard("Si Pitung").CardStock.DisplayLong);

@@ -17,7 +17,7 @@ namespace Tests
             Engine.Step();
             game.Do("type NameInput Hero", "click NameOKButton");
             SaveData save = GlobalManager.Instance.m_Data.SaveData;
-            save.CompleteStage("Chapter 1-5");
+            save.CompleteStage("Chapter 1 - 5");
             return save;
         }
 
@@ -59,6 +59,32 @@ namespace Tests
                 Assert.Equal(1, save.chestOpen);
                 Assert.True(save.Coins.DisplayLong > 8000);
                 Assert.Equal(5, save.GetCard("Si Pitung").CardStock.DisplayLong);
+            }
+        }
+
+        [Fact]
+        public void PvpOpensOnceChapterOnesLastStageIsDone()
+        {
+            using (GameServer server = new GameServer())
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                game.Do("type NameInput Hero", "click NameOKButton");
+                SaveData save = GlobalManager.Instance.m_Data.SaveData;
+                for (int i = 1; i <= 4; i++)
+                {
+                    save.CompleteStage("Chapter 1 - " + i);
+                }
+                UserInterface.Instance.Chapter.InitializeStages();
+                game.Do("wait 2", "click PVPTab", "show");
+                Assert.Contains("NoticeText: Complete stage 5 of chapter 1 first", game.Screen.ToString());
+                Assert.False(UserInterface.Instance.PVPUI.Background.gameObject.activeSelf);
+
+                // The chapter's last stage marks "Chapter 1 - 5", the stage PVP waits for.
+                game.Do("click Stage5", "wait 8", "click ChapterReward/Background/Container/NextButton", "click PVPTab", "wait 2");
+                Assert.True(save.HasStage("Chapter 1 - 5"));
+                Assert.True(UserInterface.Instance.PVPUI.Background.gameObject.activeSelf);
             }
         }
 

@@ -7,12 +7,13 @@ namespace Host
 {
     public static partial class Scenes
     {
-        private const int ChapterStageSlots = 4;
+        private const int ChapterStageSlots = 6;
         private const int PartySlots = 6;
 
         /// <summary>
-        /// The chapter map's stage slots (Stage1..Stage4: two fights, the chapter's reward stage, the
-        /// unlimited stage), the fight screen's card slots and the result screens' reward slots.
+        /// The chapter map's stage slots (Stage1..Stage6: four fights, the chapter's reward stage, then
+        /// the unlimited stage; the flags are per slot, so every chapter lays its stages out the same
+        /// way), the fight screen's card slots and the result screens' reward slots.
         /// </summary>
         static partial void Chapter(UserInterface ui)
         {
@@ -21,8 +22,8 @@ namespace Host
             {
                 StageUIItem stage = Build.Add<StageUIItem>(ui.Chapter.transform, "Stage" + (i + 1));
                 stage.StageButton = stage.gameObject.AddComponent<Button>();
-                stage.FinishingChapter = i == 2;
-                stage.UnlimitedStage = i == 3;
+                stage.FinishingChapter = i == 4;
+                stage.UnlimitedStage = i == 5;
                 Engine.FillPlaceholders(stage);
                 ui.Chapter.Stages.Add(stage);
             }

@@ -125,7 +125,7 @@ namespace Quanenex
 
         public void OpenHomePanel()
         {
-            if (!Data.SaveData.HasStage("Chapter 1-5"))
+            if (!Data.SaveData.HasStage("Chapter 1 - 5"))
             {
                 Notif.ShowNotification(Language.GetLocalizedText("completes5c1"), 1.0f);
                 return;
@@ -158,7 +158,7 @@ namespace Quanenex
 
         public void OpenPanel()
         {
-            if (!Data.SaveData.HasStage("Chapter 1-5"))
+            if (!Data.SaveData.HasStage("Chapter 1 - 5"))
             {
                 Notif.ShowNotification(Language.GetLocalizedText("completes5c1"), 1.0f);
                 return;
