@@ -24,6 +24,7 @@ namespace Tests
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", Folder);
             Engine.Reset();
+            UnityEngine.Random.InitState(1);
             Scenes.Register();
             Player = new Player(Screen);
         }
