@@ -8,15 +8,15 @@ namespace Host
 {
     public static partial class Scenes
     {
-        // The new save's cards, each shown in a slot of the tutorial's win screen.
-        private const int TutorialRewards = 4;
+        // The win screen's one reward slot (ChallangeBattleWinUI.PlayerWin gives one card).
+        private const int TutorialRewards = 1;
 
         /// <summary>
         /// The first-run Tutorial scene: the battle (BattleScene.cs) with the tutorial's manager
         /// (data/TutorialBattleManager.json), UI and enemy; a GlobalManager of its own holding the
         /// save, the cards and the sound; TutorialBattle, whose steps (data/TutorialBattle.json) call
         /// "@TutorialBattle" and the spawn buttons "@Character1".."@Character6"; and the win screen
-        /// TutorialBattleWinUI (WinUI) with a slot for each card of the new save.
+        /// TutorialBattleWinUI (WinUI) with its reward slot.
         /// </summary>
         private static void Tutorial()
         {
