@@ -52,23 +52,23 @@ namespace UnityEngine.EventSystems
             Button button = target.GetComponent<Button>();
             if (button != null && button.isActiveAndEnabled && button.interactable)
             {
-                button.onClick.Invoke();
+                Execute(() => button.onClick.Invoke());
                 handled = true;
             }
             PointerEventData data = new PointerEventData();
             foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target))
             {
-                h.OnPointerDown(data);
+                Execute(() => h.OnPointerDown(data));
                 handled = true;
             }
             foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(target))
             {
-                h.OnPointerUp(data);
+                Execute(() => h.OnPointerUp(data));
                 handled = true;
             }
             foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(target))
             {
-                h.OnPointerClick(data);
+                Execute(() => h.OnPointerClick(data));
                 handled = true;
             }
             return handled;
@@ -82,7 +82,7 @@ namespace UnityEngine.EventSystems
             PointerEventData data = new PointerEventData();
             foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target))
             {
-                h.OnPointerDown(data);
+                Execute(() => h.OnPointerDown(data));
             }
         }
 
@@ -94,7 +94,7 @@ namespace UnityEngine.EventSystems
             PointerEventData data = new PointerEventData();
             foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(target))
             {
-                h.OnPointerUp(data);
+                Execute(() => h.OnPointerUp(data));
             }
         }
 
@@ -108,22 +108,35 @@ namespace UnityEngine.EventSystems
             data.pointerDrag = from;
             foreach (IBeginDragHandler h in Handlers<IBeginDragHandler>(from))
             {
-                h.OnBeginDrag(data);
+                Execute(() => h.OnBeginDrag(data));
             }
             foreach (IDragHandler h in Handlers<IDragHandler>(from))
             {
-                h.OnDrag(data);
+                Execute(() => h.OnDrag(data));
             }
             if (to != null)
             {
                 foreach (IDropHandler h in Handlers<IDropHandler>(to))
                 {
-                    h.OnDrop(data);
+                    Execute(() => h.OnDrop(data));
                 }
             }
             foreach (IEndDragHandler h in Handlers<IEndDragHandler>(from))
             {
-                h.OnEndDrag(data);
+                Execute(() => h.OnEndDrag(data));
+            }
+        }
+
+        // One handler's call: its exception is logged, as Unity's event execution does, and play goes on.
+        private static void Execute(System.Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogException(e);
             }
         }
 
