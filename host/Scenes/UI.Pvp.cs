@@ -10,7 +10,7 @@ namespace Host
         /// <summary>
         /// PVP (its tab is UI.Menu.cs's PVPTab): a league section for each PVPManager.LeagueData
         /// entry, the league row prefab, the home panel's chest track (nine slots, the coin, gem and
-        /// card chests at 3, 6 and 9, with their gem skips), the rival's six cards, the reward card
+        /// card chests at 3, 6 and 9, with their gem skips, hidden until a cooldown shows them), the rival's six cards, the reward card
         /// slot; and the redeem-code panel (RedeemManager), opened from the options.
         /// </summary>
         static partial void Pvp(UserInterface ui)
@@ -51,8 +51,9 @@ namespace Host
             {
                 skips[i].transform.SetParent(home, false);
                 countdowns[i].transform.SetParent(home, false);
-                Build.Add<Text>(skips[i].transform, "Price");
+                skips[i].gameObject.AddComponent<Text>();
                 skips[i].onClick.AddListener(skipped[i]);
+                skips[i].gameObject.SetActive(false);
             }
 
             // Buttons that show with others of the same name get names of their own.

@@ -117,8 +117,14 @@ namespace UnityEngine
             return GetComponentInChildren<T>(false);
         }
 
+        // The object itself is searched even while inactive, as Unity documents; its children only while active.
         public T GetComponentInChildren<T>(bool includeInactive)
         {
+            T own = GetComponent<T>();
+            if (own != null)
+            {
+                return own;
+            }
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
