@@ -33,6 +33,8 @@ namespace Host
             ui.FightUI.EnemyCards = CardSlots(fight, "EnemyCard", false);
             ui.FightUI.ChangeOpponentWithGemsButton.transform.SetParent(ui.FightUI.ChangeOpponentCanvas.transform, false);
             ui.FightUI.ChangeOpponentWithVideoAdsButton.transform.SetParent(ui.FightUI.ChangeOpponentCanvas.transform, false);
+            ui.FightWinUI.DoubleRewardButton.transform.SetParent(ui.FightWinUI.DoubleRewardCanvas.transform, false);
+            ui.UnlimitedFighEndtUI.DoubleRewardButton.transform.SetParent(ui.UnlimitedFighEndtUI.DoubleRewardCanvas.transform, false);
 
             ui.FightWinUI.CardRewardsPosition = new[] { (RectTransform)Build.Object("CardRewardPosition", ui.FightWinUI.Container.transform).transform };
             ui.FightWinUI.CardRewards = new[] { RewardCard(ui.FightWinUI.Container.transform) };
