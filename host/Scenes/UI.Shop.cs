@@ -48,7 +48,9 @@ namespace Host
                 frames[i].FrameType.transform.SetParent(frames[i].Parent.transform, false);
             }
 
-            // One content per VIP chest, each with its buy and close buttons.
+            // One content per VIP chest, each with its buy and close buttons; outside the shop, as
+            // the VIP screen opens it from the top bar too.
+            shop.PanelPopUpChest.transform.SetParent(ui.transform, false);
             shop.PanelPopUpChest.SetActive(false);
             UnityAction[] vipBuys = { chests.GetVIP2ChestAction, chests.GetVIP3ChestAction, chests.GetVIP4ChestAction, chests.GetVIP5ChestAction };
             for (int i = 0; i < vipBuys.Length; i++)
@@ -84,7 +86,7 @@ namespace Host
         }
 
         /// <summary>
-        /// The VIP screen (hidden until the top bar's VIP button opens it and calls setStart): five
+        /// The VIP screen (hidden until the top bar's VIP button opens it): five
         /// pages and their tabs, the VIP 2 to 5 chests on their pages, the progress and the top-up
         /// button that leads to the shop. The VIP label stays on the top bar.
         /// </summary>
@@ -114,10 +116,21 @@ namespace Host
             vip.VIPDone.transform.SetParent(inVip, false);
             vip.GemTopupButton.onClick.AddListener(vip.goToShop);
             Build.Button(inVip, "VIPCloseButton", () => vip.VipPanel.SetActive(false));
+            // setStart adds the tabs' listeners (its doc: call once), so it runs on the first open;
+            // later opens refresh the progress.
+            bool started = false;
             Build.Button(ui.TopPanel.transform, "VIPOpenButton", () =>
             {
                 vip.VipPanel.SetActive(true);
-                vip.setStart();
+                if (started)
+                {
+                    vip.refreshProgress();
+                }
+                else
+                {
+                    vip.setStart();
+                    started = true;
+                }
             });
         }
 
