@@ -50,8 +50,11 @@ namespace Host
             detail.SkillCardUI = detail.SkillsButton.Select(b => b.gameObject.AddComponent<CardSkillUIItem>()).ToArray();
             detail.CharacterBodies = new List<CharacterIdleClass> { new CharacterIdleClass { ID = string.Empty, Object = new[] { Build.Object("CharacterBody", card) } } };
             Build.Field<CanvasGroup>(detail, "SkillDetailPanel").gameObject.SetActive(false);
-            detail.evolveCoin.transform.SetParent(detail.buttonEvolve.transform, false);
-            detail.evolveGem.transform.SetParent(detail.buttonEvolve.transform, false);
+            // The evolve section holds the recipe's buttons, icons and labels: a card with no recipe hides it all.
+            foreach (Component item in new Component[] { detail.evolveCoin, detail.evolveGem, detail.robot1Icon, detail.robot2Icon, detail.robotFinalIcon, detail.robot1id, detail.robot2id, detail.robotFinalid, detail.robot1FrameLabel, detail.robot2FrameLabel, detail.robotFinalFrameLabel })
+            {
+                item.transform.SetParent(detail.buttonEvolve.transform, false);
+            }
             EvolveManager evolve = Build.Data(Build.Add<EvolveManager>(detail.transform));
             evolve.EvolutionFormula = Build.Data(evolve.gameObject.AddComponent<EvolveValue>());
         }
