@@ -94,10 +94,8 @@ namespace Tests
                 Assert.Equal(shown + 1, VMAXPlugin.AdsShown);
                 Assert.Equal(8000 + 5000, Save.Coins.DisplayLong);
 
-                // The plugin hands over the native ad's icon url; VMaxNativeUtil loads it into the icon.
+                // The plugin handed the menu's native ad its icon url; VMaxNativeUtil loaded it into the icon.
                 VMaxNativeAdComponent native = GameObject.Find("NativeAd").GetComponent<VMaxNativeAdComponent>();
-                new VmaxNativeAd(native).iconImage.url = "http://ads.example/native/icon/picture";
-                game.Do("wait 1");
                 Assert.True(native.IconLoaded);
                 Assert.Equal(1, native.iconImageSprite.sprite.texture.width);
             }

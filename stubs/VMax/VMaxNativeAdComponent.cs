@@ -1,5 +1,8 @@
-// Stand-in for the VMax ads plugin's native ad component: holds the icon Image and Button, hands icon
-// downloads to the game's VMaxNativeUtil and hears their end (SDK stand-in; not VMax's code).
+// Stand-in for the VMax ads plugin's native ad component: once up it hands the game a native ad whose
+// icon is a picture on the game server, hands icon downloads to the game's VMaxNativeUtil and hears
+// their end (SDK stand-in; not VMax's code).
+using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +23,18 @@ public class VMaxNativeAdComponent : MonoBehaviour
         {
             originalImageSprite = iconButton.image.sprite;
         }
+    }
+
+    // The ad's icon: a picture path the game server answers (GAME_SERVER sends the host there).
+    private const string IconUrl = "http://ads.example/native/icon/picture";
+
+    // The ad arrives: the plugin makes the game's VmaxNativeAd (outside this assembly, so found by
+    // name) for this component and sets its icon's url, which starts the download.
+    void Start()
+    {
+        Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("VmaxNativeAd")).FirstOrDefault(t => t != null);
+        object icon = type.GetField("iconImage").GetValue(Activator.CreateInstance(type, new object[] { this }));
+        icon.GetType().GetProperty("url").SetValue(icon, IconUrl);
     }
 
     // The download helper (VMaxNativeUtil) is a game script here, outside this assembly, so it is
