@@ -26,6 +26,14 @@ namespace Host
             }
             shop.GemShopBackground.gameObject.SetActive(false);
             shop.GemShopContainer.transform.SetParent(shop.GemShopBackground.transform, false);
+            // The gem shop, opened from the shop: a buy button per pack of data/InAppManager.json.
+            Build.Button(inShop, "GemShopButton", shop.OpenGemShopPanel);
+            Build.Button(shop.GemShopContainer.transform, "GemShopCloseButton", shop.CloseGemShopPanel);
+            for (int i = 0; i < ((InAppManager)s_Made[typeof(InAppManager)]).GemsItems.Count; i++)
+            {
+                int pack = i;
+                Build.Button(shop.GemShopContainer.transform, "BuyGems" + (i + 1), () => GlobalManager.Instance.m_InApp.BuyGems(pack));
+            }
 
             // The chest popup, hidden until a chest is picked.
             ChestPopup popup = shop.ChestPopup;

@@ -1,20 +1,34 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
 namespace Quanenex
 {
     /// <summary>
-    /// Sells the starter pack through the store (UnityEngine.Purchasing) and grants it once the
-    /// store reports the purchase paid.
+    /// One gems pack sold in the gem shop.
+    /// </summary>
+    [Serializable]
+    public class InAppGemsItem
+    {
+        public string ProductID;
+        public int Gems;
+    }
+
+    /// <summary>
+    /// Sells the starter pack and the gems packs through the store (UnityEngine.Purchasing) and
+    /// grants them once the store reports the purchase paid.
     /// </summary>
     public class InAppManager : BaseClass, IStoreListener
     {
         #region Field
         [Header("Product")]
         public string StarterPackID = "starterpack";
+        public List<InAppGemsItem> GemsItems = new List<InAppGemsItem>();
 
         /// <summary>
-        /// The VIP screen's bonus gems for VIP 1 to 5 (index 0 is VIP 1); none until set.
+        /// Extra gems given with every gems pack, for VIP 1 to 5 (index 0 is VIP 1); none until set.
+        /// The VIP screen shows them.
         /// </summary>
         [Header("VIP")]
         public int[] VIPBonusGems = new int[5];
@@ -27,6 +41,10 @@ namespace Quanenex
             ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
 
             builder.AddProduct(StarterPackID, ProductType.NonConsumable);
+            for (int i = 0; i < GemsItems.Count; i++)
+            {
+                builder.AddProduct(GemsItems[i].ProductID, ProductType.Consumable);
+            }
 
             UnityPurchasing.Initialize(this, builder);
         }
@@ -49,6 +67,14 @@ namespace Quanenex
         public void buyStarterPack()
         {
             BuyProduct(StarterPackID);
+        }
+
+        /// <summary>
+        /// For the gem shop's buttons: index into GemsItems.
+        /// </summary>
+        public void BuyGems(int _index)
+        {
+            BuyProduct(GemsItems[_index].ProductID);
         }
 
         public void setGemsRewardByVIPLevel(int _vipLevel)
@@ -88,20 +114,35 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// The starter pack is granted through ChestRewardUI and never offered again.
+        /// The starter pack is granted through ChestRewardUI and never offered again. A gems pack
+        /// adds its gems plus the VIP bonus of the level it was bought at; the pack's own gems count
+        /// toward the VIP level.
         /// </summary>
         public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
         {
+            string _productID = e.purchasedProduct.definition.id;
+
             Data.SaveData.InAppBuyCounter++;
 
-            if (e.purchasedProduct.definition.id == StarterPackID)
+            if (_productID == StarterPackID)
             {
                 Data.SaveData.doneStarterPack = true;
                 UI.StarterpackUI.ClosePanel();
                 UI.ChestReward.GetStarterpackAction();
             }
+            else
+            {
+                InAppGemsItem _item = GemsItems.Find(g => g.ProductID == _productID);
+                int _gems = _item.Gems + VIPBonusGems[VIP.VipLevel - 1];
+
+                Inventory.AddGems(_gems);
+                Data.SaveData.GemsVIPHistory.IncreaseBy(_item.Gems);
+
+                Notif.ShowNotification("+" + _gems + " Gems", 1f);
+            }
 
             Data.SaveGameData();
+            VIP.checkVIPstatus();
 
             return PurchaseProcessingResult.Complete;
         }

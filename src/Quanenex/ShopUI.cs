@@ -79,6 +79,20 @@ namespace Quanenex
             Background.gameObject.SetActive(false);
         }
 
+        public void OpenGemShopPanel()
+        {
+            UI.OpenPanel(GemShopBackground, GemShopContainer, 0.8f).OnStart(() =>
+            {
+                Sound.PlayClickSound();
+            }).OnMiddle(() =>
+            {
+
+            }).OnComplete(() =>
+            {
+
+            }).Start();
+        }
+
         public void CloseGemShopPanel()
         {
             UI.ClosePanel(GemShopBackground, GemShopContainer).OnStart(() =>

@@ -56,6 +56,7 @@ namespace Quanenex
 
 		public void goToShop(){
 			UI.ShopUI.OpenPanel ();
+			UI.ShopUI.OpenGemShopPanel ();
 			VipPanel.SetActive (false);
 		}
 
