@@ -73,7 +73,7 @@ namespace Tests
                 Assert.Equal("Lvl 1", ui.Level.text);
                 Assert.Equal(50f / 200f, ui.levelBar.fillAmount);
 
-                game.Do("click OptionsTab");
+                game.Do("click TopupBonusCloseButton", "click OptionsTab");
                 Assert.True(ui.Options.Background.gameObject.activeSelf);
                 game.Do("click OptionsCloseButton");
                 Assert.False(ui.Options.Background.gameObject.activeSelf);

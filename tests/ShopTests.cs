@@ -94,7 +94,7 @@ namespace Tests
             using (Game game = new Game())
             {
                 StartPlayedMenu(s => { });
-                game.Do("wait 3", "show", "click StarterpackBuyButton", "show");
+                game.Do("click TopupBonusCloseButton", "wait 3", "show", "click StarterpackBuyButton", "show");
                 SaveData save = GlobalManager.Instance.m_Data.SaveData;
                 Assert.Contains("hargaText: $0.01", game.Screen.ToString());
                 Assert.Contains("NoticeText: Purchase Failed", game.Screen.ToString());
@@ -119,7 +119,7 @@ namespace Tests
                 StandardPurchasingModule.SetPaidForTests(true);
                 try
                 {
-                    game.Do("wait 3", "click StarterpackBuyButton", "wait 10");
+                    game.Do("click TopupBonusCloseButton", "wait 3", "click StarterpackBuyButton", "wait 10");
                 }
                 finally
                 {
@@ -133,16 +133,32 @@ namespace Tests
         }
 
         [Fact]
-        public void ATopupRewardPaysAndNextClosesIt()
+        public void APaidGemsPackPaysItsGemsTheVipBonusAndTheTopupReward()
         {
             using (Game game = new Game())
             {
                 SaveData save = StartMenu();
-                game.Do("click ShopTab", "click TopupRewardButton", "wait 6", "show", "click TopupNextButton", "click TopupNextButton");
+                // Test setup: VIP 2 (10 bonus gems a pack) with 600 gems bought toward VIP 3's 1000.
+                save.VipLevel = 2;
+                save.GemsVIPHistory = new Currency(600);
+                StandardPurchasingModule.SetPaidForTests(true);
+                try
+                {
+                    game.Do("click TopupButton500", "click BuyGems1", "wait 6", "show", "click TopupNextButton", "click TopupNextButton");
+                }
+                finally
+                {
+                    StandardPurchasingModule.SetPaidForTests(false);
+                }
+                // 500 gems, 10 VIP bonus, 100 of the 500 tier's reward; 600 + 500 reach VIP 3.
                 Assert.Contains("GemsText: 100", game.Screen.ToString());
+                Assert.Contains("Gems: 660", game.Screen.ToString());
+                Assert.Contains("VIPLabel: VIP3", game.Screen.ToString());
                 Assert.Contains("(nothing active named TopupNextButton)", game.Screen.ToString());
+                Assert.Equal(660, save.Gems.DisplayLong);
+                Assert.Equal(600 + 500 - 1000, save.GemsVIPHistory.DisplayLong);
+                Assert.Equal(3, save.VipLevel);
                 Assert.Equal(13000, save.Coins.DisplayLong);
-                Assert.Equal(150, save.Gems.DisplayLong);
                 Assert.Equal(10, save.GetCard("Si Pitung").CardStock.DisplayLong);
             }
         }

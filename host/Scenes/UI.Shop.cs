@@ -78,15 +78,18 @@ namespace Host
             starter.BuyButton.name = "StarterpackBuyButton";
             Build.Button(starter.Container.transform, "StarterpackCloseButton", starter.ClosePanel);
             Build.Button(ui.TopupBonusUI.Container.transform, "TopupBonusCloseButton", ui.TopupBonusUI.ClosePanel);
+            foreach (TopupUIItem tier in ui.TopupBonusUI.TopupItems)
+            {
+                tier.TopupPanel = Build.Object("Topup" + tier.MinimalTopup, ui.TopupBonusUI.Container.transform);
+                tier.TopupButtonUI = Build.Add<Button>(tier.TopupPanel.transform, "TopupButton" + tier.MinimalTopup);
+            }
             Build.Button(ui.RateReviewUI.Container.transform, "RateReviewCloseButton", ui.RateReviewUI.ClosePanel);
 
-            // The top-up reward screen (no other script names it) and the shop button that pays
-            // one: 100 gems, 5000 coins and 10 cards of Si Pitung.
-            TopupRewardUI topup = Build.Panel<TopupRewardUI>(ui.transform);
+            // The top-up reward screen that TopupBonusUI pays a tier through.
+            TopupRewardUI topup = ui.TopupBonusUI.TopupReward;
             topup.NextButton.name = "TopupNextButton";
             topup.CardRewardsPosition = new[] { (RectTransform)Build.Object("TopupCardSlot", topup.Container.transform).transform };
             topup.CardRewards = new[] { Build.Add<CharacterCardRewardUIItem>(topup.Container.transform, "TopupCardReward") };
-            Build.Button(inShop, "TopupRewardButton", () => topup.GetTopupReward(100, 5000, "Si Pitung", 10));
 
             DailyCalendar(ui);
         }

@@ -116,7 +116,7 @@ namespace Quanenex
         /// <summary>
         /// The starter pack is granted through ChestRewardUI and never offered again. A gems pack
         /// adds its gems plus the VIP bonus of the level it was bought at; the pack's own gems count
-        /// toward the VIP level.
+        /// toward the VIP level and toward TopupBonusUI's top-up reward.
         /// </summary>
         public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
         {
@@ -139,6 +139,7 @@ namespace Quanenex
                 Data.SaveData.GemsVIPHistory.IncreaseBy(_item.Gems);
 
                 Notif.ShowNotification("+" + _gems + " Gems", 1f);
+                UI.TopupBonusUI.GetTopupBonus(_item.Gems);
             }
 
             Data.SaveGameData();

@@ -7,10 +7,12 @@ namespace Quanenex
     public class StarterpackManager: BaseClass
     {
         /// <summary>
-        /// Shows the starter pack popup after a two-second delay.
+        /// Opens the top-up bonus popup, then shows the starter pack popup after a two-second delay;
+        /// the starter pack waits while the top-up bonus shows.
         /// </summary>
         public void DoStart()
         {
+            UI.TopupBonusUI.OpenPanel();
             StartCoroutine(delayCall());
         }
 
