@@ -14,6 +14,15 @@ namespace Tests
             Engine.Step();
         }
 
+        // Both dalang previews, the shop's and the inventory's, show the worn Blangkon.
+        private static void BothWearBlangkon()
+        {
+            foreach (CustomDalangTatakan dalang in new[] { UserInterface.Instance.DalangCostumUI.tatakan, UserInterface.Instance.InventoryUI.CharSule.GetComponent<CustomDalangTatakan>() })
+            {
+                Assert.True(dalang.GroupKepala.Find(g => g.name == "Blangkon").acceccory[0].activeSelf);
+            }
+        }
+
         [Fact]
         public void ACostumeIsBoughtWornSeenInStatsAndKeptAfterARestart()
         {
@@ -32,6 +41,7 @@ namespace Tests
 
                 // Orange Magma (a Fighter, attack 80) shows 88 in its card and gets 88 in battle; Red Bucket (a Ranger) keeps 60.
                 game.Do("click CostumeCloseButton", "click InventoryTab", "click OrangeMagma");
+                BothWearBlangkon();
                 Assert.Equal("88", UserInterface.Instance.CharacterDetailUI.Attack.text);
                 game.Do("click CloseButton", "click RedBucket");
                 Assert.Equal("60", UserInterface.Instance.CharacterDetailUI.Attack.text);
@@ -47,6 +57,8 @@ namespace Tests
                 Assert.Equal("Blangkon", GlobalManager.Instance.m_DalangCostum.Kepala.namaCostum);
                 Assert.True(UserInterface.Instance.DalangCostumUI.CostumeUIContainer.Find(c => c.name == "Blangkon").costumeItemUi.used);
                 Assert.Equal(20, GlobalManager.Instance.m_Data.SaveData.Gems.DisplayLong);
+                game.Do("click InventoryTab");
+                BothWearBlangkon();
             }
         }
     }

@@ -42,6 +42,8 @@ namespace Host
                 shop.CostumeUIContainer.Add(new CostumeDataCountainer { name = costume.namaCostum, costumeItemUi = item });
             }
 
+            // The shop's dalang stands in the shop, so it shows with it.
+            shop.tatakan.transform.SetParent(shop.Container.transform, false);
             Tatakan(shop.tatakan, costumes);
             Tatakan(ui.InventoryUI.CharSule.GetComponent<CustomDalangTatakan>(), costumes);
 
@@ -49,7 +51,7 @@ namespace Host
             Build.Button(shop.Container.transform, "CostumeCloseButton", shop.ClosePanel);
         }
 
-        /// <summary>A preview's parts: per slot a "Default" group and one per costume, each one blank part.</summary>
+        /// <summary>A preview's parts: per slot a "Default" group and one per costume, each one part showing its picture.</summary>
         private static void Tatakan(CustomDalangTatakan tatakan, List<DalangCostum> costumes)
         {
             List<DalangObjectGroup>[] slots = { tatakan.GroupKepala, tatakan.GroupBadan, tatakan.GroupTangan, tatakan.GroupKaki };
@@ -62,6 +64,7 @@ namespace Host
                 foreach (string name in new[] { "Default" }.Concat(costumes.Where(c => (int)c.TipeAtribut == i).Select(c => c.namaCostum)))
                 {
                     GameObject part = Build.Object(((AtributType)i) + " " + name, tatakan.transform, false);
+                    part.AddComponent<Image>().sprite = new Sprite { name = name };
                     slots[i].Add(new DalangObjectGroup { name = name, acceccory = new[] { part } });
                 }
             }

@@ -36,21 +36,24 @@ namespace Quanenex
             OpenTatakan(AtributType.Badan, "Default");
 
             if (Data == null) return;
-            // The per-slot checks below do nothing yet, so a saved costume choice never changes
-            // what is shown here.
+            // Each saved part opens its group, so the worn costume shows on every dalang.
             if (Data.SaveData.UsedCostums != null)
             {
                 if (Data.SaveData.UsedCostums.Kepala != null)
                 {
+                    OpenTatakan(AtributType.Kepala, Data.SaveData.UsedCostums.Kepala);
                 }
                 if (Data.SaveData.UsedCostums.Badan != null)
                 {
+                    OpenTatakan(AtributType.Badan, Data.SaveData.UsedCostums.Badan);
                 }
                 if (Data.SaveData.UsedCostums.Tangan != null)
                 {
+                    OpenTatakan(AtributType.Tangan, Data.SaveData.UsedCostums.Tangan);
                 }
                 if (Data.SaveData.UsedCostums.Kaki != null)
                 {
+                    OpenTatakan(AtributType.Kaki, Data.SaveData.UsedCostums.Kaki);
                 }
             }
 
