@@ -222,6 +222,14 @@ namespace Tests
                 Assert.Equal(9000, save.Coins.DisplayLong);
                 Assert.Equal(60, save.Gems.DisplayLong);
                 Assert.Equal(2, save.dailyRewardCounter);
+
+                // Day 5's chest is given: it pays 10000 coins and 100 cards, and takes no gems.
+                save = StartPlayedMenu(s => { s.currentDailyDate = DateTime.Now.AddDays(-1); s.dailyRewardCounter = 4; });
+                long stock = Stock(save);
+                game.Do("click ClaimButton", "wait 6");
+                Assert.Equal(60, save.Gems.DisplayLong);
+                Assert.Equal(19000, save.Coins.DisplayLong);
+                Assert.Equal(stock + 100, Stock(save));
             }
         }
     }

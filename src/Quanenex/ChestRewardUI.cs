@@ -274,7 +274,7 @@ namespace Quanenex
 
         }
 
-        private void GetChest1Action(int _coin,int _frame,int _price, int _maxCard)
+        public void GetChest1Action(int _coin,int _frame,int _price, int _maxCard)
         {
             var __coin = _coin;
             var __frame = _frame;
@@ -344,7 +344,7 @@ namespace Quanenex
 
         }
 		
-        private void GetChest2Action(int _coin,int _frame,int _price, int _maxCard)
+        public void GetChest2Action(int _coin,int _frame,int _price, int _maxCard)
         {
             var __coin = _coin;
             var __frame = _frame;

@@ -185,13 +185,14 @@ namespace Quanenex
                 {                
                         Data.SaveData.AddCard(theReward[id].heroCard, CardType.Character, heroCards);                    
                 }
+                // A chest prize pays as the shop's chest does, at no price.
                 if (theReward[id].chest == chestPrize.normal)
                 {
-                    UI.ChestReward.GetChest1();
+                    UI.ChestReward.GetChest1Action(10000, 100, 0, 1);
                 }
                 if (theReward[id].chest == chestPrize.rare)
                 {
-                    UI.ChestReward.GetChest2();
+                    UI.ChestReward.GetChest2Action(20000, 250, 0, 2);
                 }
 
                 // Runs before the counter moves forward, so the day just claimed still shows as
