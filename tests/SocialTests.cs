@@ -61,11 +61,13 @@ namespace Tests
                 Assert.Equal(new[] { "show achievements", "show leaderboards" }, PlayGamesPlatform.Reported);
                 Assert.True(File.Exists(Path.Combine(PlayGamesPlatform.CloudFolder, "undefined")));
 
-                // The same account on a fresh install: the load-at-start popup reads the cloud save.
+                // The same account on a fresh install, the Tutorial scene first: the load-at-start popup reads the cloud save.
                 Engine.Reset();
                 File.Delete(Path.Combine(game.Folder, "SaveData.dat"));
                 PlayGamesPlatform.Instance.SignOut();
                 Host.Scenes.Register();
+                SceneManager.LoadScene("Tutorial");
+                Engine.Step();
                 LoadMenu();
                 Assert.Equal(string.Empty, Save.PVPData.UserName);
                 game.Do("click OptionsTab", "click GameServiceButton", "wait 1", "click LoadStartLoadButton", "wait 2", "show");

@@ -67,7 +67,8 @@ namespace Tests
                 game.Start();
                 game.Do("wait 3");
                 Assert.Equal("Tutorial", game.Scene);
-                Assert.True(File.Exists(Path.Combine(game.Folder, "SaveData.dat")));
+                // No save yet: the UI scene makes it, knowing a new game (the cloud save check).
+                Assert.False(File.Exists(Path.Combine(game.Folder, "SaveData.dat")));
                 Assert.True(Shows("Tutorial Battle 0"));
                 Assert.False(BattleManager.Instance.BattleOn);
 

@@ -13,9 +13,10 @@ namespace Host
 
         /// <summary>
         /// The first-run Tutorial scene: the battle (BattleScene.cs) with the tutorial's manager
-        /// (data/TutorialBattleManager.json), UI and enemy; a GlobalManager of its own holding the
-        /// save, the cards and the sound; TutorialBattle, whose steps (data/TutorialBattle.json) call
-        /// "@TutorialBattle" and the spawn buttons "@Character1".."@Character6"; and the win screen
+        /// (data/TutorialBattleManager.json), UI and enemy; a GlobalManager of its own holding only
+        /// what the scene's scripts use, the cards, the sound and the state (no save: the UI scene's
+        /// run makes it and so knows a new game); TutorialBattle, whose steps (data/TutorialBattle.json)
+        /// call "@TutorialBattle" and the spawn buttons "@Character1".."@Character6"; and the win screen
         /// TutorialBattleWinUI (WinUI) with its reward slot.
         /// </summary>
         private static void Tutorial()
@@ -24,7 +25,6 @@ namespace Host
             Build.Data(battle, "BattleManager");
             NoStage();
             GlobalManager global = Build.Data(Build.Add<GlobalManager>());
-            global.m_Data = Build.Add<DataManager>(global.transform, "m_Data");
             global.m_Resource = Build.Data(Build.Add<ResourceManager>(global.transform, "m_Resource"));
             Cards(global.m_Resource);
             global.m_SoundManager = Build.Data(Build.Add<SoundManager>(global.transform, "m_SoundManager"));

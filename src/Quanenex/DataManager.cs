@@ -852,11 +852,6 @@ namespace Quanenex
 		public void DoAwake()
         {
             m_SaveData = LoadData();
-            // The Tutorial scene has no UserInterface.
-            if (UI == null)
-            {
-                return;
-            }
             UI.RefreshResourceText();
 
             if (SaveData.PVPData.UserName == string.Empty)
