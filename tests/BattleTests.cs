@@ -2,6 +2,7 @@ using System.Linq;
 using Quanenex;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -79,6 +80,11 @@ namespace Tests
                 BattleManager battle = BattleManager.Instance;
                 Assert.True(battle.BattleOn);
                 Assert.True(GameObject.Find("BG1") != null && GameObject.Find("BG2") == null);
+
+                // A coin drop pays once, however often it is tapped.
+                Object.FindObjectOfType<DropItem>().getButtonListener(Vector2.zero, 0);
+                game.Do("click Drop1", "click Drop1", "click Drop1");
+                Assert.Equal(8000 + int.Parse(GameObject.Find("DropText").GetComponent<Text>().text), Save.Coins.DisplayLong);
 
                 // A spawn costs its mana (3, while mana refills 2 a second).
                 game.Do("click Character1");

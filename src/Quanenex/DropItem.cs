@@ -330,6 +330,8 @@ namespace Quanenex
 
 
                     }
+                    // A drop pays once: its first tap takes the listeners off.
+                    DropItems[i].theButton.onClick.AddListener(DropItems[i].theButton.onClick.RemoveAllListeners);
                     DropItems[i].parent.transform.position = pos;
                     DropItems[i].parent.SetActive(true);
                     // Trigger names "show", "clicked" and "reset" must match parameters in the
