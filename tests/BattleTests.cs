@@ -172,6 +172,34 @@ namespace Tests
         }
 
         [Fact]
+        public void TheUnlimitedStagePaysForTheWavesWon()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                Save.CurrentChapter = "Chapter 4";
+                Save.CompleteStage("Chapter 1 - 5");
+                Save.CompleteStage("Chapter 4 - 1");
+                UserInterface.Instance.Chapter.InitializeStages();
+                // A lost run pays nothing for its first wave, a won one pays the wave's 50 coins.
+                foreach (bool win in new[] { false, true })
+                {
+                    game.Do("wait 2", "click Stage6", "wait 2", "click FightButton", "wait 4", "tap 0 0", "wait 1");
+                    Assert.Equal("50", BattleManager.Instance.BattleUI.UnlimitedCoinsReward.text);
+                    if (win)
+                    {
+                        SpawnUntilTheEnd(game);
+                    }
+                    game.Do("wait 60", "tap 0 0", "wait 8");
+                    Assert.Equal(win ? "50" : "0", UserInterface.Instance.UnlimitedFighEndtUI.CoinsReward.text);
+                    Assert.Equal(win ? 8050 : 8000, Save.Coins.DisplayLong);
+                    game.Do("click UnlimitedFighEndtUI/Background/Container/NextButton");
+                }
+            }
+        }
+
+        [Fact]
         public void TheChaptersLastStagePaysTheChapterRewardAndOpensTheNextChapter()
         {
             using (Game game = new Game())

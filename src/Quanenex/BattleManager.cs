@@ -164,7 +164,15 @@ namespace Quanenex
 
 			this.BattleUI.gameObject.SetActive (true);
 
-			this.BattleUI.UnlimitedRewardHudParent.alpha = 0;
+			// An unlimited battle starts at wave 1; its HUD shows the wave and the coins it is worth.
+			this.BattleUI.UnlimitedRewardHudParent.alpha = _unlimited ? 1 : 0;
+			if (_unlimited)
+			{
+				this.CurrentWave = 1;
+				this.UnlimitedCoinsReward = this.CurrentWave * this.CurrentStageData.FirstTimeCoins;
+				this.BattleUI.UnlimitedWavesText.text = this.CurrentWave.ToString();
+				this.BattleUI.UnlimitedCoinsReward.text = this.UnlimitedCoinsReward.ToString();
+			}
 
 			this.BattleUI.StartRealBattle();
 
