@@ -793,7 +793,12 @@ namespace Quanenex
         {
             if (Targets.Contains(col))
             {
+                // The index keeps to its target as the list shrinks, and starts over past the end.
+                if (Targets.IndexOf(col) < TargetIndex)
+                    TargetIndex--;
                 Targets.Remove(col);
+                if (TargetIndex >= Targets.Count)
+                    TargetIndex = 0;
             }
         }
 
