@@ -183,6 +183,11 @@ namespace Quanenex
 			ChapterBackground.sprite = _sprite;
 			PlayerCurrentLocation.alpha = 0f;
 
+			// The slots of the chapter shown before are hidden, as OpenPanel does.
+			for (int i = 0; i < Stages.Count; i++)
+			{
+				Stages[i].gameObject.SetActive(false);
+			}
 			if (item != null)
 			{
 				// Assumes Stages has at least as many slots as the chapter has stages. A larger
@@ -235,8 +240,8 @@ namespace Quanenex
 		}
 
 		/// <summary>
-		/// Same as InitializeStageButton, except the arrows are only recoloured, never enabled or
-		/// disabled. The optional callback runs last.
+		/// Same as InitializeStageButton, except no slot is hidden first and the arrows are only
+		/// recoloured, never enabled or disabled. The optional callback runs last.
 		/// </summary>
 		public void InitializeStages(Action OnComplete = null)
 		{
