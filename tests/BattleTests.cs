@@ -2,6 +2,7 @@ using System.Linq;
 using Quanenex;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -79,6 +80,11 @@ namespace Tests
                 BattleManager battle = BattleManager.Instance;
                 Assert.True(battle.BattleOn);
                 Assert.True(GameObject.Find("BG1") != null && GameObject.Find("BG2") == null);
+
+                // A coin drop pays once, however often it is tapped.
+                Object.FindObjectOfType<DropItem>().getButtonListener(Vector2.zero, 0);
+                game.Do("click Drop1", "click Drop1", "click Drop1");
+                Assert.Equal(8000 + int.Parse(GameObject.Find("DropText").GetComponent<Text>().text), Save.Coins.DisplayLong);
 
                 // A spawn costs its mana (3, while mana refills 2 a second).
                 game.Do("click Character1");
@@ -162,6 +168,34 @@ namespace Tests
                 game.Do("click RematchButton", "wait 1");
                 Assert.True(UserInterface.Instance.FightUI.Background.gameObject.activeSelf);
                 Assert.Equal("Chapter 1 - 1", UserInterface.Instance.FightUI.CurrentStageData.ID);
+            }
+        }
+
+        [Fact]
+        public void TheUnlimitedStagePaysForTheWavesWon()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                Save.CurrentChapter = "Chapter 4";
+                Save.CompleteStage("Chapter 1 - 5");
+                Save.CompleteStage("Chapter 4 - 1");
+                UserInterface.Instance.Chapter.InitializeStages();
+                // A lost run pays nothing for its first wave, a won one pays the wave's 50 coins.
+                foreach (bool win in new[] { false, true })
+                {
+                    game.Do("wait 2", "click Stage6", "wait 2", "click FightButton", "wait 4", "tap 0 0", "wait 1");
+                    Assert.Equal("50", BattleManager.Instance.BattleUI.UnlimitedCoinsReward.text);
+                    if (win)
+                    {
+                        SpawnUntilTheEnd(game);
+                    }
+                    game.Do("wait 60", "tap 0 0", "wait 8");
+                    Assert.Equal(win ? "50" : "0", UserInterface.Instance.UnlimitedFighEndtUI.CoinsReward.text);
+                    Assert.Equal(win ? 8050 : 8000, Save.Coins.DisplayLong);
+                    game.Do("click UnlimitedFighEndtUI/Background/Container/NextButton");
+                }
             }
         }
 
