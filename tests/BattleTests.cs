@@ -194,6 +194,9 @@ namespace Tests
                     game.Do("wait 60", "tap 0 0", "wait 8");
                     Assert.Equal(win ? "50" : "0", UserInterface.Instance.UnlimitedFighEndtUI.CoinsReward.text);
                     Assert.Equal(win ? 8050 : 8000, Save.Coins.DisplayLong);
+                    // The ad doubles the coins once, however often its button is clicked.
+                    game.Do("click DoubleRewardButton", "wait 3", "click DoubleRewardButton", "wait 3");
+                    Assert.Equal(win ? 8100 : 8000, Save.Coins.DisplayLong);
                     game.Do("click UnlimitedFighEndtUI/Background/Container/NextButton");
                 }
             }

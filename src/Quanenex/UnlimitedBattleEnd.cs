@@ -61,6 +61,9 @@ namespace Quanenex
                 Inventory.AddCoins (CurrentCoinsReward, false);
 
                 CoinsReward.DOText ((CurrentCoinsReward * 2).ToString (), 0.4f, false, ScrambleMode.All);
+                // Hiding the button after the reward is paid blocks a second doubling, as BattleWinUI does.
+                DoubleRewardCanvas.alpha = 0f;
+                DoubleRewardCanvas.gameObject.SetActive (false);
             }
         }
 
