@@ -10,8 +10,9 @@ namespace Host
         /// <summary>
         /// PVP (its tab is UI.Menu.cs's PVPTab): a league section for each PVPManager.LeagueData
         /// entry, the league row prefab, the home panel's chest track (nine slots, the coin, gem and
-        /// card chests at 3, 6 and 9, with their gem skips, hidden until a cooldown shows them), the rival's six cards, the reward card
-        /// slot; and the redeem-code panel (RedeemManager), opened from the options.
+        /// card chests at 3, 6 and 9, with their gem skips, hidden until a cooldown shows them), the
+        /// rival's six cards, the reward card slot; and the redeem-code panel (RedeemManager), opened
+        /// from the options.
         /// </summary>
         static partial void Pvp(UserInterface ui)
         {
