@@ -137,7 +137,8 @@ namespace Tests
             {
                 StartStageOne(game);
                 SpawnUntilTheEnd(game);
-                game.Do("wait 6", "tap 0 0", "wait 8", "show");
+                // The double-reward offer waits for the reveal, and then pays once.
+                game.Do("wait 6", "tap 0 0", "wait 1", "click DoubleRewardButton", "wait 7", "show");
                 string screen = game.Screen.ToString();
                 Assert.Contains("CoinsReward: 100", screen);
                 Assert.Contains("ExperienceReward: 200", screen);
@@ -150,6 +151,8 @@ namespace Tests
                 Assert.True(Save.HasStage("Chapter 1 - 1"));
                 Assert.Equal(3, Save.GetCard("Orange Magma").CardStock.DisplayLong);
                 Assert.Equal(3, Save.GetCard("Red Bucket").CardLevel.DisplayLong);
+                game.Do("click DoubleRewardButton", "wait 3", "click DoubleRewardButton", "wait 3");
+                Assert.Equal(9200, Save.Coins.DisplayLong);
             }
         }
 

@@ -178,6 +178,8 @@ namespace Quanenex
             ChapterButtonCanvas.alpha = 0f;
             CoinsRewardCanvas.alpha = 0f;
             ExperienceRewardCanvas.alpha = 0f;
+            // The double-reward offer stays hidden until the coins are paid at the reveal's end.
+            DoubleRewardCanvas.gameObject.SetActive(false);
 
             CoinsReward.text = "0";
             ExperienceReward.text = "0";
