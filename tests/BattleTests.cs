@@ -95,7 +95,10 @@ namespace Tests
 
                 // The spell is readied by its button and cast by a tap on the field: 4 mana.
                 Assert.Equal(10f, battle.PlayerSpawner.Mana, 1);
-                game.Do("click Spell1", "tap 0 -2");
+                game.Do("click Spell1");
+                // While it is aimed, a spawn button that is ready stays greyed.
+                Assert.Equal(GlobalManager.Instance.m_Resource.MaterialGreyscaleUI, battle.BattleUI.CharacterSpawner[1].CharacterSpawnBG.material);
+                game.Do("tap 0 -2");
                 Assert.InRange(battle.PlayerSpawner.Mana, 7.8f, 8.1f);
 
                 // Units meet, hit (numbers and health bars follow) and the battle ends.
