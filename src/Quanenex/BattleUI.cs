@@ -299,9 +299,12 @@ namespace Quanenex {
         }
 
         public void HideBackgroundOverlay() {
-            // Deactivated only after the fade finishes, so the overlay does not vanish abruptly.
+            // Deactivated only after the fade finishes, so the overlay does not vanish abruptly,
+            // and not when another spell is being aimed by then.
             BackgroundOverlay.DOColor(State.HiddenImageColor, 0.2f).OnComplete(() => {
-                BackgroundOverlay.gameObject.SetActive(false);
+                if (ReadyToLaunchSpellSpawner == null) {
+                    BackgroundOverlay.gameObject.SetActive(false);
+                }
             });
         }
 
