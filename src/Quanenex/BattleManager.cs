@@ -532,7 +532,7 @@ namespace Quanenex
         {
 			
             this.BattleUI.Anim.SetBool("Battle On", false);
-            this.BattleOn = true;
+            this.BattleOn = false;
             Battle.PlayerSpawner.Anim.SetBool("alive", true);
             Battle.EnemySpawner.Anim.SetBool("alive", true);
 
