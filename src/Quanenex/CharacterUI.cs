@@ -89,9 +89,12 @@ namespace Quanenex
 
 		private void HideHealthBar()
 		{
-			// Deactivates only after the fade, which lets TakeHit's activeInHierarchy check fade
-			// it back in.
-			HealthbarContainer.DOFade(0f, .4f).OnComplete(() => HealthbarContainer.gameObject.SetActive(false));
+			// Deactivates only after the fade; a hit during the fade, which TakeHit's
+			// activeInHierarchy check lets through, fades it back in instead.
+			HealthbarContainer.DOFade(0f, .4f).OnComplete(() =>
+			{
+				if (UIHitExecuted) { ShowHealthBar(); } else { HealthbarContainer.gameObject.SetActive(false); }
+			});
 		}
 
 		public void RefreshHealthBar(float _fillAmount)
