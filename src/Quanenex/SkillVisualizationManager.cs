@@ -94,21 +94,21 @@ namespace Quanenex
 
         /// <summary>
         /// Tracks the target each frame until the effect is deactivated. The null check relies on
-        /// Unity's destroyed-object comparison, so a destroyed target ends tracking but leaves the
-        /// effect active.
+        /// Unity's destroyed-object comparison, so a destroyed target ends tracking and the effect
+        /// is deactivated.
         /// </summary>
         private IEnumerator followObject(GameObject theObject, Transform theTarget)
         {
             while (theObject.activeInHierarchy)
             {
-                if (theTarget.transform != null)
+                if (theTarget != null)
                 {
                     theObject.transform.position = theTarget.position;
                     yield return null;
                 }
                 else
                 {
-                    yield break;
+                    break;
                 }
             }
 
