@@ -351,9 +351,8 @@ namespace Quanenex
         /// </summary>
         public void addCoin(Button but,GameObject parent,int index)
         {
-            // The int Random.Range excludes CoinMax, so 5..10 gives 5 to 9; when CoinMin equals
-            // CoinMax it returns CoinMin.
-            int coinBonus = UnityEngine.Random.Range(CoinMin, CoinMax);
+            // The int Random.Range excludes its upper bound, so CoinMax + 1 lets 5..10 give 5 to 10.
+            int coinBonus = UnityEngine.Random.Range(CoinMin, CoinMax + 1);
             Inventory.AddCoins(coinBonus, true);
             but.GetComponentInChildren<Text>().text = "+" + coinBonus.ToString();
             Vector2 posi = but.transform.position;
@@ -367,8 +366,8 @@ namespace Quanenex
 
         public void addGem(Button but,GameObject parent,int index)
         {
-            // Same exclusive upper bound: GemMax itself is never granted.
-            int coinBonus = UnityEngine.Random.Range(GemMin, GemMax);
+            // Same exclusive upper bound, so GemMax + 1 lets GemMax itself be granted.
+            int coinBonus = UnityEngine.Random.Range(GemMin, GemMax + 1);
             Inventory.AddGems(coinBonus, true);
             but.GetComponentInChildren<Text>().text = "+" + coinBonus.ToString();
             Vector2 posi = but.transform.position;
