@@ -122,8 +122,9 @@ namespace Quanenex
                 else
                 {
                     // Turning back to normal here means the button just became usable, for example
-                    // once mana refills. That triggers the ready sound and the bounce.
-                    if (SpellSpawnBG.material != Resources.MaterialNormalUI)
+                    // once mana refills. That triggers the ready sound and the bounce. While a spell
+                    // is aimed the button is not interactable and stays greyed.
+                    if (SpellSpawnBG.material != Resources.MaterialNormalUI && SpawnButton.interactable)
                     {
                         SpellSpawnBG.material = Resources.MaterialNormalUI;
 
@@ -140,13 +141,17 @@ namespace Quanenex
             {
                 Cooldown -= Time.deltaTime;
                 // Clamped to zero so the fill never goes negative. The ready sound and bounce play
-                // once, on the frame the cooldown runs out.
+                // once, on the frame the cooldown runs out if the button can be used then, else
+                // once it can.
                 if (Cooldown <= 0)
                 {
                     Cooldown = 0;
-                    SpellSpawnBG.material = Resources.MaterialNormalUI;
-                    Sound.m_SFX.PlayOneShot(Sound.m_SFXCardCooldownSound);
-                    transform.DOScale(1.15f, .25f).SetEase(Ease.OutBack).OnComplete(() => transform.DOScale(1f, .25f).SetEase(Ease.InBack));
+                    if (SpawnButton.interactable && Battle.PlayerSpawner.Mana >= Spell.GetStats().getManaUsage(ignoreCustoms))
+                    {
+                        SpellSpawnBG.material = Resources.MaterialNormalUI;
+                        Sound.m_SFX.PlayOneShot(Sound.m_SFXCardCooldownSound);
+                        transform.DOScale(1.15f, .25f).SetEase(Ease.OutBack).OnComplete(() => transform.DOScale(1f, .25f).SetEase(Ease.InBack));
+                    }
                 }
                 // Example: 1.5s left of a 3s cooldown gives a fill of 0.5.
                 float _percentage = (Cooldown / InitialCooldown);
