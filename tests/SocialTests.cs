@@ -4,6 +4,7 @@ using GooglePlayGames;
 using Quanenex;
 using UnityEngine;
 using UnityEngine.Analytics;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -81,6 +82,38 @@ namespace Tests
                 LoadMenu();
                 game.Do("wait 1");
                 Assert.True(File.Exists(Path.Combine(PlayGamesPlatform.CloudFolder, "autosave_1")));
+            }
+        }
+
+        [Fact]
+        public void AFailingCloudSaveHidesTheLoadingAndSavesCountPlayedTimeOnce()
+        {
+            using (Game game = new Game())
+            {
+                PlayGamesPlatform.Instance.SignOut();
+                LoadMenu();
+                game.Do("type NameInput Wayang", "click NameOKButton", "click OptionsTab", "click GameServiceButton", "wait 1",
+                    "click SaveGameButton", "wait 30", "click SaveGameButton", "wait 1");
+                string played = File.ReadAllLines(Path.Combine(PlayGamesPlatform.CloudFolder, "undefined.meta"))[0];
+                Assert.True(System.TimeSpan.FromTicks(long.Parse(played)).TotalSeconds <= Time.realtimeSinceStartup);
+
+                // The service fails (signed out) on a save, and on the load of a picked save: the loading screen goes.
+                GameObject loading = UserInterface.Instance.LoadingBackground.gameObject;
+                PlayGamesPlatform.Instance.SignOut();
+                game.Do("click SaveGameButton", "wait 1");
+                Assert.False(loading.activeSelf);
+                Social.localUser.Authenticate(ok => { });
+                game.Do("wait 1");
+                EventSystem.Click(GameObject.Find("LoadGameButton"));
+                PlayGamesPlatform.Instance.SignOut();
+                game.Do("wait 2");
+                Assert.False(loading.activeSelf);
+
+                // The picker's error closes it; it does not reopen until the service is back and then load by itself.
+                game.Do("click LoadGameButton", "wait 1");
+                Social.localUser.Authenticate(ok => { });
+                game.Do("wait 2");
+                Assert.False(UserInterface.Instance.GameServiceUI.LoadDataSuccessPanel.activeSelf);
             }
         }
 

@@ -54,6 +54,9 @@ namespace Quanenex
 
         private int AutosaveCounter;
 
+        // Seconds since startup already added to each save file's played time.
+        private Dictionary<string, int> m_PlayedTimeSaved = new Dictionary<string, int>();
+
         private ISavedGameMetadata m_saveBundleMetadata;
 
 
@@ -166,8 +169,11 @@ namespace Quanenex
                     if (reqStatus == SavedGameRequestStatus.Success)
                     {
                         m_saveBundleMetadata = openedGame;
+                        int played = (int)Time.realtimeSinceStartup;
+                        int saved;
+                        m_PlayedTimeSaved.TryGetValue(openedGame.Filename, out saved);
                         SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-                        builder = builder.WithUpdatedPlayedTime(m_saveBundleMetadata.TotalTimePlayed.Add(new TimeSpan(0, 0, (int)Time.realtimeSinceStartup)))
+                        builder = builder.WithUpdatedPlayedTime(m_saveBundleMetadata.TotalTimePlayed.Add(new TimeSpan(0, 0, played - saved)))
                         .WithUpdatedDescription("Saved game manual at " + System.DateTime.Now);
 
                         SavedGameMetadataUpdate updatedMetadata = builder.Build();
@@ -179,10 +185,15 @@ namespace Quanenex
                              {
                                  if (reqstatusUpdate == SavedGameRequestStatus.Success)
                                  {
+                                     m_PlayedTimeSaved[gameUpdate.Filename] = played;
                                      m_saveBundleMetadata = gameUpdate;
                                  }
                                  UI.HideLoading();
                              });
+                    }
+                    else
+                    {
+                        UI.HideLoading();
                     }
                 });
 
@@ -267,8 +278,7 @@ namespace Quanenex
             }
             else if (status != SelectUIStatus.UserClosedUI)
             {
-                // handle cancel or error
-                ShowSelectUI();
+                // handle cancel or error: reopening would only meet the same error again
             }
         }
 
@@ -287,7 +297,7 @@ namespace Quanenex
             }
             else
             {
-
+                UI.HideLoading();
             }
         }
 
@@ -312,7 +322,7 @@ namespace Quanenex
             }
             else
             {
-
+                UI.HideLoading();
             }
         }
 
@@ -377,8 +387,11 @@ namespace Quanenex
                     if (reqStatus == SavedGameRequestStatus.Success)
                     {
                         m_saveBundleMetadata = openedGame;
+                        int played = (int)Time.realtimeSinceStartup;
+                        int saved;
+                        m_PlayedTimeSaved.TryGetValue(openedGame.Filename, out saved);
                         SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-                        builder = builder.WithUpdatedPlayedTime(m_saveBundleMetadata.TotalTimePlayed.Add(new TimeSpan(0, 0, (int)Time.realtimeSinceStartup)))
+                        builder = builder.WithUpdatedPlayedTime(m_saveBundleMetadata.TotalTimePlayed.Add(new TimeSpan(0, 0, played - saved)))
                         .WithUpdatedDescription("Autosave at " + System.DateTime.Now);
 
                         SavedGameMetadataUpdate updatedMetadata = builder.Build();
@@ -390,6 +403,7 @@ namespace Quanenex
                           {
                               if (statusupdate == SavedGameRequestStatus.Success)
                               {
+                                  m_PlayedTimeSaved[gameUpdate.Filename] = played;
                                   AutosaveCounter++;
                                   if (AutosaveCounter == 3) AutosaveCounter = 0;
                                   m_saveBundleMetadata = gameUpdate;
