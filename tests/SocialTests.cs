@@ -118,6 +118,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ARedeemCodePressedTwiceBeforeTheReplyPaysOnce()
+        {
+            using (GameServer server = new GameServer())
+            using (Game game = new Game())
+            {
+                LoadMenu();
+                game.Do("type NameInput Wayang", "click NameOKButton", "click OptionsTab", "click RedeemButton", "type RedeemCode WELCOME100");
+                EventSystem.Click(GameObject.Find("RedeemExecute"));
+                EventSystem.Click(GameObject.Find("RedeemExecute"));
+                game.Do("wait 2");
+                Assert.Equal(8100, Save.Coins.DisplayLong);
+            }
+        }
+
+        [Fact]
         public void ARewardedAdPaysTheFreeChestAndANativeAdIconLoads()
         {
             using (GameServer server = new GameServer())

@@ -30,6 +30,8 @@ namespace Quanenex
 
             if (!string.IsNullOrEmpty(this.code))
             {
+                // One request at a time: a second press would overwrite the request the first waits on.
+                executeRedeem.interactable = false;
                 StartCoroutine(requestRedeem());
             }
         }
@@ -84,6 +86,7 @@ namespace Quanenex
                 Notif.ShowNotification(Language.GetLocalizedText("error"), 3f);
             }
             redeemInput.text = string.Empty;
+            executeRedeem.interactable = true;
         }
 
         private IEnumerator ChangeStatus()
