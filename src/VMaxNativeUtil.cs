@@ -22,11 +22,13 @@ public class VMaxNativeUtil : MonoBehaviour
 		} else if (www.texture.width == 8 && www.texture.height == 8) {
 			Debug.Log ("Error Code : 901");
 			// An 8x8 texture counts as not loaded. The text from the first '=' on is dropped and
-			// the download starts again.
+			// the download starts again; a url without '=' has nothing left to drop and counts as an error.
 			if (url.Contains ("=")) {		
 				url = url.Split ('=') [0];				
+				StartCoroutine (downloadImage (context, url, sprite));		
+			} else {
+				context.OnDownLoadComplete (null);
 			}				
-			StartCoroutine (downloadImage (context, url, sprite));		
 		} else {		
 			www.LoadImageIntoTexture (texture);			
 			// A pivot of (0.5, 0.5) centres the sprite.

@@ -148,6 +148,11 @@ namespace Tests
                 VMaxNativeAdComponent native = GameObject.Find("NativeAd").GetComponent<VMaxNativeAdComponent>();
                 Assert.True(native.IconLoaded);
                 Assert.Equal(1, native.iconImageSprite.sprite.texture.width);
+
+                // An icon url (no '=') that answers no picture ends the download as a failure.
+                native.GetComponent<VMaxNativeUtil>().downloadImg(native, "http://game1.example/robotevolvetab/services.php", native.iconImageSprite);
+                game.Do("wait 2");
+                Assert.False(native.IconLoaded);
             }
         }
 
