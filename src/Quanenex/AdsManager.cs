@@ -42,7 +42,8 @@ namespace Quanenex
 
         public void ShowTheAds(string _id)
         {
-            if (Application.internetReachability != NetworkReachability.NotReachable)
+            // Without the plugin (its set-up failed) no ad can show, as offline.
+            if (Application.internetReachability != NetworkReachability.NotReachable && vmaxPlugin != null)
             {
                 if (vmaxPlugin.getAdState().Equals("STATE_AD_READY"))
                 {

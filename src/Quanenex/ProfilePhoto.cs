@@ -74,13 +74,11 @@ namespace Quanenex
             if (!string.IsNullOrEmpty(Data.SaveData.FacebookID))
             {
                 string imageLink = "http://graph.facebook.com/" + Data.SaveData.FacebookID + "/picture?type=large";
-                Texture2D temp = new Texture2D(0, 0);
-
                 WWW www = new WWW(imageLink);
 
                 yield return www;
 
-                temp = www.texture;
+                Texture2D temp = www.texture;
 
                 Sprite downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
 
@@ -133,13 +131,11 @@ namespace Quanenex
                 Debug.Log("FB ID : " + fbid);
 
                 string imageLink = "http://graph.facebook.com/" + fbid + "/picture?type=large";
-                Texture2D temp = new Texture2D(0, 0);
-
                 WWW www = new WWW(imageLink);
 
                 yield return www;
 
-                temp = www.texture;
+                Texture2D temp = www.texture;
 
                 Sprite downloadedSprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
 
