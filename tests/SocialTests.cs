@@ -4,6 +4,7 @@ using GooglePlayGames;
 using Quanenex;
 using UnityEngine;
 using UnityEngine.Analytics;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -85,6 +86,53 @@ namespace Tests
         }
 
         [Fact]
+        public void AFailingCloudSaveHidesTheLoadingAndSavesCountPlayedTimeOnce()
+        {
+            using (Game game = new Game())
+            {
+                PlayGamesPlatform.Instance.SignOut();
+                LoadMenu();
+                game.Do("type NameInput Wayang", "click NameOKButton", "click OptionsTab", "click GameServiceButton", "wait 1",
+                    "click SaveGameButton", "wait 30", "click SaveGameButton", "wait 1");
+                string played = File.ReadAllLines(Path.Combine(PlayGamesPlatform.CloudFolder, "undefined.meta"))[0];
+                Assert.True(System.TimeSpan.FromTicks(long.Parse(played)).TotalSeconds <= Time.realtimeSinceStartup);
+
+                // The service fails (signed out) on a save, and on the load of a picked save: the loading screen goes.
+                GameObject loading = UserInterface.Instance.LoadingBackground.gameObject;
+                PlayGamesPlatform.Instance.SignOut();
+                game.Do("click SaveGameButton", "wait 1");
+                Assert.False(loading.activeSelf);
+                Social.localUser.Authenticate(ok => { });
+                game.Do("wait 1");
+                EventSystem.Click(GameObject.Find("LoadGameButton"));
+                PlayGamesPlatform.Instance.SignOut();
+                game.Do("wait 2");
+                Assert.False(loading.activeSelf);
+
+                // The picker's error closes it; it does not reopen until the service is back and then load by itself.
+                game.Do("click LoadGameButton", "wait 1");
+                Social.localUser.Authenticate(ok => { });
+                game.Do("wait 2");
+                Assert.False(UserInterface.Instance.GameServiceUI.LoadDataSuccessPanel.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void ARedeemCodePressedTwiceBeforeTheReplyPaysOnce()
+        {
+            using (GameServer server = new GameServer())
+            using (Game game = new Game())
+            {
+                LoadMenu();
+                game.Do("type NameInput Wayang", "click NameOKButton", "click OptionsTab", "click RedeemButton", "type RedeemCode WELCOME100");
+                EventSystem.Click(GameObject.Find("RedeemExecute"));
+                EventSystem.Click(GameObject.Find("RedeemExecute"));
+                game.Do("wait 2");
+                Assert.Equal(8100, Save.Coins.DisplayLong);
+            }
+        }
+
+        [Fact]
         public void ARewardedAdPaysTheFreeChestAndANativeAdIconLoads()
         {
             using (GameServer server = new GameServer())
@@ -100,6 +148,11 @@ namespace Tests
                 VMaxNativeAdComponent native = GameObject.Find("NativeAd").GetComponent<VMaxNativeAdComponent>();
                 Assert.True(native.IconLoaded);
                 Assert.Equal(1, native.iconImageSprite.sprite.texture.width);
+
+                // An icon url (no '=') that answers no picture ends the download as a failure.
+                native.GetComponent<VMaxNativeUtil>().downloadImg(native, "http://game1.example/robotevolvetab/services.php", native.iconImageSprite);
+                game.Do("wait 2");
+                Assert.False(native.IconLoaded);
             }
         }
 
