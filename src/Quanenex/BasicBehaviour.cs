@@ -607,14 +607,15 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Reduces the current speeds, so overlapping slows stack. Example: two 0.5 slows turn 4
-        /// into 1. When any slow ends, both speeds go back to the full base stat.
+        /// Reduces the current move speed and lengthens the wait between attacks, so overlapping
+        /// slows stack. Example: two 0.5 slows turn a move speed of 4 into 1. When any slow ends,
+        /// both go back to the full base stat.
         /// </summary>
         IEnumerator SlowDown(SlowParameter value)
         {
             IsSlowDown = true;
 
-            mAttackSpeed -= mAttackSpeed * value.percentage;
+            mAttackSpeed += mAttackSpeed * value.percentage;
             mMoveSpeed -= mMoveSpeed * value.percentage;
 
             yield return new WaitForSeconds(value.timer);
