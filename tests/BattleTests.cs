@@ -131,6 +131,32 @@ namespace Tests
         }
 
         [Fact]
+        public void AKnockedBackUnitLeavesTheAvatarItCannotReachAndASlowedOneWaitsLonger()
+        {
+            using (Game game = new Game())
+            {
+                StartStageOne(game);
+                game.Do("wait 5");
+                BattleManager battle = BattleManager.Instance;
+                Collider2D avatar = battle.PlayerSpawner.GetComponent<Collider2D>();
+                Assert.Contains(battle.InstantiatedEnemyCharacter, e => e.Targets.Contains(avatar));
+
+                // Knocked back out of the avatar's reach, the enemies meet a new unit: it alone is their target.
+                battle.InstantiatedEnemyCharacter.ForEach(e => e.setKnockback(5f));
+                game.Do("click Character1");
+                Assert.Contains(battle.InstantiatedEnemyCharacter, e => e.Targets.Count > 0);
+                Assert.All(battle.InstantiatedEnemyCharacter, e => Assert.DoesNotContain(avatar, e.Targets));
+
+                // A half slow makes the wait between attacks half as long again, until it wears off.
+                BasicBehaviour unit = battle.InstantiatedEnemyCharacter[0];
+                unit.setSlowDown(new SlowParameter { timer = 2f, percentage = 0.5f });
+                Assert.Equal(unit.AttackSpeed * 1.5f, unit.mAttackSpeed, 3);
+                game.Do("wait 3");
+                Assert.Equal(unit.AttackSpeed, unit.mAttackSpeed, 3);
+            }
+        }
+
+        [Fact]
         public void AWinPaysCoinsAndExperienceAndMarksTheStage()
         {
             using (Game game = new Game())

@@ -764,12 +764,12 @@ namespace Quanenex
         {
             if (!Targets.Contains(col))
             {
-                if (targetCol != null)
-                    Targets.Remove(targetCol);
+                // Only a dalang target still in the list is moved behind, not one that left range.
+                bool dalangListed = targetCol != null && Targets.Remove(targetCol);
 
                 Targets.Add(col);
 
-                if (targetCol != null)
+                if (dalangListed)
                     Targets.Add(targetCol);
 
                 if (!IsAttack)
