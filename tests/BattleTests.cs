@@ -112,16 +112,28 @@ namespace Tests
         }
 
         [Fact]
-        public void HealLeavesTheHealedUnitsInTheBattle()
+        public void HealLeavesTheHealedUnitsInTheBattleWithTheirCostumeHealth()
         {
             using (Game game = new Game())
             {
+                // Beskap (Fighter health +20%) is bought and worn: Orange Magma, a Fighter, starts with it.
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                game.Do("click InventoryTab", "click CostumeButton", "click bodyCategory", "click Beskap", "click buyButton", "click buyButton");
                 StartStageOne(game);
-                game.Do("click Character1", "click Character2", "click Character3");
+                game.Do("click Character1");
                 BattleManager battle = BattleManager.Instance;
+                BasicBehaviour fighter = battle.InstantiatedPlayerCharacter[0];
+                float full = fighter.Health;
+                CharacterSkillResource heal = GlobalManager.Instance.m_Resource.GetSkill("Heal");
+                for (int i = 0; i < 30; i++)
+                {
+                    heal.OnAttack(fighter);
+                }
+                Assert.Equal(full, fighter.Health, 3);
+                game.Do("click Character2", "click Character3");
                 int units = battle.InstantiatedPlayerCharacter.Count;
                 Assert.True(units >= 2);
-                CharacterSkillResource heal = GlobalManager.Instance.m_Resource.GetSkill("Heal");
                 for (int i = 0; i < 30; i++)
                 {
                     heal.OnAttack(battle.InstantiatedPlayerCharacter[0]);

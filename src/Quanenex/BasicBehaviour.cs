@@ -156,8 +156,8 @@ namespace Quanenex
                     Health += newHealth;
                 }
             }
-            // StartingHealth is taken before costume bonuses, so an HP bonus from
-            // assignDalangCostumEffect can leave Health above StartingHealth.
+            // StartingHealth is taken again after costume bonuses, so an HP bonus from
+            // assignDalangCostumEffect is part of the maximum that heals cap at.
             StartingHealth = Health;
 
             // Attack compounds per level the same way as Health, but starts from zero instead of
@@ -189,6 +189,7 @@ namespace Quanenex
             if (IsHero)
             {
                 assignDalangCostumEffect();
+                StartingHealth = Health;
                 CharUI.HealthBar.color = State.WayangTeam;
                 Stats.getManaUsage(false);
             }
