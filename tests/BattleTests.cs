@@ -169,6 +169,31 @@ namespace Tests
         }
 
         [Fact]
+        public void AFireSpellHitsTheUnitsListedAfterOneDestroyedBeforeItsDamage()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                Save.Party[3] = "Fire Bolt";
+                game.Do("wait 2", "click Stage1", "wait 2", "click FightButton", "wait 4", "tap 0 0", "wait 6");
+                // Two Orange Magmas strike the avatar side by side; the first is gone before the spell's damage frame.
+                BattleManager battle = BattleManager.Instance;
+                BasicBehaviour first = battle.InstantiatedEnemyCharacter[0], second = battle.InstantiatedEnemyCharacter[2];
+                Assert.Equal(first.transform.position.x, second.transform.position.x, 3);
+                float health = second.Health;
+                game.Do("click Spell1");
+                Input.Tap(new Vector3(second.transform.position.x, -2f, 0f));
+                Engine.Step();
+                Engine.Step();
+                Engine.Step();
+                first.destroyMe();
+                game.Do("wait 1");
+                Assert.Equal(health - battle.CurrentSpell.Damage, second.Health, 3);
+            }
+        }
+
+        [Fact]
         public void AWinPaysCoinsAndExperienceAndMarksTheStage()
         {
             using (Game game = new Game())

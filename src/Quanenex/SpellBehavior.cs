@@ -257,9 +257,9 @@ namespace Quanenex
                 DamageParam.Sender = this;
                 for (int i = 0; i < Targets.Count; i++)
                 {
-                    // A destroyed target ends the whole pass, so later targets in the list get no
+                    // A destroyed target is skipped, so later targets in the list still get
                     // damage this cast.
-                    if (Targets[i] == null) return;
+                    if (Targets[i] == null) continue;
                     // Units sharing this spell's Tag are allies, and the two player hero tags are
                     // excluded, so only opposing units take damage.
                     if (!Targets[i].gameObject.tag.Equals(Tag) && 
@@ -286,7 +286,7 @@ namespace Quanenex
                 DamageParam.Sender = this;
                 for (int i = 0; i < Targets.Count; i++)
                 {
-                    if (Targets[i] == null) return;
+                    if (Targets[i] == null) continue;
                     if (!Targets[i].gameObject.tag.Equals(Tag) &&
                         !Targets[i].gameObject.tag.Equals("PlayerHero") &&
                         !Targets[i].gameObject.tag.Equals("PlayerEnemy"))
@@ -313,7 +313,7 @@ namespace Quanenex
                 DamageParam.Sender = this;
                 for (int i = 0; i < Targets.Count; i++)
                 {
-                    if (Targets[i] == null) return;
+                    if (Targets[i] == null) continue;
                     if (!Targets[i].gameObject.tag.Equals(Tag) && 
                         !Targets[i].gameObject.tag.Equals("PlayerHero") && 
                         !Targets[i].gameObject.tag.Equals("PlayerEnemy"))
@@ -343,7 +343,7 @@ namespace Quanenex
                 DamageParam.Sender = this;
                 for (int i = 0; i < Targets.Count; i++)
                 {
-                    if (Targets[i] == null) return;
+                    if (Targets[i] == null) continue;
 
                     // Water heals allies by the damage value and hurts opposing non-hero units.
                     if (Targets[i].gameObject.tag.Equals(Tag))
