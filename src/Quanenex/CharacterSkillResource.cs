@@ -162,9 +162,10 @@ namespace Quanenex {
                 SlowParam.timer = timer;
                 SlowParam.percentage = percentage;
                 for (int i = 0; i < bb.Targets.Count; i++) {
-                    // DontRequireReceiver makes a target without setSlowDown a silent no-op. There
-                    // is no null check on list entries.
-                    bb.Targets[i].gameObject.SendMessage("setSlowDown", SlowParam, SendMessageOptions.DontRequireReceiver);
+                    // DontRequireReceiver makes a target without setSlowDown a silent no-op. A
+                    // destroyed entry is skipped.
+                    if (bb.Targets[i] != null)
+                        bb.Targets[i].gameObject.SendMessage("setSlowDown", SlowParam, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }
@@ -419,7 +420,8 @@ namespace Quanenex {
                 SlowParam.percentage = percentage;
                 for (int i = 0; i < bb.Targets.Count; i++)
                 {
-                    bb.Targets[i].gameObject.SendMessage("setSlowDown", SlowParam, SendMessageOptions.DontRequireReceiver);
+                    if (bb.Targets[i] != null)
+                        bb.Targets[i].gameObject.SendMessage("setSlowDown", SlowParam, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }
@@ -729,9 +731,9 @@ namespace Quanenex {
             {
                 for (int i = 0; i < bb.Targets.Count; i++)
                 {
-                    if (_i < maxTarget)
+                    if (_i < maxTarget && bb.Targets[i] != null)
                     {
-                        // There is no null check. Every hit sends the owner's full Damage.
+                        // A destroyed entry is skipped. Every hit sends the owner's full Damage.
                         bb.Targets[i].gameObject.SendMessage("TakeDamage", DamageParam, SendMessageOptions.DontRequireReceiver);
                         _i++;
                     }
