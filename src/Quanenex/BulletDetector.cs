@@ -34,9 +34,9 @@ namespace Quanenex
                 yield return null;
             }
 
-            // The target is followed live, so a moving target is chased; a destroyed target makes
-            // theTarget invalid.
-            while (Vector2.Distance(this.transform.position, theTarget.position) > 0.4f)
+            // The target is followed live, so a moving target is chased; a destroyed target ends
+            // the flight where the bullet is.
+            while (theTarget != null && Vector2.Distance(this.transform.position, theTarget.position) > 0.4f)
             {
                 transform.right = theTarget.position - transform.position;
                 transform.position = Vector2.MoveTowards(this.transform.position, theTarget.position, 10f * Time.deltaTime);
