@@ -389,7 +389,7 @@ namespace Quanenex
         {
             for (int i = 0; i < playerSound.Count; i++)
             {
-                if (playerSound[i].id.Contains(name) && playerSound[i] != null)
+                if (playerSound[i] != null && playerSound[i].id.Contains(name))
                     Sound.m_SFX.PlayOneShot(playerSound[i].sound);
             }
         }
