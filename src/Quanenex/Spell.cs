@@ -8,7 +8,7 @@ namespace Quanenex
 		public SpeedType Type;
 
 		/// <summary>
-		/// Maps the grade to a number rising with speed: Stable 1, Slow 2, Normal 3, Fast 4; any
+		/// Maps the grade to a number rising with speed: Very_Slow 1, Slow 2, Normal 3, Fast 4; any
 		/// other value falls to 5.
 		/// </summary>
 		public float Value
@@ -47,7 +47,7 @@ namespace Quanenex
 	{
 		public SpeedType Type;
 		/// <summary>
-		/// Falls as the grade gets faster, from Stable 3.5 down by 0.5 per grade to Fast 2; any
+		/// Falls as the grade gets faster, from Very_Slow 3.5 down by 0.5 per grade to Fast 2; any
 		/// other value falls to 1.5.
 		/// </summary>
 		public float Value
