@@ -115,21 +115,84 @@ namespace Tests
         }
 
         [Fact]
-        public void HealLeavesTheHealedUnitsInTheBattle()
+        public void HealLeavesTheHealedUnitsInTheBattleWithTheirCostumeHealth()
         {
             using (Game game = new Game())
             {
+                // Beskap (Fighter health +20%) is bought and worn: Orange Magma, a Fighter, starts with it.
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                game.Do("click InventoryTab", "click CostumeButton", "click bodyCategory", "click Beskap", "click buyButton", "click buyButton");
                 StartStageOne(game);
-                game.Do("click Character1", "click Character2", "click Character3");
+                game.Do("click Character1");
                 BattleManager battle = BattleManager.Instance;
+                BasicBehaviour fighter = battle.InstantiatedPlayerCharacter[0];
+                float full = fighter.Health;
+                CharacterSkillResource heal = GlobalManager.Instance.m_Resource.GetSkill("Heal");
+                for (int i = 0; i < 30; i++)
+                {
+                    heal.OnAttack(fighter);
+                }
+                Assert.Equal(full, fighter.Health, 3);
+                game.Do("click Character2", "click Character3");
                 int units = battle.InstantiatedPlayerCharacter.Count;
                 Assert.True(units >= 2);
-                CharacterSkillResource heal = GlobalManager.Instance.m_Resource.GetSkill("Heal");
                 for (int i = 0; i < 30; i++)
                 {
                     heal.OnAttack(battle.InstantiatedPlayerCharacter[0]);
                 }
                 Assert.Equal(units, battle.InstantiatedPlayerCharacter.Count);
+            }
+        }
+
+        [Fact]
+        public void AKnockedBackUnitLeavesTheAvatarItCannotReachAndASlowedOneWaitsLonger()
+        {
+            using (Game game = new Game())
+            {
+                StartStageOne(game);
+                game.Do("wait 5");
+                BattleManager battle = BattleManager.Instance;
+                Collider2D avatar = battle.PlayerSpawner.GetComponent<Collider2D>();
+                Assert.Contains(battle.InstantiatedEnemyCharacter, e => e.Targets.Contains(avatar));
+
+                // Knocked back out of the avatar's reach, the enemies meet a new unit: it alone is their target.
+                battle.InstantiatedEnemyCharacter.ForEach(e => e.setKnockback(5f));
+                game.Do("click Character1");
+                Assert.Contains(battle.InstantiatedEnemyCharacter, e => e.Targets.Count > 0);
+                Assert.All(battle.InstantiatedEnemyCharacter, e => Assert.DoesNotContain(avatar, e.Targets));
+
+                // A half slow makes the wait between attacks half as long again, until it wears off.
+                BasicBehaviour unit = battle.InstantiatedEnemyCharacter[0];
+                unit.setSlowDown(new SlowParameter { timer = 2f, percentage = 0.5f });
+                Assert.Equal(unit.AttackSpeed * 1.5f, unit.mAttackSpeed, 3);
+                game.Do("wait 3");
+                Assert.Equal(unit.AttackSpeed, unit.mAttackSpeed, 3);
+            }
+        }
+
+        [Fact]
+        public void AFireSpellHitsTheUnitsListedAfterOneDestroyedBeforeItsDamage()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                Save.Party[3] = "Fire Bolt";
+                game.Do("wait 2", "click Stage1", "wait 2", "click FightButton", "wait 4", "tap 0 0", "wait 6");
+                // Two Orange Magmas strike the avatar side by side; the first is gone before the spell's damage frame.
+                BattleManager battle = BattleManager.Instance;
+                BasicBehaviour first = battle.InstantiatedEnemyCharacter[0], second = battle.InstantiatedEnemyCharacter[2];
+                Assert.Equal(first.transform.position.x, second.transform.position.x, 3);
+                float health = second.Health;
+                game.Do("click Spell1");
+                Input.Tap(new Vector3(second.transform.position.x, -2f, 0f));
+                Engine.Step();
+                Engine.Step();
+                Engine.Step();
+                first.destroyMe();
+                game.Do("wait 1");
+                Assert.Equal(health - battle.CurrentSpell.Damage, second.Health, 3);
             }
         }
 

@@ -156,8 +156,8 @@ namespace Quanenex
                     Health += newHealth;
                 }
             }
-            // StartingHealth is taken before costume bonuses, so an HP bonus from
-            // assignDalangCostumEffect can leave Health above StartingHealth.
+            // StartingHealth is taken again after costume bonuses, so an HP bonus from
+            // assignDalangCostumEffect is part of the maximum that heals cap at.
             StartingHealth = Health;
 
             // Attack compounds per level the same way as Health, but starts from zero instead of
@@ -189,6 +189,7 @@ namespace Quanenex
             if (IsHero)
             {
                 assignDalangCostumEffect();
+                StartingHealth = Health;
                 CharUI.HealthBar.color = State.WayangTeam;
                 Stats.getManaUsage(false);
             }
@@ -388,7 +389,7 @@ namespace Quanenex
         {
             for (int i = 0; i < playerSound.Count; i++)
             {
-                if (playerSound[i].id.Contains(name) && playerSound[i] != null)
+                if (playerSound[i] != null && playerSound[i].id.Contains(name))
                     Sound.m_SFX.PlayOneShot(playerSound[i].sound);
             }
         }
@@ -607,14 +608,15 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Reduces the current speeds, so overlapping slows stack. Example: two 0.5 slows turn 4
-        /// into 1. When any slow ends, both speeds go back to the full base stat.
+        /// Reduces the current move speed and lengthens the wait between attacks, so overlapping
+        /// slows stack. Example: two 0.5 slows turn a move speed of 4 into 1. When any slow ends,
+        /// both go back to the full base stat.
         /// </summary>
         IEnumerator SlowDown(SlowParameter value)
         {
             IsSlowDown = true;
 
-            mAttackSpeed -= mAttackSpeed * value.percentage;
+            mAttackSpeed += mAttackSpeed * value.percentage;
             mMoveSpeed -= mMoveSpeed * value.percentage;
 
             yield return new WaitForSeconds(value.timer);
@@ -763,12 +765,12 @@ namespace Quanenex
         {
             if (!Targets.Contains(col))
             {
-                if (targetCol != null)
-                    Targets.Remove(targetCol);
+                // Only a dalang target still in the list is moved behind, not one that left range.
+                bool dalangListed = targetCol != null && Targets.Remove(targetCol);
 
                 Targets.Add(col);
 
-                if (targetCol != null)
+                if (dalangListed)
                     Targets.Add(targetCol);
 
                 if (!IsAttack)
