@@ -53,5 +53,24 @@ namespace Tests
                 Assert.Equal("UI", game.Scene);
             }
         }
+
+        [Fact]
+        public void ACardGoesToItsSlotPastAnEmptyOneAndTheGapIsLeftOutOfTheBattle()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                game.Do("type NameInput Ayu", "click NameOKButton", "click ChallengeButton");
+                game.Do("click DeckSlot3", "click SiPitung", "click DeckSlot1", "click OrangeMagma");
+                CardContainer deck = Object.FindObjectOfType<CardContainer>();
+                Assert.Equal("2", deck.cards[2].level.text);
+                Assert.Equal(new[] { "Orange Magma", null, "Si Pitung" }, deck.myCard.Select(c => c?.CardID));
+
+                game.Do("click StartBattleButton");
+                Assert.Equal(new[] { "Orange Magma", "Si Pitung" }, BattleManager.Instance.TestingPlayerCardData.Select(c => c.CardID));
+                Assert.Equal(2, BattleManager.Instance.PlayerSpawner.PlayerCharacterData.Count);
+            }
+        }
     }
 }

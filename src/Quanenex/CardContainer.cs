@@ -80,11 +80,13 @@ namespace Quanenex
 
         /// <summary>
         /// Clear acts on the list held before the assignment. Afterwards both names refer to one
-        /// list, so later edits to myCard show up in TestingPlayerCardData.
+        /// list, so later edits to myCard show up in TestingPlayerCardData. Slots left empty hold
+        /// null, which is dropped here.
         /// </summary>
         public void CopyCardData()
         {
             Battle.TestingPlayerCardData.Clear();
+            myCard.RemoveAll(c => c == null);
             Battle.TestingPlayerCardData = myCard;
         }
 

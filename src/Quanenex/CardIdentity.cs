@@ -164,12 +164,14 @@ namespace Quanenex
             // equality.
             if (temp.myCard.Contains(thisData)) { return; }
 
+            // Lower slots still empty hold null, so each card keeps its slot's index.
+            while (temp.myCard.Count < temp.currentID - 1) { temp.myCard.Add(null); }
+
             if (temp.currentID == 1)
             {
 
-                // An existing entry at the slot's index is replaced. Insert needs index <= Count:
-                // with one card in the list, slot 3 (index 2) throws.
-                if (temp.myCard.Count > 0 && temp.myCard[0] != null)
+                // An existing entry at the slot's index, card or empty, is replaced.
+                if (temp.myCard.Count > 0)
                 {
                     temp.myCard.RemoveAt(0);
                 }
@@ -181,7 +183,7 @@ namespace Quanenex
             else if (temp.currentID == 2)
             {
                 // Slots 2 to 6 repeat the slot-1 steps at index currentID - 1.
-                if (temp.myCard.Count > 1 && temp.myCard[1] != null)
+                if (temp.myCard.Count > 1)
                 {
                     temp.myCard.RemoveAt(1);
                 }
@@ -192,7 +194,7 @@ namespace Quanenex
             }
             else if (temp.currentID == 3)
             {
-                if (temp.myCard.Count > 2 && temp.myCard[2] != null)
+                if (temp.myCard.Count > 2)
                 {
                     temp.myCard.RemoveAt(2);
                 }
@@ -204,7 +206,7 @@ namespace Quanenex
 
             else if (temp.currentID == 4)
             {
-                if (temp.myCard.Count > 3 && temp.myCard[3] != null)
+                if (temp.myCard.Count > 3)
                 {
                     temp.myCard.RemoveAt(3);
                 }
@@ -216,7 +218,7 @@ namespace Quanenex
 
             else if (temp.currentID == 5)
             {
-                if (temp.myCard.Count > 4 && temp.myCard[4] != null)
+                if (temp.myCard.Count > 4)
                 {
                     temp.myCard.RemoveAt(4);
                 }
@@ -228,7 +230,7 @@ namespace Quanenex
 
             else if (temp.currentID == 6)
             {
-                if (temp.myCard.Count > 5 && temp.myCard[5] != null)
+                if (temp.myCard.Count > 5)
                 {
                     temp.myCard.RemoveAt(5);
                 }
