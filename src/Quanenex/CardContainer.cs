@@ -79,13 +79,16 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Clear acts on the list held before the assignment. Afterwards both names refer to one
-        /// list, so later edits to myCard show up in TestingPlayerCardData. Slots left empty hold
-        /// null, which is dropped here.
+        /// Clear acts on the list held before the assignment, unless that is myCard already.
+        /// Afterwards both names refer to one list, so later edits to myCard show up in
+        /// TestingPlayerCardData. Slots left empty hold null, which is dropped here.
         /// </summary>
         public void CopyCardData()
         {
-            Battle.TestingPlayerCardData.Clear();
+            if (Battle.TestingPlayerCardData != myCard)
+            {
+                Battle.TestingPlayerCardData.Clear();
+            }
             myCard.RemoveAll(c => c == null);
             Battle.TestingPlayerCardData = myCard;
         }
