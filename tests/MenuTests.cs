@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Host;
 using Quanenex;
@@ -127,6 +128,29 @@ namespace Tests
                 Assert.Equal(Languages.Indonesian, GlobalManager.Instance.m_LanguageManager.ActiveLanguage);
                 game.Do("click OptionsTab", "show");
                 Assert.Contains("OptionsTitle: Pengaturan", game.Screen.ToString());
+            }
+        }
+
+        [Fact]
+        public void AChapterFourEnemyPairsEachRankWithItsCardTypeAtLevelOneOrMore()
+        {
+            using (Game game = new Game())
+            {
+                StartMenu();
+                game.Do("type NameInput Budi", "click NameOKButton");
+                SaveData save = GlobalManager.Instance.m_Data.SaveData;
+                save.AddCard("Si Pitung", CardType.Character, 0);
+                save.AddCard("Liquid Splash", CardType.Spell, 0);
+                save.Party[1] = "Si Pitung";
+                save.Party[2] = "Liquid Splash";
+                save.CurrentChapter = "Chapter 4";
+                save.CompleteStage("Chapter 1 - 5");
+                PastTheTutorial();
+                game.Do("wait 2", "click Stage1", "wait 2");
+                List<CardData> enemy = GlobalManager.Instance.m_Data.SaveData.GetStageEnemiesData("Chapter 4 - 1");
+                Assert.Equal(new[] { CardType.Character, CardType.Spell, CardType.Character }, enemy.Select(c => c.CardType));
+                Assert.Equal(new[] { "Si Pitung", "Liquid Splash" }, enemy.Take(2).Select(c => c.CardID));
+                Assert.All(enemy, c => Assert.True(c.CardLevel.DisplayLong >= 1));
             }
         }
 

@@ -333,14 +333,15 @@ namespace Quanenex
                 _numericClassType.Add(_tempnumberDelegate);
             }
 
-            // Buckets are sorted descending, so index i no longer matches _playerCard[i]; types
-            // and object types below are still read by original position.
+            // Buckets are sorted descending; _cardOrder holds the player cards in the same order,
+            // so each bucket keeps its own card's type and object type below.
+            List<int> _cardOrder = Enumerable.Range(0, _numericClassType.Count).OrderByDescending(c => _numericClassType[c]).ToList();
             _numericClassType.Sort(SortCharacterRank);
 
            for (int i = 0; i < _numericClassType.Count; i++)
             {
-                _cardTypes.Add(_playerCard[i].CardType);
-                _classType.Add(_playerCard[i]);
+                _cardTypes.Add(_playerCard[_cardOrder[i]].CardType);
+                _classType.Add(_playerCard[_cardOrder[i]]);
 
                  int _levelDelegate = 0;
                  int _powerDelegate = 0;
@@ -374,8 +375,7 @@ namespace Quanenex
 
 
                 // Compares against the full max power: within it the level gains 0 to 2, otherwise
-                // it shifts by -2 to 0. Levels above 40 are clamped, but a low level can still end
-                // at zero or below.
+                // it shifts by -2 to 0. Levels are clamped to 1 to 40.
                 if((_levelDelegate * _powerDelegate) <= _powerIteration)
                 {
                     int _randomIndex = UnityEngine.Random.Range(0,3);
@@ -391,6 +391,10 @@ namespace Quanenex
                 if(_levelDelegate > 40)
                 {
                     _levelDelegate = 40;
+                }
+                else if(_levelDelegate < 1)
+                {
+                    _levelDelegate = 1;
                 }
                 
                 _level.Add(_levelDelegate);
@@ -521,9 +525,13 @@ namespace Quanenex
                     }
                 }
 
-                for (int i = 0; i < _charToBeRemoved.Count; i++)
+                // Every hero of this rank already picked: the skip is dropped, so one repeats.
+                if(_charToBeRemoved.Count != _character.Count)
                 {
-                    _character.Remove(_charToBeRemoved[i]);
+                    for (int i = 0; i < _charToBeRemoved.Count; i++)
+                    {
+                        _character.Remove(_charToBeRemoved[i]);
+                    }
                 }
 
                 _charToBeRemoved.Clear();
@@ -550,8 +558,8 @@ namespace Quanenex
                 }
                 
                 Debug.Log("total _availablechar : " + _character.Count);
-                // If every hero of this rank was skipped, the list is empty and this indexing
-                // throws; the spell branch has the same dependency on a non-empty list.
+                // The list is empty only when the rank has no hero at all; the spell branch
+                // likewise needs a spell of the rank.
                 BasicBehaviour _tempChar = _character[UnityEngine.Random.Range(0, _character.Count)];
                 _tempCard.CardID = _tempChar.ID;
             }
