@@ -481,14 +481,15 @@ namespace Quanenex
             {
                 for (int i = 0; i < CharacterSkip.Count; i++)
                 {
-                    if(_rankedCharacterList.Exists(c => c.ID == CharacterSkip[i]))
+                    // The skip never empties both lists, so one character is always left to pick.
+                    if(_rankedCharacterList.Exists(c => c.ID == CharacterSkip[i]) && (_rankedCharacterList.Count > 1 || _ownedCharacter.Count != 0))
                     {
                         int _index = _rankedCharacterList.FindIndex(c => c.ID == CharacterSkip[i]);
 
                         _rankedCharacterList.RemoveAt(_index);
                     }
 
-                    if (_ownedCharacter.Exists(c => c.ID == CharacterSkip[i]))
+                    if (_ownedCharacter.Exists(c => c.ID == CharacterSkip[i]) && (_ownedCharacter.Count > 1 || _rankedCharacterList.Count != 0))
                     {
                         int _index = _ownedCharacter.FindIndex(c => c.ID == CharacterSkip[i]);
 
