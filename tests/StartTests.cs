@@ -40,6 +40,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AnOlderSaveWithoutPvpDataStartsAndAsksForAName()
+        {
+            using (Game game = new Game())
+            {
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                GlobalManager.Instance.m_Data.SaveData.PVPData = null;
+                GlobalManager.Instance.m_Data.SaveGameData();
+                Engine.Reset();
+                Scenes.Register();
+                game.Start();
+                game.Do("wait 3", "type NameInput Ayu", "click NameOKButton");
+                Assert.Equal("UI", game.Scene);
+                Assert.Equal("Ayu", GlobalManager.Instance.m_Data.SaveData.PVPData.UserName);
+            }
+        }
+
+        [Fact]
         public void TheLoadingScreenTakesATapOnlyOnceTheSceneHasLoaded()
         {
             using (Game game = new Game())

@@ -918,6 +918,11 @@ namespace Quanenex
                     }
                 }
 
+                if (saveData.PVPData == null)
+                {
+                    saveData.PVPData = new PVPData();
+                }
+
                 if(saveData.PVPData != null && saveData.PVPData.PVPRewardedID == null)
                 {
                     saveData.PVPData.PVPRewardedID = new List<string>();
