@@ -868,7 +868,7 @@ namespace Quanenex
             {
 				BinaryFormatter bf = new BinaryFormatter();
 
-				FileStream file = File.Open(SaveDataPath, FileMode.Open);
+				using FileStream file = File.Open(SaveDataPath, FileMode.Open);
 
 				SaveData saveData = (SaveData)bf.Deserialize(file);
 
