@@ -91,9 +91,10 @@ namespace Quanenex
         private IEnumerator StartLoadingGameplay()
         {
             yield return new WaitForSeconds(timer);
+            DontDestroyOnLoad(gameObject);
             AsyncOperation _async = SceneManager.LoadSceneAsync(SceneName);
             yield return _async;
-            // The splash object must live through the scene load for this fade to run. It destroys
+            // The splash object is kept through the scene load so this fade runs. It destroys
             // itself only once the fade is done.
             TheCanvas.DOFade(0, 4).OnComplete(() =>
             {
