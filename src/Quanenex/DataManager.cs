@@ -481,14 +481,15 @@ namespace Quanenex
             {
                 for (int i = 0; i < CharacterSkip.Count; i++)
                 {
-                    if(_rankedCharacterList.Exists(c => c.ID == CharacterSkip[i]))
+                    // The skip never empties both lists, so one character is always left to pick.
+                    if(_rankedCharacterList.Exists(c => c.ID == CharacterSkip[i]) && (_rankedCharacterList.Count > 1 || _ownedCharacter.Count != 0))
                     {
                         int _index = _rankedCharacterList.FindIndex(c => c.ID == CharacterSkip[i]);
 
                         _rankedCharacterList.RemoveAt(_index);
                     }
 
-                    if (_ownedCharacter.Exists(c => c.ID == CharacterSkip[i]))
+                    if (_ownedCharacter.Exists(c => c.ID == CharacterSkip[i]) && (_ownedCharacter.Count > 1 || _rankedCharacterList.Count != 0))
                     {
                         int _index = _ownedCharacter.FindIndex(c => c.ID == CharacterSkip[i]);
 
@@ -867,7 +868,7 @@ namespace Quanenex
             {
 				BinaryFormatter bf = new BinaryFormatter();
 
-				FileStream file = File.Open(SaveDataPath, FileMode.Open);
+				using FileStream file = File.Open(SaveDataPath, FileMode.Open);
 
 				SaveData saveData = (SaveData)bf.Deserialize(file);
 
@@ -915,6 +916,11 @@ namespace Quanenex
                             }
                         }
                     }
+                }
+
+                if (saveData.PVPData == null)
+                {
+                    saveData.PVPData = new PVPData();
                 }
 
                 if(saveData.PVPData != null && saveData.PVPData.PVPRewardedID == null)
