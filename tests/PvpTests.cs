@@ -102,6 +102,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AFightWithNoOpponentLiftsTheLoadingScreen()
+        {
+            using (GameServer server = new GameServer())
+            using (Game game = new Game())
+            {
+                Menu(game);
+                game.Do("click PVPTab", "wait 2", "click FightButton", "wait 2");
+                Assert.False(UserInterface.Instance.LoadingBackground.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void ARedeemCodePaysOnceAndIsThenRefused()
         {
             using (GameServer server = new GameServer())

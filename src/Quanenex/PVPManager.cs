@@ -542,6 +542,7 @@ namespace Quanenex
 				onComplete (_data);
 			} else {
 				Debug.Log ("Stream Failed Get Random User");
+				onComplete (null);
 			}
 		}
 

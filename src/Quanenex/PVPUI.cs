@@ -814,8 +814,8 @@ namespace Quanenex
         {
             Sound.PlayClickSound();
             UI.ShowLoading();
-            // The loading overlay is hidden only when an opponent comes back. A null user leaves
-            // it showing.
+            // The loading overlay is hidden whether an opponent comes back or not; a null user
+            // opens no fight.
             PVP.GetRandomUser(PlayerLeagueIndex, _user =>
             {
                 PVPUserData userData = _user;
@@ -824,8 +824,8 @@ namespace Quanenex
                     StageResourceData stageData = PVP.GetStageDataFromPVP(userData);
                     UI.FightUI.UnlimitedStage = false;
                     UI.FightUI.OpenPanel(stageData);
-                    UI.HideLoading();
                 }
+                UI.HideLoading();
             });
         }
 
