@@ -114,6 +114,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TheRewardScreenWaitsForItsCardsAndSearchFindsThePlayersRow()
+        {
+            using (GameServer server = new GameServer())
+            using (Game game = new Game())
+            {
+                Menu(game);
+                game.Do("click PVPTab", "wait 2");
+                server.Post("robotevolve/PVP/reportUserWin", "referal_id", "1");
+                game.Do("click PVPTab", "wait 2", "click PVPGetRewardButton", "click PVPRewardNextButton");
+                PVPRewardUI reward = UserInterface.Instance.PVPUI.PVPGetRewardUI;
+                Assert.True(reward.Background.gameObject.activeSelf);
+                game.Do("wait 3", "click PVPRewardNextButton");
+                Assert.False(reward.Background.gameObject.activeSelf);
+
+                game.Do("click PlayerSearchButton", "wait 0.5");
+                Assert.Equal(Color.red, UnityEngine.Object.FindObjectOfType<PVPLeagueItem>().MainImage.color);
+            }
+        }
+
+        [Fact]
         public void ARedeemCodePaysOnceAndIsThenRefused()
         {
             using (GameServer server = new GameServer())

@@ -76,6 +76,7 @@ namespace Quanenex
                     State.UIWindowPosition = UIWindowPosition.ChestReward;
 
                     NextButtonCanvas.alpha = 0;
+                    NextButton.interactable = false;
                     // CardRewards must be at least as long as CardRewardsPosition, and there must
                     // be at least as many positions as rewards.
                     for (int i = 0; i < CardRewardsPosition.Length; i++)
@@ -153,6 +154,7 @@ namespace Quanenex
             }
             // The save happens only after every card is placed.
             Data.SaveGameData();
+            NextButton.interactable = true;
             NextButtonCanvas.DOFade(1, 0.5f);
         }
 

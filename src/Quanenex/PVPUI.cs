@@ -683,6 +683,8 @@ namespace Quanenex
                 if (_leagueData[i].UserID == PVP.PVPData.UserID)
                 {
                     _newRank = _myRankinThis;
+                    PlayerLeagueItemRect = _leagueItem.MainRect;
+                    PlayerLeagueItemImage = _leagueItem.MainImage;
                 }
 
                 _leagueItem.gameObject.SetActive(true);
@@ -719,6 +721,8 @@ namespace Quanenex
                 _leagueItem.gameObject.SetActive(true);
                 _league.LeagueContentItem.Add(_leagueItem);
                 _leagueItem.InitializeUI(_newUserID, _newRank, _userName, _win);
+                PlayerLeagueItemRect = _leagueItem.MainRect;
+                PlayerLeagueItemImage = _leagueItem.MainImage;
             }
 
             // The height uses the full data count, not just the rows shown. For example, 25
@@ -728,8 +732,7 @@ namespace Quanenex
 
             if (_canCenter)
             {
-                // PlayerLeagueItemRect is never assigned in this class, so centering happens only
-                // if it is set from elsewhere.
+                // PlayerLeagueItemRect is the player's own row, set above once it has been shown.
                 if (PlayerLeagueItemRect != null)
                 {
                     CenterToPlayerRank();
