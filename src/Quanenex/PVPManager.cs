@@ -104,7 +104,6 @@ namespace Quanenex
 				Data.SaveData.PVPData = new PVPData ();
 			}
 
-			UserID = string.Empty;
 			string _userName = UserName;
 			string _consoleID = UserConsoleID;
 			string _userID = UserID;
@@ -648,6 +647,10 @@ namespace Quanenex
             else
             {
                 Debug.Log("Stream Failed report user cancel");
+                if (OnComplete != null)
+                {
+                    OnComplete();
+                }
             }
         }
 
