@@ -725,10 +725,10 @@ namespace Quanenex
                 PlayerLeagueItemImage = _leagueItem.MainImage;
             }
 
-            // The height uses the full data count, not just the rows shown. For example, 25
-            // entries at a 100 unit row height give 2500 units even when only 11 rows are visible.
+            // The height counts the rows shown, the player's own row included. For example, 25
+            // entries with the player 20th at a 100 unit row height give 1100 units for 11 rows.
             _league.LeagueContent.sizeDelta = new Vector2(_league.LeagueContent.sizeDelta.x,
-                LeagueContentHeight * _leagueData.Count);
+                LeagueContentHeight * (maxDataShow + (_myRankinThis > 10 ? 1 : 0)));
 
             if (_canCenter)
             {
