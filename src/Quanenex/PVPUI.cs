@@ -683,6 +683,8 @@ namespace Quanenex
                 if (_leagueData[i].UserID == PVP.PVPData.UserID)
                 {
                     _newRank = _myRankinThis;
+                    PlayerLeagueItemRect = _leagueItem.MainRect;
+                    PlayerLeagueItemImage = _leagueItem.MainImage;
                 }
 
                 _leagueItem.gameObject.SetActive(true);
@@ -719,17 +721,18 @@ namespace Quanenex
                 _leagueItem.gameObject.SetActive(true);
                 _league.LeagueContentItem.Add(_leagueItem);
                 _leagueItem.InitializeUI(_newUserID, _newRank, _userName, _win);
+                PlayerLeagueItemRect = _leagueItem.MainRect;
+                PlayerLeagueItemImage = _leagueItem.MainImage;
             }
 
-            // The height uses the full data count, not just the rows shown. For example, 25
-            // entries at a 100 unit row height give 2500 units even when only 11 rows are visible.
+            // The height counts the rows shown, the player's own row included. For example, 25
+            // entries with the player 20th at a 100 unit row height give 1100 units for 11 rows.
             _league.LeagueContent.sizeDelta = new Vector2(_league.LeagueContent.sizeDelta.x,
-                LeagueContentHeight * _leagueData.Count);
+                LeagueContentHeight * (maxDataShow + (_myRankinThis > 10 ? 1 : 0)));
 
             if (_canCenter)
             {
-                // PlayerLeagueItemRect is never assigned in this class, so centering happens only
-                // if it is set from elsewhere.
+                // PlayerLeagueItemRect is the player's own row, set above once it has been shown.
                 if (PlayerLeagueItemRect != null)
                 {
                     CenterToPlayerRank();
@@ -814,8 +817,8 @@ namespace Quanenex
         {
             Sound.PlayClickSound();
             UI.ShowLoading();
-            // The loading overlay is hidden only when an opponent comes back. A null user leaves
-            // it showing.
+            // The loading overlay is hidden whether an opponent comes back or not; a null user
+            // opens no fight.
             PVP.GetRandomUser(PlayerLeagueIndex, _user =>
             {
                 PVPUserData userData = _user;
@@ -824,8 +827,8 @@ namespace Quanenex
                     StageResourceData stageData = PVP.GetStageDataFromPVP(userData);
                     UI.FightUI.UnlimitedStage = false;
                     UI.FightUI.OpenPanel(stageData);
-                    UI.HideLoading();
                 }
+                UI.HideLoading();
             });
         }
 
