@@ -61,5 +61,22 @@ namespace Tests
                 BothWearBlangkon();
             }
         }
+
+        [Fact]
+        public void TheWornTileClickedAfterAnotherBecomesTheSelection()
+        {
+            using (Game game = new Game())
+            {
+                LoadMenu();
+                SaveData save = GlobalManager.Instance.m_Data.SaveData;
+                save.Gems = new Currency(100);
+                // Blangkon is bought and worn; Beskap is looked at, then the worn Blangkon clicked and the button pressed.
+                game.Do("click InventoryTab", "click CostumeButton", "click Blangkon", "click buyButton", "click buyButton",
+                    "click bodyCategory", "click Beskap", "click headCategory", "click Blangkon", "click buyButton");
+                Assert.Equal("Used", UserInterface.Instance.DalangCostumUI.priceLabel.text);
+                Assert.False(save.ItemDalangData.costume.Find(c => c.name == "Beskap").unlocked);
+                Assert.Equal(70, save.Gems.DisplayLong);
+            }
+        }
     }
 }

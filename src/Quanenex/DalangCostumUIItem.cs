@@ -73,12 +73,16 @@ public class DalangCostumUIItem : BaseClass {
             UI.DalangCostumUI.costumDetail.text = "" + stats.deskripsiTHAI;
         }
         UI.DalangCostumUI.buyButton.gameObject.SetActive(true);
-        // A tile that is already used does not become the selection, so the button keeps acting on
-        // the previously clicked item.
         if(unlocked){
             if(used==false){
                 UI.DalangCostumUI.tatakan.OpenTatakan(stats.TipeAtribut,stats.namaCostum);
                 UI.DalangCostumUI.priceLabel.text = "Use";
+
+                UI.DalangCostumUI.selectedItems = this;
+            }
+            else{
+                UI.DalangCostumUI.tatakan.OpenTatakan(stats.TipeAtribut,stats.namaCostum);
+                UI.DalangCostumUI.priceLabel.text = "Used";
 
                 UI.DalangCostumUI.selectedItems = this;
             }
