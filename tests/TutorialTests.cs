@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using Quanenex;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -55,6 +56,28 @@ namespace Tests
                 game.Do("tap 100 100");
                 Assert.False(Shows("Menu2Info"));
                 Assert.Equal("Done", Save.SavedTutorial);
+            }
+        }
+
+        [Fact]
+        public void AnAutoClosingStepOpensOnceAndLeadsToTheNextStep()
+        {
+            using (Game game = new Game())
+            {
+                // Test setup: the first menu step closes itself after 2 s, as the Inspector may set.
+                MethodInfo ui = typeof(Host.Scenes).GetMethod("UI", BindingFlags.NonPublic | BindingFlags.Static);
+                SceneManager.AddScene("UI", () =>
+                {
+                    ui.Invoke(null, null);
+                    tutorialItem step = Object.FindObjectOfType<TutorialManagerNew>().currentTutorial;
+                    step.autoClose = true;
+                    step.timer = 2;
+                });
+                SceneManager.LoadScene("UI");
+                Engine.Step();
+                game.Do("wait 3");
+                Assert.True(Shows("Menu2Info"));
+                Assert.Equal("Menu2", Save.SavedTutorial);
             }
         }
 

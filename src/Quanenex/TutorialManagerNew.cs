@@ -18,8 +18,6 @@ namespace Quanenex {
 
             if (currentTutorial.Highlight != null)
                 currentTutorial.Highlight.gameObject.SetActive(false);
-
-            OpenTutorial();
         }
 
         public void OpenTutorial() {
