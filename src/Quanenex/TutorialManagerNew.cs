@@ -92,7 +92,7 @@ namespace Quanenex {
             // once.
             yield return new WaitForSeconds(currentTutorial.delayToOpen);
 
-            if (currentTutorial.itemPosition != null)
+            if (currentTutorial.itemPosition != null && currentTutorial.Highlight != null)
                 currentTutorial.Highlight.rectTransform.position = currentTutorial.itemPosition.position;
 
             if (currentTutorial.Highlight != null)
