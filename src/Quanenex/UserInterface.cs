@@ -262,7 +262,7 @@ namespace Quanenex
                 _canvas.enabled = false;
             }
 
-            while (!_canvas.isActiveAndEnabled)
+            while (!_canvas.enabled)
             {
                 _canvas.enabled = true;
                 _canvas.overrideSorting = false;
