@@ -216,6 +216,20 @@ namespace Tests
         }
 
         [Fact]
+        public void VipFivePagesShowTheDoneMarker()
+        {
+            using (Game game = new Game())
+            {
+                SaveData save = StartMenu();
+                // Test setup: 31200 gems bought climb to VIP 5 (200, 1000, 5000, then 25000).
+                save.GemsVIPHistory = new Currency(31200);
+                game.Do("click ShopTab", "click VIPOpenButton", "click VIPTab2");
+                Assert.Equal(5, save.VipLevel);
+                Assert.True(UserInterface.Instance.VipUI.VIPDone.activeSelf);
+            }
+        }
+
+        [Fact]
         public void TheDailyRewardIsClaimedOncePerCalendarDay()
         {
             using (Game game = new Game())

@@ -90,9 +90,9 @@ namespace Quanenex
         {
             CloseAllPage();
             VIPPanelPage[0].SetActive(true);
+            VIPDone.SetActive(false);
             refreshProgress();
             VIPButton[0].GetComponent<Image>().sprite = activeButton;
-            VIPDone.SetActive(false);
             if (UI.InventoryUI.CharSule.activeInHierarchy)
             {
                 UI.InventoryUI.CharSule.SetActive(true);
@@ -103,9 +103,9 @@ namespace Quanenex
         {
             CloseAllPage();
             VIPPanelPage[1].SetActive(true);
+            VIPDone.SetActive(false);
             refreshProgress();
             VIPButton[1].GetComponent<Image>().sprite = activeButton;
-            VIPDone.SetActive(false);
             if (UI.InventoryUI.CharSule.activeInHierarchy)
             {
                 UI.InventoryUI.CharSule.SetActive(true);
@@ -116,9 +116,9 @@ namespace Quanenex
         {
             CloseAllPage();
             VIPPanelPage[2].SetActive(true);
+            VIPDone.SetActive(false);
             refreshProgress();
             VIPButton[2].GetComponent<Image>().sprite = activeButton;
-            VIPDone.SetActive(false);
             if (UI.InventoryUI.CharSule.activeInHierarchy)
             {
                 UI.InventoryUI.CharSule.SetActive(true);
@@ -129,9 +129,9 @@ namespace Quanenex
         {
             CloseAllPage();
             VIPPanelPage[3].SetActive(true);
+            VIPDone.SetActive(false);
             refreshProgress();
             VIPButton[3].GetComponent<Image>().sprite = activeButton;
-            VIPDone.SetActive(false);
             if (UI.InventoryUI.CharSule.activeInHierarchy)
             {
                 UI.InventoryUI.CharSule.SetActive(true);
@@ -141,9 +141,9 @@ namespace Quanenex
 		public void openPage5(){
 			CloseAllPage ();
 			 VIPPanelPage [4].SetActive (true);
+			VIPDone.SetActive (false);
 			 refreshProgress ();
 			 VIPButton [4].GetComponent<Image> ().sprite = activeButton;
-			VIPDone.SetActive (false);
 			if(UI.InventoryUI.CharSule.activeInHierarchy){
 				UI.InventoryUI.CharSule.SetActive (true);
 			}
