@@ -82,6 +82,7 @@ namespace Quanenex
                 // The shown level is one above the value passed in, so callers pass the level
                 // before the increase, e.g. 4 shows "Level 5".
                 LevelText.text = "Level " + (_currentLevel + 1);
+                LevelText.transform.DOScale(1f, 0.3f).SetEase(Ease.InOutBack);
 
                 AdditionalHealthText.text = "+" + _additionalHealth.ToString();
                 AdditionalHealthText.transform.DOScale(1f, 0.3f).SetEase(Ease.OutBack)
