@@ -195,10 +195,6 @@ namespace Quanenex
                     UI.ChestReward.GetChest2Action(20000, 250, 0, 2);
                 }
 
-                // Runs before the counter moves forward, so the day just claimed still shows as
-                // enabled until the panel refreshes.
-                checkAvaliableReward();
-
                 // Example: with 7 days, claiming day index 6 resets the counter to 0.
                 if (Data.SaveData.dailyRewardCounter == theReward.Count - 1)
                 {
@@ -208,6 +204,7 @@ namespace Quanenex
                 {
                     Data.SaveData.dailyRewardCounter++;
                 }
+                checkAvaliableReward();
 
                 // Stores the current time so DateChecker keeps the panel closed until the next
                 // calendar day.
