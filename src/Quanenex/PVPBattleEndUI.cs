@@ -134,8 +134,6 @@ namespace Quanenex
                 int _currentPlayerHealth = 0;
                 _currentPlayerHealth += Resources.PlayerResource.GetCurrentPlayerLevelHealth();
                 int _additionalPlayerHealth = 0;
-                // Extra health is the next level's health minus the current level's, e.g. 120 -
-                // 100 gives 20.
                 _additionalPlayerHealth += _nextPlayerLevelResource.Health - _currentPlayerHealth;
 
                 int _currentPlayerGems = 0;

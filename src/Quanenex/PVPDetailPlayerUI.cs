@@ -25,10 +25,6 @@ namespace Quanenex{
 		public Text UserPower;
 		public Text UserWin;
 		public List<PVPCardUIItem> Teammates = new List<PVPCardUIItem>();
-		/// <summary>
-		/// Each slot reuses its own CardData, so opening the panel for another rival overwrites the
-		/// data the card item was last given.
-		/// </summary>
 		private CardData Char1Data = new CardData();
 		private CardData Char2Data = new CardData();
 		private CardData Char3Data = new CardData();
@@ -92,11 +88,8 @@ namespace Quanenex{
 			UserLevel.text = "Lvl " + _data.Level.ToString();
 			UserWin.text = _data.Win.ToString();
 
-			// Teammates needs at least six entries: a shorter list throws on indexing, while a
-			// null entry only skips that slot.
 			if(Teammates[0] != null){
-				// A null or empty ID hides the slot. A rival with three cards shows three slots,
-				// and slots four to six go inactive.
+				// A null or empty ID hides the slot.
 				if( _data.Character1ID != string.Empty && _data.Character1ID != null ){
 					Teammates[0].gameObject.SetActive(true);
 					Char1Data.CardID = _data.Character1ID;

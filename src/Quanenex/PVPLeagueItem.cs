@@ -117,8 +117,6 @@ namespace Quanenex{
 				
 				Debug.Log("FB ID : " + fbid);
 				
-				// The photo is fetched from the social network's public picture endpoint using the
-				// returned ID.
 				string imageLink = "http://graph.facebook.com/" + fbid + "/picture?type=large";
 				
 				Texture2D temp = new Texture2D(0,0);

@@ -37,9 +37,8 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Adds the reward to the save data and records its ID as rewarded. The stock gained is
-        /// worked out as after minus before, for example 3 before and 8 after gives 5. Saving to
-        /// disk waits until the animation ends.
+        /// Adds the reward to the save data and records its ID as rewarded. Saving to disk waits
+        /// until the animation ends.
         /// </summary>
         public void GivePlayerReward(RewardItem _reward, CardType _cardType)
         {
@@ -143,8 +142,6 @@ namespace Quanenex
                     {
 
                     });
-                    // This wait, 1.8 s, is longer than the 0.8 s pop-out, so the card stays at the
-                    // show point for about 1 s.
                     yield return PlaceRewardFirstWait;
 
                     CardRewards[i].transform.DOMove(CardRewardsPosition[i].position, 0.5f).SetEase(Ease.InBack);

@@ -305,8 +305,7 @@ namespace Quanenex
                 PVPChest[i].SetActive(false);
             }
 
-            // Slots up to PVP.PVPChestCounter are shown; this indexes PVPChest directly, so the
-            // counter must never exceed PVPChest.Length or the loop throws.
+            // Slots up to PVP.PVPChestCounter are shown.
             for (int i = 0; i < PVP.PVPChestCounter; i++)
             {
                 PVPChest[i].SetActive(true);
@@ -338,12 +337,8 @@ namespace Quanenex
 
         public void RefreshFreeChestBonusCoin()
         {
-            // Uses local wall-clock time; a change to the device clock shortens or lengthens the
-            // wait.
             TimeSpan timespan = DateTime.Now - Data.SaveData.pvpChestCoinLastActive;
 
-            // Remaining seconds is the configured timer minus the time elapsed. For example, a
-            // 3600 second timer last active 1000 seconds ago leaves 2600 seconds.
             FreePVPChestCoinRemainingCooldown = FreePVPCoinChestTimer - (float)timespan.TotalSeconds;
 
             if (FreePVPChestCoinRemainingCooldown <= 0)
@@ -369,8 +364,6 @@ namespace Quanenex
             while (FreePVPChestCoinRemainingCooldown > 0)
             {
                 TimeSpan timeSpan = TimeSpan.FromSeconds(FreePVPChestCoinRemainingCooldown);
-                // Shows hours, minutes and seconds of the current day part only. For example, 2600
-                // seconds displays as 00:43:20, and any whole days would not be shown.
                 pvpChestCoinCooldownText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", timeSpan.Hours, timeSpan.Minutes,
                     timeSpan.Seconds);
 
@@ -508,8 +501,6 @@ namespace Quanenex
             // claimed yet, which enforces the coin, gem, card order.
             if (PVP.PVPChestCounter >= 3 && Data.SaveData.chestOpen == 0)
             {
-                // Picks one entry of coinPrizeRange with equal chance, since the upper bound of
-                // the int overload is exclusive. An empty array would throw here.
                 var rndCoins = coinPrizeRange[UnityEngine.Random.RandomRange(0, coinPrizeRange.Length)];
 
                 Sound.PlayClickSound();
@@ -577,7 +568,6 @@ namespace Quanenex
         public void ToggleLeague(string _id)
         {
             Sound.PlayClickSound();
-            // FindIndex returns -1 for an unknown id, and the indexing below would then throw.
             int index = Leagues.FindIndex(l => l.id == _id);
 
             if (Leagues[index].Opened)
@@ -615,7 +605,6 @@ namespace Quanenex
             // The index kept here is the one FightRandomPlayer sends when it asks for an opponent.
             PlayerLeagueIndex = _leagueIndex;
 
-            // _league is used without a null check, so an id not found in Leagues throws here.
             for (int i = 0; i < _league.LeagueContentItem.Count; i++)
             {
                 _league.LeagueContentItem[i].gameObject.SetActive(false);
@@ -688,9 +677,6 @@ namespace Quanenex
                 }
 
                 _leagueItem.gameObject.SetActive(true);
-                // The row is added even when it was reused from the list, so the list can hold the
-                // same item more than once. That is harmless for the hide loops but makes the list
-                // grow.
                 _league.LeagueContentItem.Add(_leagueItem); // Add League Item Data to List
                 _leagueItem.InitializeUI(_leagueData[i].UserID, _newRank, _leagueData[i].UserName, _leagueData[i].Win);
             }
@@ -725,8 +711,7 @@ namespace Quanenex
                 PlayerLeagueItemImage = _leagueItem.MainImage;
             }
 
-            // The height counts the rows shown, the player's own row included. For example, 25
-            // entries with the player 20th at a 100 unit row height give 1100 units for 11 rows.
+            // The height counts the rows shown, the player's own row included.
             _league.LeagueContent.sizeDelta = new Vector2(_league.LeagueContent.sizeDelta.x,
                 LeagueContentHeight * (maxDataShow + (_myRankinThis > 10 ? 1 : 0)));
 

@@ -19,8 +19,6 @@ namespace Quanenex {
         /// here.
         /// </summary>
         public RewardItem GetCurrentReward() {
-            // This sorts the serialized list in place on every call, so the asset's order changes
-            // to ascending requirement.
             Reward.Sort(SortRewardByWinCount);
             RewardItem r = null;
             for (int i = 0; i < Reward.Count; i++) {
