@@ -278,7 +278,7 @@ namespace Quanenex
             }
             else if (status != SelectUIStatus.UserClosedUI)
             {
-                // handle cancel or error: reopening would only meet the same error again
+                // handle cancel or error
             }
         }
 

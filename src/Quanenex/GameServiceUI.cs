@@ -59,8 +59,6 @@ namespace Quanenex
                             .OnMiddle(() => { })
                             .OnComplete(() =>
                             {
-                                // The cast assumes the active Social platform is Google Play
-                                // Games; any other platform throws here.
                                 GooglePlayGames.PlayGamesLocalUser _local = (GooglePlayGames.PlayGamesLocalUser)UnityEngine.Social.localUser;
                                 Data.SaveData.PVPData.ConsoleID = _local.id;
                                 Data.SaveData.GoogleSignIn = true;

@@ -92,8 +92,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Uses the first inactive slot; if every slot is busy the notice is dropped, because it
-        /// has already been dequeued.
+        /// Uses the first inactive slot.
         /// </summary>
         private void showNotification(string _text, float _delay = 1f)
         {
@@ -107,9 +106,6 @@ namespace Quanenex
                     NotificationItems[i].gameObject.SetActive(true);
 
                     NotificationItems[i].DOFade(1, 0.15f);
-                    // Fades in over 0.15 s, then fades out over 0.15 s after _delay; the move
-                    // lasts 0.3 + _delay so that it ends as the fade-out ends, e.g. 1.3 s for the
-                    // default of 1.
                     NotificationItems[i].DOFade(0, 0.15f).SetDelay(_delay);
                     NotificationItems[i].transform.DOMove(VisiblePosition.position, 0.3f + _delay).OnComplete(() =>
                     {
@@ -128,8 +124,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Never downgrades: an Executive tag is left in place. A user with no tier tag yet gets
-        /// none, since only an existing tag is rewritten.
+        /// Never downgrades: an Executive tag is left in place.
         /// </summary>
         public void SetPremiumUserTags()
         {
