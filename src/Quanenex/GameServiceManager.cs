@@ -74,8 +74,8 @@ namespace Quanenex
             {
                 if (success)
                 {
-                    PlayGamesLocalUser mp = (PlayGamesLocalUser)Social.localUser;
-                    Data.SaveData.PVPData.ConsoleID = mp.id;
+                    PlayGamesLocalUser localUser = (PlayGamesLocalUser)Social.localUser;
+                    Data.SaveData.PVPData.ConsoleID = localUser.id;
                     Data.SaveData.GoogleSignIn = true;
 
                     if (Data.NewGame)
@@ -208,10 +208,10 @@ namespace Quanenex
 
         public byte[] ToByteArray(SavedDataBundle bundle)
         {
-            var binaryWriter = new BinaryFormatter();
+            var formatter = new BinaryFormatter();
             using (var memoryStream = new MemoryStream())
             {
-                binaryWriter.Serialize(memoryStream, bundle);
+                formatter.Serialize(memoryStream, bundle);
                 return memoryStream.ToArray();
             }
         }
