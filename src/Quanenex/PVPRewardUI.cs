@@ -46,7 +46,7 @@ namespace Quanenex
                 CurrentCardReward = new List<CardRewardData>();
             CurrentCardReward.Clear();
 
-            bool TempCardNew = (Data.SaveData.HasCard(_reward.rewardID) == false ? true : false);
+            bool TempCardNew = !Data.SaveData.HasCard(_reward.rewardID);
             int TempCardPreviousAmount = 0;
             int TempCardCurrentAmount = 0;
 

@@ -806,10 +806,9 @@ namespace Quanenex
             // opens no fight.
             PVP.GetRandomUser(PlayerLeagueIndex, _user =>
             {
-                PVPUserData userData = _user;
-                if (userData != null)
+                if (_user != null)
                 {
-                    StageResourceData stageData = PVP.GetStageDataFromPVP(userData);
+                    StageResourceData stageData = PVP.GetStageDataFromPVP(_user);
                     UI.FightUI.UnlimitedStage = false;
                     UI.FightUI.OpenPanel(stageData);
                 }
