@@ -1,5 +1,5 @@
-// Stand-in for the Google Play services (Com.Google.Android.Gms) types that
-// src/Com/Google/Android/Gms/Common/Api/Vmax.cs names and does not declare; nothing calls them
+// Stand-in for the Google Play services (Com.Google.Android.Gms) types that the interfaces under
+// src/Com/Google/Android/Gms/ name and do not declare; nothing calls them
 // (SDK stand-in; not Google's code).
 namespace Com.Google.Android.Gms.Common.Api
 {
