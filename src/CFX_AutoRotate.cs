@@ -7,8 +7,6 @@ public class CFX_AutoRotate : MonoBehaviour
 
     void Update() 
     {
-        // rotation is degrees per second per axis; deltaTime makes the spin independent of frame
-        // rate.
         transform.Rotate(rotation * Time.deltaTime, space);
     }
 }

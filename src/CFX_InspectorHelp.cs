@@ -6,9 +6,6 @@ public class CFX_InspectorHelp : MonoBehaviour {
     public string HelpText;
     public int MsgType;
 
-    /// <summary>
-    /// Adds an Inspector context-menu entry that only clears Locked.
-    /// </summary>
     [ContextMenu("Unlock editing")]
     void Unlock() {
         Locked = false;

@@ -52,9 +52,6 @@ public class Currency
 		SetCoins(Val*_value);
 	}
 
-	/// <summary>
-	/// Integer division rounds toward zero, e.g. 7 / 2 gives 3; zero throws.
-	/// </summary>
 	public void DevideBy (int _value){
 		SetCoins(Val/_value);
 	}

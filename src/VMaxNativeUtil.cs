@@ -31,7 +31,6 @@ public class VMaxNativeUtil : MonoBehaviour
 			}				
 		} else {		
 			www.LoadImageIntoTexture (texture);			
-			// A pivot of (0.5, 0.5) centres the sprite.
 			sprite.sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));		    
 			context.OnDownLoadComplete (sprite.sprite);		
 		}

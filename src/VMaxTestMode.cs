@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class VMaxTestMode : ScriptableObject
 {
-	/// <summary>
-	/// Both fields are hidden in the Inspector. The mode defaults to no test mode.
-	/// </summary>
 	[HideInInspector]
 	public VMaxTestModeType mode = VMaxTestModeType.Test_Mode_Not_Available;
 	

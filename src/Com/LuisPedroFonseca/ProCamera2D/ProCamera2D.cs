@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
 {
-	/// <summary>
-	/// EaseInOut is 0, so it is the default ease.
-	/// </summary>
 	public enum EaseType
 	{
 		EaseInOut,

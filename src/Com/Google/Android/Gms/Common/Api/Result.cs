@@ -8,9 +8,6 @@ namespace Com.Google.Android.Gms.Common.Api
         Status getStatus();
     }
 
-    /// <summary>
-    /// R is limited to Result, so any result handed to onResult exposes getStatus.
-    /// </summary>
     public interface ResultCallback<R>
         where R : Result
     {

@@ -6,9 +6,6 @@ namespace Com.Google.Android.Gms.Games.Stats
 
     public interface PlayerStats
     {
-        /// <summary>
-        /// Single and Int32 are the System names for float and int.
-        /// </summary>
         Single getAverageSessionLength();
 
         Single getChurnProbability();
@@ -35,9 +32,6 @@ namespace Com.Google.Android.Gms.Games.Stats
         PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, Boolean arg_bool_2);
     }
 
-    /// <summary>
-    /// This extends Result, so a loaded stats result also reports its status.
-    /// </summary>
     public interface Stats_LoadPlayerStatsResult : Result
     {
         PlayerStats getPlayerStats();
