@@ -1,10 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 
-/// <summary>
-/// Only the empty Unity message stubs are defined here, and the class sits outside the Quanenex
-/// namespace.
-/// </summary>
 public class BoomerangSkillResources : MonoBehaviour {
 
 	// Use this for initialization

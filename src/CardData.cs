@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Level starts at 1 and stock at 0; both are held as Currency.
-/// </summary>
 [System.Serializable]
 public class CardData
 {

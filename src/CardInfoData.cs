@@ -19,9 +19,6 @@ public class CardInfoData : MonoBehaviour
         infoPanel.SetActive(false);
     }
 
-    /// <summary>
-    /// Values arrive as ready-made strings; this only adds labels, and Name gets none.
-    /// </summary>
     public void refreshInfo(string name, string clas, string health, string damage, string atkspeed, string movespeed, string cooldown)
     {
         Name.text = name;

@@ -10,9 +10,6 @@ public class ChangeButtonUI : MonoBehaviour
     public Sprite ButtonActive;
     public Sprite ButtonDeactive;
 
-    /// <summary>
-    /// GetComponent is looked up on every call, so this object needs an Image component.
-    /// </summary>
     public void ToggleButton(bool status)
     {
         if(status)

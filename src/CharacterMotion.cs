@@ -19,8 +19,6 @@ public class CharacterMotion : MonoBehaviour
 
 
 		Vector3 ro = transform.localEulerAngles;
-		// Zero input keeps the last facing. Negative input turns to 180°, positive input turns to
-		// 0°.
 		if (h < 0) {
 			ro.y = 180;
 		} else if (h > 0) {

@@ -19,17 +19,11 @@ public class Currency
 		val = _value.ToString("X");
 	}
 
-	/// <summary>
-	/// Every read parses the string again.
-	/// </summary>
 	long Val { get { return long.Parse(val, System.Globalization.NumberStyles.HexNumber); } }
 	public string Display { get { return Val.ToString(); } }
 
 	public long DisplayLong { get { return Val; } }
 
-	/// <summary>
-	/// True when the result would be zero or more, e.g. 10 less 10 gives true.
-	/// </summary>
 	public bool CanBeDecreasedBy (long _value)
 	{
 		long difference = Val - _value;

@@ -15,10 +15,6 @@ public class FBPhoto : MonoBehaviour
         StartCoroutine(LoadPhoto());
     }
 
-    /// <summary>
-    /// The link is loaded once in Start. No error check is made, so a failed download still makes a
-    /// sprite from whatever texture WWW returns.
-    /// </summary>
     IEnumerator LoadPhoto()
     {
         Texture2D temp = new Texture2D(0, 0);

@@ -13,9 +13,6 @@ public class LoadSceneInstant : MonoBehaviour
     {
         StartCoroutine(loadScene());
     }
-    /// <summary>
-    /// WaitForSeconds uses scaled time, so with Time.timeScale at 0 the scene never loads.
-    /// </summary>
     IEnumerator loadScene()
     {
         yield return new WaitForSeconds(delayTime);

@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// View fields for one progress entry; it holds no logic, so whatever fills the fields sets what
-/// they show.
-/// </summary>
 public class PartyProgressUI : MonoBehaviour
 {
     public Image icon;

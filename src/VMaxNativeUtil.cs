@@ -17,7 +17,6 @@ public class VMaxNativeUtil : MonoBehaviour
 		yield return www;
 		if (www.error != null) {
 			Debug.Log ("Error Code : 900");
-			// On a download error the component receives null instead of a sprite.
 			context.OnDownLoadComplete (null);
 		} else if (www.texture.width == 8 && www.texture.height == 8) {
 			Debug.Log ("Error Code : 901");

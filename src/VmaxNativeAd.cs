@@ -17,8 +17,6 @@ public class VmaxNativeAd
 	public VmaxNativeAd(VMaxNativeAdComponent context)
 	{
 		this.context = context;
-		// The image shares this ad's component, so setting its url starts downloads on that
-		// component.
 		iconImage = new VmaxNativeImage(context);
 	}
 	#endregion
@@ -39,8 +37,6 @@ public class VmaxNativeImage
 		{
 			_url = value;
 
-			// A null url restores the original sprite, drops all click handlers and reports a
-			// failed load. A non-null url downloads only when iconImageSprite is set.
 			if (_url != null)
 			{
 				if (context.iconImageSprite != null)

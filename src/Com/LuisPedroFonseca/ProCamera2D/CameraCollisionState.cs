@@ -3,9 +3,6 @@ using System;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
 {
-	/// <summary>
-	/// Each corner keeps a V flag and an H flag, eight bools in all.
-	/// </summary>
 	[Serializable]
 	public struct CameraCollisionState
 	{

@@ -6,9 +6,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 	[Serializable]
 	public struct NumericBoundariesSettings
 	{
-		/// <summary>
-		/// Each boundary pairs its own Use flag with its value. This is a separate overall switch.
-		/// </summary>
 		public bool UseNumericBoundaries;
 		
 		public bool UseTopBoundary;

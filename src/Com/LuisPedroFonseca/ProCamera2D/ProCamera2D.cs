@@ -43,9 +43,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 		/// The execution order when the ProCamera2D building operations are running
 		int PDCOrder{ get; set; }
 
-		/// <summary>
-		/// Returning originalDelta unchanged leaves the camera movement as it was.
-		/// </summary>
 		Vector3 AdjustDelta (float deltaTime, Vector3 originalDelta);
 	}
 
@@ -54,9 +51,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 		/// The execution order when the ProCamera2D building operations are running
 		int SDCOrder{ get; set; }
 
-		/// <summary>
-		/// Returning originalDelta unchanged leaves the size change as it was.
-		/// </summary>
 		float AdjustSize (float deltaTime, float originalDelta);
 	}
 
