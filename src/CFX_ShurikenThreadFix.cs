@@ -10,11 +10,7 @@ public class CFX_ShurikenThreadFix : MonoBehaviour
         systems = GetComponentsInChildren<ParticleSystem>();
         foreach (var ps in systems) {
             var em = ps.emission;
-#if UNITY_3_5
             em.enabled = false;
-#else
-            em.enabled = false;
-#endif
         }
         StartCoroutine("WaitFrame");
     }
@@ -25,11 +21,7 @@ public class CFX_ShurikenThreadFix : MonoBehaviour
 
         foreach (var ps in systems) {
             var em = ps.emission;
-#if UNITY_3_5
             em.enabled = true;
-#else
-            em.enabled = true;
-#endif
             ps.Play(true);
         }
     }
