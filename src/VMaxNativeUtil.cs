@@ -9,7 +9,7 @@ public class VMaxNativeUtil : MonoBehaviour
 		StartCoroutine (downloadImage (context, url, spriteToReplace));
 	}
 
-	IEnumerator downloadImage (VMaxNativeAdComponent context, string url, Image sprite)
+	IEnumerator downloadImage (VMaxNativeAdComponent context, string url, Image spriteToReplace)
 	{
 		// The 1x1 texture is a placeholder that LoadImageIntoTexture resizes.
 		Texture2D texture = new Texture2D (1, 1);
@@ -24,14 +24,14 @@ public class VMaxNativeUtil : MonoBehaviour
 			// the download starts again; a url without '=' has nothing left to drop and counts as an error.
 			if (url.Contains ("=")) {		
 				url = url.Split ('=') [0];				
-				StartCoroutine (downloadImage (context, url, sprite));		
+				StartCoroutine (downloadImage (context, url, spriteToReplace));		
 			} else {
 				context.OnDownLoadComplete (null);
 			}				
 		} else {		
 			www.LoadImageIntoTexture (texture);			
-			sprite.sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));		    
-			context.OnDownLoadComplete (sprite.sprite);		
+			spriteToReplace.sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));		    
+			context.OnDownLoadComplete (spriteToReplace.sprite);		
 		}
 	}
 }
