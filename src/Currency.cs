@@ -19,17 +19,11 @@ public class Currency
 		val = _value.ToString("X");
 	}
 
-	/// <summary>
-	/// Every read parses the string again.
-	/// </summary>
 	long Val { get { return long.Parse(val, System.Globalization.NumberStyles.HexNumber); } }
 	public string Display { get { return Val.ToString(); } }
 
 	public long DisplayLong { get { return Val; } }
 
-	/// <summary>
-	/// True when the result would be zero or more, e.g. 10 less 10 gives true.
-	/// </summary>
 	public bool CanBeDecreasedBy (long _value)
 	{
 		long difference = Val - _value;
@@ -52,9 +46,6 @@ public class Currency
 		SetCoins(Val*_value);
 	}
 
-	/// <summary>
-	/// Integer division rounds toward zero, e.g. 7 / 2 gives 3; zero throws.
-	/// </summary>
 	public void DevideBy (int _value){
 		SetCoins(Val/_value);
 	}

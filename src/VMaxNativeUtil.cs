@@ -9,7 +9,7 @@ public class VMaxNativeUtil : MonoBehaviour
 		StartCoroutine (downloadImage (context, url, spriteToReplace));
 	}
 
-	IEnumerator downloadImage (VMaxNativeAdComponent context, string url, Image sprite)
+	IEnumerator downloadImage (VMaxNativeAdComponent context, string url, Image spriteToReplace)
 	{
 		// The 1x1 texture is a placeholder that LoadImageIntoTexture resizes.
 		Texture2D texture = new Texture2D (1, 1);
@@ -17,7 +17,6 @@ public class VMaxNativeUtil : MonoBehaviour
 		yield return www;
 		if (www.error != null) {
 			Debug.Log ("Error Code : 900");
-			// On a download error the component receives null instead of a sprite.
 			context.OnDownLoadComplete (null);
 		} else if (www.texture.width == 8 && www.texture.height == 8) {
 			Debug.Log ("Error Code : 901");
@@ -25,15 +24,14 @@ public class VMaxNativeUtil : MonoBehaviour
 			// the download starts again; a url without '=' has nothing left to drop and counts as an error.
 			if (url.Contains ("=")) {		
 				url = url.Split ('=') [0];				
-				StartCoroutine (downloadImage (context, url, sprite));		
+				StartCoroutine (downloadImage (context, url, spriteToReplace));		
 			} else {
 				context.OnDownLoadComplete (null);
 			}				
 		} else {		
 			www.LoadImageIntoTexture (texture);			
-			// A pivot of (0.5, 0.5) centres the sprite.
-			sprite.sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));		    
-			context.OnDownLoadComplete (sprite.sprite);		
+			spriteToReplace.sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));		    
+			context.OnDownLoadComplete (spriteToReplace.sprite);		
 		}
 	}
 }
