@@ -41,14 +41,14 @@ namespace Quanenex
         
         public static void InvokeMethode<T>(this T obj,  string methodName ,Action action = null)
         {
-            Type myPrivateObjectType = obj.GetType();
+            Type objectType = obj.GetType();
             // GetMethod returns null when the name is not found, and the Invoke below then throws
             // a NullReferenceException.
-            System.Reflection.MethodInfo ss = myPrivateObjectType.GetMethod(methodName, System.Reflection.BindingFlags.Instance| System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            System.Reflection.MethodInfo method = objectType.GetMethod(methodName, System.Reflection.BindingFlags.Instance| System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
             if(action!=null){
-            ss.Invoke(obj, new object[]{action});
+            method.Invoke(obj, new object[]{action});
             }else{
-            ss.Invoke(obj, null);
+            method.Invoke(obj, null);
             }
         }
         
