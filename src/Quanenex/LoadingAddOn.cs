@@ -62,8 +62,8 @@ namespace Quanenex
         {
             // The max is exclusive, so every index 0..Length-1 can be picked; an empty array gives
             // 0, which then fails when indexed.
-            int Random = UnityEngine.Random.Range(0, LoadingObject.Length);
-            loadLoadingObject(Random);
+            int index = UnityEngine.Random.Range(0, LoadingObject.Length);
+            loadLoadingObject(index);
 
         }
 
