@@ -29,7 +29,7 @@ namespace Quanenex
 
 		public bool ChangingChapter;
 
-		private IEnumerator ChangeCharacterFunction;
+		private IEnumerator ChangeChapterFunction;
 
 		private WaitForSeconds ASecondWait = new WaitForSeconds(1f);
 
@@ -317,8 +317,8 @@ namespace Quanenex
 		public void ChangeChapter(bool _next, Action OnScreenWhite)
 		{
 			ChangingChapter = true;
-			ChangeCharacterFunction = changeChapter(_next, OnScreenWhite);
-			StartCoroutine(ChangeCharacterFunction);
+			ChangeChapterFunction = changeChapter(_next, OnScreenWhite);
+			StartCoroutine(ChangeChapterFunction);
 		}
 
 		private IEnumerator changeChapter(bool _next, Action OnScreenWhite)
