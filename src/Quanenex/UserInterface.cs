@@ -407,7 +407,7 @@ namespace Quanenex
             // Start() is called on the result, as ShowLoading does. Both arguments are
             // dereferenced, so they must be non-null by then.
             UICallback _callback = new UICallback();
-            System.Action _closeLoadStart = () =>
+            System.Action _fade = () =>
             {
                 _callback.InvokeMethode("onStart");
 
@@ -425,7 +425,7 @@ namespace Quanenex
                     _callback.InvokeMethode("onComplete");
                 });
             };
-            _callback.InvokeMethode("DeclareFunction", _closeLoadStart);
+            _callback.InvokeMethode("DeclareFunction", _fade);
             return _callback;
         }
 
@@ -441,7 +441,7 @@ namespace Quanenex
         )
         {
             UICallback _callback = new UICallback();
-            System.Action _closeLoadStart = () =>
+            System.Action _fade = () =>
             {
                 _callback.InvokeMethode("onStart");
                 _callback.InvokeMethode("onMiddle");
@@ -456,7 +456,7 @@ namespace Quanenex
                     _callback.InvokeMethode("onComplete");
                 });
             };
-            _callback.InvokeMethode("DeclareFunction", _closeLoadStart);
+            _callback.InvokeMethode("DeclareFunction", _fade);
             return _callback;
         }
 
