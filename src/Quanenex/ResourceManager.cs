@@ -281,7 +281,7 @@ namespace Quanenex
 
            for (int i = 0; i < _playerCard.Count; i++)
             {
-                int _tempnumberDelegate = 0;
+                int _rankBucket = 0;
                 // Maps rank to a bucket: Basic 1, Alpha 2, Beta 3, anything else 4. A card whose
                 // prefab is not found stays 0 and is treated as bucket 4 below.
                 if(_playerCard[i].CardType == CardType.Character)
@@ -291,19 +291,19 @@ namespace Quanenex
                     {
                         if(_character.GetStats().Rank == CharacterRank.Basic)
                         {
-                            _tempnumberDelegate = 1;
+                            _rankBucket = 1;
                         }
                         else if(_character.GetStats().Rank == CharacterRank.Alpha)
                         {
-                            _tempnumberDelegate = 2;
+                            _rankBucket = 2;
                         }
                         else if(_character.GetStats().Rank == CharacterRank.Beta)
                         {
-                            _tempnumberDelegate = 3;
+                            _rankBucket = 3;
                         }
                         else
                         {
-                            _tempnumberDelegate = 4;
+                            _rankBucket = 4;
                         }
                     }
                 }
@@ -314,23 +314,23 @@ namespace Quanenex
                     {
                         if(_spell.GetStats().Rank == CharacterRank.Basic)
                         {
-                            _tempnumberDelegate = 1;
+                            _rankBucket = 1;
                         }
                         else if(_spell.GetStats().Rank == CharacterRank.Alpha)
                         {
-                            _tempnumberDelegate = 2;
+                            _rankBucket = 2;
                         }
                         else if(_spell.GetStats().Rank == CharacterRank.Beta)
                         {
-                            _tempnumberDelegate = 3;
+                            _rankBucket = 3;
                         }
                         else
                         {
-                            _tempnumberDelegate = 4;
+                            _rankBucket = 4;
                         }
                     }
                 }
-                _numericClassType.Add(_tempnumberDelegate);
+                _numericClassType.Add(_rankBucket);
             }
 
             // Buckets are sorted descending; _cardOrder holds the player cards in the same order,
@@ -343,61 +343,61 @@ namespace Quanenex
                 _cardTypes.Add(_playerCard[_cardOrder[i]].CardType);
                 _classType.Add(_playerCard[_cardOrder[i]]);
 
-                 int _levelDelegate = 0;
-                 int _powerDelegate = 0;
+                 int _enemyLevel = 0;
+                 int _rankPower = 0;
                 
                 if(_numericClassType[i] == 1)
                 {
-                    _powerDelegate = Normal_Rank_Power;
+                    _rankPower = Normal_Rank_Power;
                 }
                 else if(_numericClassType[i] == 2)
                 {
-                    _powerDelegate = Rare_Rank_Power;
+                    _rankPower = Rare_Rank_Power;
                 }
                 else if(_numericClassType[i] == 3)
                 {
-                    _powerDelegate = Epic_Rank_Power;
+                    _rankPower = Epic_Rank_Power;
                 }
                 else
                 {
-                    _powerDelegate = Jawara_Rank_Power;
+                    _rankPower = Jawara_Rank_Power;
                 }
 
 
                 // Base level is budget divided by the bucket's power, at least 1; e.g. 150 / 60
                 // gives 2 for bucket 1.
-                _levelDelegate = Mathf.FloorToInt((float)_roundedMaxPower / (float)_powerDelegate);
-                if(_levelDelegate == 0)
+                _enemyLevel = Mathf.FloorToInt((float)_roundedMaxPower / (float)_rankPower);
+                if(_enemyLevel == 0)
                 {
-                    _levelDelegate = 1;
+                    _enemyLevel = 1;
                 }
 
 
 
                 // Compares against the full max power: within it the level gains 0 to 2, otherwise
                 // it shifts by -2 to 0. Levels are clamped to 1 to 40.
-                if((_levelDelegate * _powerDelegate) <= _powerIteration)
+                if((_enemyLevel * _rankPower) <= _powerIteration)
                 {
                     int _randomIndex = UnityEngine.Random.Range(0,3);
-                    _levelDelegate+= _randomIndex;
+                    _enemyLevel+= _randomIndex;
                 }
                 else
                 {
                     int _randomIndex = UnityEngine.Random.Range(0, negativeLevel.Length);
                     int _plusMin = negativeLevel[_randomIndex];
-                    _levelDelegate += _plusMin;
+                    _enemyLevel += _plusMin;
                 }
 
-                if(_levelDelegate > 40)
+                if(_enemyLevel > 40)
                 {
-                    _levelDelegate = 40;
+                    _enemyLevel = 40;
                 }
-                else if(_levelDelegate < 1)
+                else if(_enemyLevel < 1)
                 {
-                    _levelDelegate = 1;
+                    _enemyLevel = 1;
                 }
                 
-                _level.Add(_levelDelegate);
+                _level.Add(_enemyLevel);
             }
 
             //take out 1/3 level from min equality
