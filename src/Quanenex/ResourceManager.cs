@@ -257,20 +257,20 @@ namespace Quanenex
             List<CardType> _cardTypes = new List<CardType>();
             List<object> _classType = new List<object>();
             
-            int _isEquals = 0;
+            int _loweredSlots = 0;
             // How many of the strongest slots lose a third of their level: 3 for six cards, 2 for
             // five, otherwise 1.
             if(_playerCard.Count == 6)
             {
-                _isEquals = 3;
+                _loweredSlots = 3;
             }
             else if(_playerCard.Count == 5)
             {
-                _isEquals = 2;
+                _loweredSlots = 2;
             }
             else
             {
-                _isEquals = 1;
+                _loweredSlots = 1;
             }
             
             int _powerIteration = 0;
@@ -401,7 +401,7 @@ namespace Quanenex
             }
 
             //take out 1/3 level from min equality
-            for (int i = 0; i < _isEquals; i++)
+            for (int i = 0; i < _loweredSlots; i++)
             {
                 // The division is integer before rounding, so level 8 loses 2 and ends at 6.
                 int _thirds = Mathf.RoundToInt(_level[i]/3);
