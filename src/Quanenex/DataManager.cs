@@ -501,76 +501,72 @@ namespace Quanenex
             if (newCard == true && _rankedCharacterList.Count != 0)
             {
                 int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
-                int _chanceStock = _stock;
 
                 if (!CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
                 {
                     returnData.NewCard = true;
                 }
 
-                returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, _chanceStock);
+                returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, _stock);
 
                 cData = new CardData();
                 cData.CardID = returnCard.CardID;
                 cData.CardLevel = returnCard.CardLevel;
                 cData.CardType = CardType.Character;
-                cData.CardStock = new Currency(_chanceStock);
+                cData.CardStock = new Currency(_stock);
             }
             else if(_rankedCharacterList.Count == 0)
             {
                 int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
-                int _chanceStock = _stock;
 
                 if (!CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
                 {
                     returnData.NewCard = true;
                 }
 
-                returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, _chanceStock);
+                returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, _stock);
 
                 cData = new CardData();
                 cData.CardID = returnCard.CardID;
                 cData.CardLevel = returnCard.CardLevel;
                 cData.CardType = CardType.Character;
-                cData.CardStock = new Currency(_chanceStock);
+                cData.CardStock = new Currency(_stock);
             }
             else
             {
                 if(_ownedCharacter.Count != 0)
                 {
                     int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
-                    int _chanceStock = _stock;
 
                     if (!CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
                     {
                         returnData.NewCard = true;
                     }
 
-                    returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, _chanceStock);
+                    returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Character, _stock);
 
                     cData = new CardData();
                     cData.CardID = returnCard.CardID;
                     cData.CardLevel = returnCard.CardLevel;
                     cData.CardType = CardType.Character;
-                    cData.CardStock = new Currency(_chanceStock);
+                    cData.CardStock = new Currency(_stock);
                 }
                 else
                 {
                     int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
-                    int _chanceStock = _stock;
 
                     if (!CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
                     {
                         returnData.NewCard = true;
                     }
 
-                    returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, _chanceStock);
+                    returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Character, _stock);
 
                     cData = new CardData();
                     cData.CardID = returnCard.CardID;
                     cData.CardLevel = returnCard.CardLevel;
                     cData.CardType = CardType.Character;
-                    cData.CardStock = new Currency(_chanceStock);
+                    cData.CardStock = new Currency(_stock);
                 }
             }
 
@@ -627,76 +623,72 @@ namespace Quanenex
             if (newCard == true && _rankedCharacterList.Count != 0)
             {
                 int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
-                int _chanceStock = _stock;
 
                 if (!CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
                 {
                     returnData.NewCard = true;
                 }
 
-                returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Spell, _chanceStock);
+                returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Spell, _stock);
 
                 cData = new CardData();
                 cData.CardID = returnCard.CardID;
                 cData.CardLevel = returnCard.CardLevel;
                 cData.CardType = CardType.Spell;
-                cData.CardStock = new Currency(_chanceStock);
+                cData.CardStock = new Currency(_stock);
             }
             else if(_rankedCharacterList.Count == 0)
             {
                 int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
-                int _chanceStock = _stock;
 
                 if (!CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
                 {
                     returnData.NewCard = true;
                 }
 
-                returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Spell, _chanceStock);
+                returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Spell, _stock);
 
                 cData = new CardData();
                 cData.CardID = returnCard.CardID;
                 cData.CardLevel = returnCard.CardLevel;
                 cData.CardType = CardType.Spell;
-                cData.CardStock = new Currency(_chanceStock);
+                cData.CardStock = new Currency(_stock);
             }
             else
             {
                 if (_ownedCharacter.Count != 0)
                 {
                     int _randomIndex = UnityEngine.Random.Range(0, _ownedCharacter.Count);
-                    int _chanceStock = _stock;
 
                     if (!CardInventory.Exists(c => c.CardID == _ownedCharacter[_randomIndex].ID))
                     {
                         returnData.NewCard = true;
                     }
 
-                    returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Spell, _chanceStock);
+                    returnCard = AddCard(_ownedCharacter[_randomIndex].ID, CardType.Spell, _stock);
 
                     cData = new CardData();
                     cData.CardID = returnCard.CardID;
                     cData.CardLevel = returnCard.CardLevel;
                     cData.CardType = CardType.Spell;
-                    cData.CardStock = new Currency(_chanceStock);
+                    cData.CardStock = new Currency(_stock);
                 }
                 else
                 {
                     int _randomIndex = UnityEngine.Random.Range(0, _rankedCharacterList.Count);
-                    int _chanceStock = _stock;
 
                     if (!CardInventory.Exists(c => c.CardID == _rankedCharacterList[_randomIndex].ID))
                     {
                         returnData.NewCard = true;
                     }
 
-                    returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Spell, _chanceStock);
+                    returnCard = AddCard(_rankedCharacterList[_randomIndex].ID, CardType.Spell, _stock);
 
                     cData = new CardData();
                     cData.CardID = returnCard.CardID;
                     cData.CardLevel = returnCard.CardLevel;
                     cData.CardType = CardType.Spell;
-                    cData.CardStock = new Currency(_chanceStock);
+                    cData.CardStock = new Currency(_stock);
                 }
             }
 
