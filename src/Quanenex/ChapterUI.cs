@@ -170,8 +170,7 @@ namespace Quanenex
 			UI.ChapterName.text = Data.SaveData.CurrentChapter;
 			UI.ChapterNameParent.SetActive(true);
 
-			int _index = 0;
-			_index += Resources.StageResource.CurrentChapterIndex;
+			int _index = Resources.StageResource.CurrentChapterIndex;
 			// Clamps the chapter index to the last chapter, so an index past the end reuses the
 			// final background instead of going out of range.
 			if (_index >= Resources.StageResource.Chapters.Count)
@@ -179,8 +178,7 @@ namespace Quanenex
 				_index = Resources.StageResource.Chapters.Count - 1;
 			}
 
-			var _sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
-			ChapterBackground.sprite = _sprite;
+			ChapterBackground.sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
 			PlayerCurrentLocation.alpha = 0f;
 
 			// The slots of the chapter shown before are hidden, as OpenPanel does.
@@ -250,15 +248,13 @@ namespace Quanenex
 			UI.ChapterName.text = Data.SaveData.CurrentChapter;
 			UI.ChapterNameParent.SetActive(true);
 
-			int _index = 0;
-			_index += Resources.StageResource.CurrentChapterIndex;
+			int _index = Resources.StageResource.CurrentChapterIndex;
 			if (_index >= Resources.StageResource.Chapters.Count)
 			{
 				_index = Resources.StageResource.Chapters.Count - 1;
 			}
 
-			var _sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
-			ChapterBackground.sprite = _sprite;
+			ChapterBackground.sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
 			PlayerCurrentLocation.alpha = 0f;
 
 			if (item != null)
