@@ -52,8 +52,7 @@ namespace Quanenex
 		/// </summary>
 		public int CurrentChapterIndex {
 			get {
-				int idx = 0;
-				idx = Chapters.FindIndex (c => c.ChapterID == Data.SaveData.CurrentChapter);
+				int idx = Chapters.FindIndex (c => c.ChapterID == Data.SaveData.CurrentChapter);
 				if (idx < 0) {
 					idx = 0;
 				}
