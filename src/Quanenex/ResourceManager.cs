@@ -130,9 +130,7 @@ namespace Quanenex
         public CharacterRank GetSpellRank(string _ID)
         {
             SpellBehavior tempSpell = this.GetSpellResource(_ID);
-            CharacterRank tempRank = tempSpell.GetStats().Rank;
-
-            return tempRank;
+            return tempSpell.GetStats().Rank;
         }
         /// <summary>
         /// Adds battle experience to a card and refreshes its slot on the win screen at _index.
@@ -273,9 +271,6 @@ namespace Quanenex
                 _loweredSlots = 1;
             }
             
-            int _powerIteration = 0;
-            _powerIteration+= _maxPower;
-            
             // Half the power window is the per-card budget; e.g. min 100, max 400 gives 150.
             int _roundedMaxPower = Mathf.RoundToInt((_maxPower - _minPower) / 2f);
 
@@ -376,7 +371,7 @@ namespace Quanenex
 
                 // Compares against the full max power: within it the level gains 0 to 2, otherwise
                 // it shifts by -2 to 0. Levels are clamped to 1 to 40.
-                if((_enemyLevel * _rankPower) <= _powerIteration)
+                if((_enemyLevel * _rankPower) <= _maxPower)
                 {
                     int _randomIndex = UnityEngine.Random.Range(0,3);
                     _enemyLevel+= _randomIndex;
