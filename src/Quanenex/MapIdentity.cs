@@ -1,9 +1,6 @@
 using UnityEngine;
 
 namespace Quanenex{
-	/// <summary>
-	/// Each value is its number minus one: BG1 = 0 and BG23 = 22.
-	/// </summary>
 	public enum MapIdentity{
 		BG1,
 		BG2,

@@ -1,8 +1,5 @@
 namespace Quanenex
 {
-	/// <summary>
-	/// Ten positions run from GamePlay = 0 to FightPVP = 9.
-	/// </summary>
 	public enum UIWindowPosition {
 		GamePlay,
 		Shop,
