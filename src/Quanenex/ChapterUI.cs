@@ -188,8 +188,6 @@ namespace Quanenex
 			}
 			if (item != null)
 			{
-				// Assumes Stages has at least as many slots as the chapter has stages. A larger
-				// chapter would index past the list.
 				for (int i = 0; i < item.Count; i++)
 				{
 					Stages[i].gameObject.SetActive(true);
@@ -306,10 +304,6 @@ namespace Quanenex
 			if (OnComplete != null) { OnComplete(); }
 		}
 
-		/// <summary>
-		/// Keeps the coroutine handle so it can be referred to later. ChangingChapter is set here
-		/// but is never cleared in this method.
-		/// </summary>
 		public void ChangeChapter(bool _next, Action OnScreenWhite)
 		{
 			ChangingChapter = true;

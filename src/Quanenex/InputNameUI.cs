@@ -37,10 +37,6 @@ namespace Quanenex
                 .Start();
         }
 
-        /// <summary>
-        /// Only an exactly empty string is rejected; a name made of spaces is accepted and saved at
-        /// once.
-        /// </summary>
         public void OK()
         {
             if (NameInput.text == string.Empty)

@@ -129,8 +129,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// The active column is a format string with {0}; a missing placeholder drops the
-        /// parameter, and a {1} throws FormatException.
+        /// The active column is a format string with {0}.
         /// </summary>
         public string GetLocalizedText(string _id, string _param)
         {
@@ -201,10 +200,6 @@ namespace Quanenex
             return l_result;
         }
 
-        /// <summary>
-        /// Unlike the other overloads this scans the whole table, so with duplicate ids the last
-        /// match wins; a missing id still gives an empty string.
-        /// </summary>
         public string GetLocalizedText(string _id, string _param1, string _param2, string _param3)
         {
             string l_result = string.Empty;

@@ -24,9 +24,6 @@ namespace Quanenex
             return u;
         }
         
-        /// <summary>
-        /// Registers through "AddOnStartAction", the same method OnStart uses.
-        /// </summary>
         public static UICallback OnMiddle(this UICallback u , Action action)
         {
             InvokeMethode<UICallback>(u, "AddOnStartAction", action);

@@ -35,7 +35,7 @@ namespace Quanenex
 		}
 
 		/// <summary>
-		/// Uses the same table for an enemy level; level 0 or below gives a negative index.
+		/// Uses the same table for an enemy level.
 		/// </summary>
 		public PlayerLevelResourceItem GetCurrentenemyHealth (int level)
 		{

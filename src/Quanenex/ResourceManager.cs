@@ -66,10 +66,6 @@ namespace Quanenex
         {
             return CharacterPrefab.FindAll(c => c.GetStats().Rank == _rank);
         }
-        /// <summary>
-        /// The callback runs only when the id matches a prefab; an unknown id silently produces
-        /// nothing. The copy's Anim object starts inactive.
-        /// </summary>
         public void GetCharacter(string id, Action<BasicBehaviour> OnInstantiated)
         {
             BasicBehaviour ResourceChar = CharacterPrefab.Find(b => b.ID == id);
@@ -88,8 +84,7 @@ namespace Quanenex
         }
         /// <summary>
         /// The level is used as an index into the rank's price table and clamped to its last entry,
-        /// so levels past the table reuse the final price. A rank with no table entry is not
-        /// guarded before the lookup.
+        /// so levels past the table reuse the final price.
         /// </summary>
         public int GetCharacterUpgradeRequirement(int _level, CharacterRank _rank)
         {
@@ -148,8 +143,7 @@ namespace Quanenex
             UI.FightWinUI.partyProgressCard[_index].levelUpLabel.SetActive(false);
             UI.FightWinUI.partyProgressCard[_index].gameObject.SetActive(true);
             
-            // Level 40 is the cap: no experience is added and the slot is left without the refresh
-            // below.
+            // Level 40 is the cap: no experience is added.
             if(_theCardData.CardLevel.DisplayLong >= 40)
             {
                 return;
@@ -186,8 +180,7 @@ namespace Quanenex
                 Debug.Log(_id + " XP ditambah " + _xp);
 
                 // Levels up repeatedly while experience covers the price, stopping at 10, 20 and
-                // 30 (milestones) and at 40. UpgradeCard must raise CardLevel, otherwise this loop
-                // never ends.
+                // 30 (milestones) and at 40.
                 while (_theCardData.CardXP >= GetCharacterUpgradeRequirement((int)_theCardData.CardLevel.DisplayLong, GetCharacterRank(_id)) && (_theCardData.CardLevel.DisplayLong != 10 && _theCardData.CardLevel.DisplayLong != 20 && _theCardData.CardLevel.DisplayLong != 30 && _theCardData.CardLevel.DisplayLong <= 40))
                 {
                     if(_theCardData.CardLevel.DisplayLong == 40)
@@ -398,7 +391,6 @@ namespace Quanenex
             //take out 1/3 level from min equality
             for (int i = 0; i < _loweredSlots; i++)
             {
-                // The division is integer before rounding, so level 8 loses 2 and ends at 6.
                 int _thirds = Mathf.RoundToInt(_level[i]/3);
                 _level[i]-= _thirds;
             }

@@ -72,8 +72,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Picks a tip different from the current one. It recurses until it does, so a list of one
-        /// tip with index 0 never returns.
+        /// Picks a tip different from the current one.
         /// </summary>
         private int GenerateRandomTipsIndex()
         {

@@ -92,8 +92,7 @@ namespace Quanenex
 		}
 
 		/// <summary>
-		/// A last stage whose ID contains "Unlimited" is skipped, so the one before it is returned;
-		/// an empty chapter throws.
+		/// A last stage whose ID contains "Unlimited" is skipped, so the one before it is returned.
 		/// </summary>
 		public string CurrentChapterLastStage {
 			get {

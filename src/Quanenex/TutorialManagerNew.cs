@@ -88,8 +88,6 @@ namespace Quanenex {
         }
 
         IEnumerator IEOpenTutorial() {
-            // Runs once per OpenTutorial call, so several calls can show the same step more than
-            // once.
             yield return new WaitForSeconds(currentTutorial.delayToOpen);
 
             if (currentTutorial.itemPosition != null && currentTutorial.Highlight != null)

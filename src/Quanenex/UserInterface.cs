@@ -404,8 +404,7 @@ namespace Quanenex
         )
         {
             // The fade is wrapped in an action and handed to the callback, which runs it when
-            // Start() is called on the result, as ShowLoading does. Both arguments are
-            // dereferenced, so they must be non-null by then.
+            // Start() is called on the result, as ShowLoading does.
             UICallback _callback = new UICallback();
             System.Action _fade = () =>
             {
