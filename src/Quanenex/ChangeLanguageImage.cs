@@ -29,8 +29,6 @@ namespace Quanenex
         
         public void setLang()
         {
-            // The component is fetched again on every call, so adding the component later is
-            // picked up.
             m_TheImage = this.GetComponent<Image>();
             if (m_TheImage != null)
             {
@@ -46,8 +44,6 @@ namespace Quanenex
                     m_TheImage.sprite = ENG;
             }
 
-            // This is checked separately from the Image, so an object with both components gets
-            // both updated.
             m_SpriteRenderer = this.GetComponent<SpriteRenderer>();
             if (m_SpriteRenderer != null)
             {

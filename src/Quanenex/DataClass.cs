@@ -17,9 +17,6 @@ namespace Quanenex
 	[System.Serializable]
 	public class StageEnemyData
 	{
-        /// <summary>
-        /// Serialized but read-only from outside, so the stage ID is fixed once constructed.
-        /// </summary>
         [SerializeField]
         private string m_StageID;
 
@@ -38,8 +35,6 @@ namespace Quanenex
 		public StageEnemyData(string _id)
 		{
 			this.m_StageID = _id;
-			// Overwrites the field initializer, so every new object starts with an empty enemy
-			// list.
 			this.StageEnemy = new List<CardData>();
 		}
 	}

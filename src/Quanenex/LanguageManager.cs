@@ -96,8 +96,6 @@ namespace Quanenex
         public string GetLocalizedText(string _id)
         {
             string l_result = string.Empty;
-            // Find takes the first matching id; a duplicate id further down the table is never
-            // read.
             LanguageItem l_item = LanguageItems.Find(l => l.id == _id);
             if (l_item == null)
             {

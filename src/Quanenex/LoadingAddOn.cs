@@ -39,8 +39,6 @@ namespace Quanenex
         public static void InvokeMethode<T>(this T obj,  string methodName ,Action action = null)
         {
             Type objectType = obj.GetType();
-            // GetMethod returns null when the name is not found, and the Invoke below then throws
-            // a NullReferenceException.
             System.Reflection.MethodInfo method = objectType.GetMethod(methodName, System.Reflection.BindingFlags.Instance| System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
             if(action!=null){
             method.Invoke(obj, new object[]{action});
@@ -57,8 +55,6 @@ namespace Quanenex
         public GameObject[] LoadingObject;
         public void SetLoadingImage()
         {
-            // The max is exclusive, so every index 0..Length-1 can be picked; an empty array gives
-            // 0, which then fails when indexed.
             int index = UnityEngine.Random.Range(0, LoadingObject.Length);
             loadLoadingObject(index);
 

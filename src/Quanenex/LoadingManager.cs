@@ -31,8 +31,6 @@ namespace Quanenex
 
         public void Awake()
         {
-            // A second copy arriving with a reloaded scene is destroyed at once, so the first
-            // instance and its battle data survive scene changes.
             if (Instance != null)
             {
                 DestroyImmediate(gameObject);

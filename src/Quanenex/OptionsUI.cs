@@ -117,10 +117,6 @@ namespace Quanenex
             UI.GameServiceUI.OpenPanel();
         }
 
-        /// <summary>
-        /// The click sound plays before the toggle; whether it is heard when SFX gets switched off
-        /// depends on Sound.
-        /// </summary>
         public void ToggleSFX()
         {
             Sound.PlayClickSound();

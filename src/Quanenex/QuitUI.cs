@@ -62,7 +62,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Saves before quitting so progress is kept. Application.Quit does nothing in the editor.
+        /// Saves before quitting so progress is kept.
         /// </summary>
         void ExitGame()
         {

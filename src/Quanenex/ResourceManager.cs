@@ -207,7 +207,6 @@ namespace Quanenex
 
                 int _maxXP = Resources.GetCharacterUpgradeRequirement((int)_theCardData.CardLevel.DisplayLong, _tempSpell.GetStats().Rank);
 
-                // Example: 30 XP against a price of 120 gives a fill of 0.25.
                 float _progressXP = (float)_theCardData.CardXP / (float)_maxXP;
                 
                 UI.FightWinUI.partyProgressCard[_index].progressXPLabel.text = _theCardData.CardXP + "/" + _maxXP.ToString();

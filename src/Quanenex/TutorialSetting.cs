@@ -49,8 +49,7 @@ namespace Quanenex
     }
 
     /// <summary>
-    /// Names a method to call on TargetObject by string, so renaming that method breaks the link
-    /// without a compile error.
+    /// Names a method to call on TargetObject by string.
     /// </summary>
     [Serializable]
     public class MethodInGroup

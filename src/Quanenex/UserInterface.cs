@@ -82,8 +82,6 @@ namespace Quanenex
 
         void Awake()
         {
-            // The first instance to wake keeps Instance. Any later copy is destroyed at once, so
-            // Instance never changes to a newer object.
             if (Instance != null)
             {
                 DestroyImmediate(gameObject);
@@ -197,10 +195,6 @@ namespace Quanenex
             PVPUI.QuickClosePanel();
 		}
 
-		/// <summary>
-		/// Every main button is reset to 1.0 first, so at most one of them stays at 1.3. btn is
-		/// scaled even if it is not in mainButton.
-		/// </summary>
 		public void highlightButton(RectTransform btn) {
 			
 			foreach(var button in mainButton) {
