@@ -64,7 +64,7 @@ namespace Quanenex
 		public void LoadNextChapter()
 		{
 			// An empty NextChapter means the current chapter is the last one.
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 
 			// Next is only reachable once a saved stage ID contains the current chapter's last
 			// stage, meaning that chapter has been cleared.
@@ -80,7 +80,7 @@ namespace Quanenex
 
 		public void LoadPrevChapter()
 		{
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
 			if (_hasPrev)
 			{
 				EfekTransisi();
@@ -96,8 +96,8 @@ namespace Quanenex
 			UI.ChapterName.text = Data.SaveData.CurrentChapter;
 			UI.ChapterNameParent.SetActive(true);
 
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 
 			// The same unlock rule as LoadNextChapter. The arrow is greyed and hidden until the
 			// last stage of the current chapter is saved.
@@ -195,8 +195,8 @@ namespace Quanenex
 				}
 			}
 
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 			if ((_hasNext && !Data.SaveData.Stages.Exists(s => s.StageID.Contains(Resources.StageResource.CurrentChapterLastStage))))
 			{
 				_hasNext = false;
@@ -264,8 +264,8 @@ namespace Quanenex
 				}
 			}
 
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 			if ((_hasNext && !Data.SaveData.Stages.Exists(s => s.StageID.Contains(Resources.StageResource.CurrentChapterLastStage))))
 			{
 
