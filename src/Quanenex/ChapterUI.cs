@@ -29,7 +29,7 @@ namespace Quanenex
 
 		public bool ChangingChapter;
 
-		private IEnumerator ChangeCharacterFunction;
+		private IEnumerator ChangeChapterFunction;
 
 		private WaitForSeconds ASecondWait = new WaitForSeconds(1f);
 
@@ -64,7 +64,7 @@ namespace Quanenex
 		public void LoadNextChapter()
 		{
 			// An empty NextChapter means the current chapter is the last one.
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 
 			// Next is only reachable once a saved stage ID contains the current chapter's last
 			// stage, meaning that chapter has been cleared.
@@ -80,7 +80,7 @@ namespace Quanenex
 
 		public void LoadPrevChapter()
 		{
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
 			if (_hasPrev)
 			{
 				EfekTransisi();
@@ -96,8 +96,8 @@ namespace Quanenex
 			UI.ChapterName.text = Data.SaveData.CurrentChapter;
 			UI.ChapterNameParent.SetActive(true);
 
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 
 			// The same unlock rule as LoadNextChapter. The arrow is greyed and hidden until the
 			// last stage of the current chapter is saved.
@@ -170,8 +170,7 @@ namespace Quanenex
 			UI.ChapterName.text = Data.SaveData.CurrentChapter;
 			UI.ChapterNameParent.SetActive(true);
 
-			int _index = 0;
-			_index += Resources.StageResource.CurrentChapterIndex;
+			int _index = Resources.StageResource.CurrentChapterIndex;
 			// Clamps the chapter index to the last chapter, so an index past the end reuses the
 			// final background instead of going out of range.
 			if (_index >= Resources.StageResource.Chapters.Count)
@@ -179,8 +178,7 @@ namespace Quanenex
 				_index = Resources.StageResource.Chapters.Count - 1;
 			}
 
-			var _sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
-			ChapterBackground.sprite = _sprite;
+			ChapterBackground.sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
 			PlayerCurrentLocation.alpha = 0f;
 
 			// The slots of the chapter shown before are hidden, as OpenPanel does.
@@ -190,8 +188,6 @@ namespace Quanenex
 			}
 			if (item != null)
 			{
-				// Assumes Stages has at least as many slots as the chapter has stages. A larger
-				// chapter would index past the list.
 				for (int i = 0; i < item.Count; i++)
 				{
 					Stages[i].gameObject.SetActive(true);
@@ -199,8 +195,8 @@ namespace Quanenex
 				}
 			}
 
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 			if ((_hasNext && !Data.SaveData.Stages.Exists(s => s.StageID.Contains(Resources.StageResource.CurrentChapterLastStage))))
 			{
 				_hasNext = false;
@@ -250,15 +246,13 @@ namespace Quanenex
 			UI.ChapterName.text = Data.SaveData.CurrentChapter;
 			UI.ChapterNameParent.SetActive(true);
 
-			int _index = 0;
-			_index += Resources.StageResource.CurrentChapterIndex;
+			int _index = Resources.StageResource.CurrentChapterIndex;
 			if (_index >= Resources.StageResource.Chapters.Count)
 			{
 				_index = Resources.StageResource.Chapters.Count - 1;
 			}
 
-			var _sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
-			ChapterBackground.sprite = _sprite;
+			ChapterBackground.sprite = Resources.StageResource.Chapters[_index].ChapterEnvirontment.ChapterBackground;
 			PlayerCurrentLocation.alpha = 0f;
 
 			if (item != null)
@@ -270,8 +264,8 @@ namespace Quanenex
 				}
 			}
 
-			bool _hasPrev = Resources.StageResource.PreviousChapter == string.Empty ? false : true;
-			bool _hasNext = Resources.StageResource.NextChapter == string.Empty ? false : true;
+			bool _hasPrev = Resources.StageResource.PreviousChapter != string.Empty;
+			bool _hasNext = Resources.StageResource.NextChapter != string.Empty;
 			if ((_hasNext && !Data.SaveData.Stages.Exists(s => s.StageID.Contains(Resources.StageResource.CurrentChapterLastStage))))
 			{
 
@@ -310,15 +304,11 @@ namespace Quanenex
 			if (OnComplete != null) { OnComplete(); }
 		}
 
-		/// <summary>
-		/// Keeps the coroutine handle so it can be referred to later. ChangingChapter is set here
-		/// but is never cleared in this method.
-		/// </summary>
 		public void ChangeChapter(bool _next, Action OnScreenWhite)
 		{
 			ChangingChapter = true;
-			ChangeCharacterFunction = changeChapter(_next, OnScreenWhite);
-			StartCoroutine(ChangeCharacterFunction);
+			ChangeChapterFunction = changeChapter(_next, OnScreenWhite);
+			StartCoroutine(ChangeChapterFunction);
 		}
 
 		private IEnumerator changeChapter(bool _next, Action OnScreenWhite)

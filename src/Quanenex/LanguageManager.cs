@@ -96,8 +96,6 @@ namespace Quanenex
         public string GetLocalizedText(string _id)
         {
             string l_result = string.Empty;
-            // Find takes the first matching id; a duplicate id further down the table is never
-            // read.
             LanguageItem l_item = LanguageItems.Find(l => l.id == _id);
             if (l_item == null)
             {
@@ -129,8 +127,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// The active column is a format string with {0}; a missing placeholder drops the
-        /// parameter, and a {1} throws FormatException.
+        /// The active column is a format string with {0}.
         /// </summary>
         public string GetLocalizedText(string _id, string _param)
         {
@@ -201,10 +198,6 @@ namespace Quanenex
             return l_result;
         }
 
-        /// <summary>
-        /// Unlike the other overloads this scans the whole table, so with duplicate ids the last
-        /// match wins; a missing id still gives an empty string.
-        /// </summary>
         public string GetLocalizedText(string _id, string _param1, string _param2, string _param3)
         {
             string l_result = string.Empty;

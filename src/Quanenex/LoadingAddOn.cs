@@ -24,9 +24,6 @@ namespace Quanenex
             return u;
         }
         
-        /// <summary>
-        /// Registers through "AddOnStartAction", the same method OnStart uses.
-        /// </summary>
         public static UICallback OnMiddle(this UICallback u , Action action)
         {
             InvokeMethode<UICallback>(u, "AddOnStartAction", action);
@@ -41,14 +38,12 @@ namespace Quanenex
         
         public static void InvokeMethode<T>(this T obj,  string methodName ,Action action = null)
         {
-            Type myPrivateObjectType = obj.GetType();
-            // GetMethod returns null when the name is not found, and the Invoke below then throws
-            // a NullReferenceException.
-            System.Reflection.MethodInfo ss = myPrivateObjectType.GetMethod(methodName, System.Reflection.BindingFlags.Instance| System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            Type objectType = obj.GetType();
+            System.Reflection.MethodInfo method = objectType.GetMethod(methodName, System.Reflection.BindingFlags.Instance| System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
             if(action!=null){
-            ss.Invoke(obj, new object[]{action});
+            method.Invoke(obj, new object[]{action});
             }else{
-            ss.Invoke(obj, null);
+            method.Invoke(obj, null);
             }
         }
         
@@ -60,10 +55,8 @@ namespace Quanenex
         public GameObject[] LoadingObject;
         public void SetLoadingImage()
         {
-            // The max is exclusive, so every index 0..Length-1 can be picked; an empty array gives
-            // 0, which then fails when indexed.
-            int Random = UnityEngine.Random.Range(0, LoadingObject.Length);
-            loadLoadingObject(Random);
+            int index = UnityEngine.Random.Range(0, LoadingObject.Length);
+            loadLoadingObject(index);
 
         }
 

@@ -66,10 +66,6 @@ namespace Quanenex
         {
             return CharacterPrefab.FindAll(c => c.GetStats().Rank == _rank);
         }
-        /// <summary>
-        /// The callback runs only when the id matches a prefab; an unknown id silently produces
-        /// nothing. The copy's Anim object starts inactive.
-        /// </summary>
         public void GetCharacter(string id, Action<BasicBehaviour> OnInstantiated)
         {
             BasicBehaviour ResourceChar = CharacterPrefab.Find(b => b.ID == id);
@@ -88,8 +84,7 @@ namespace Quanenex
         }
         /// <summary>
         /// The level is used as an index into the rank's price table and clamped to its last entry,
-        /// so levels past the table reuse the final price. A rank with no table entry is not
-        /// guarded before the lookup.
+        /// so levels past the table reuse the final price.
         /// </summary>
         public int GetCharacterUpgradeRequirement(int _level, CharacterRank _rank)
         {
@@ -130,9 +125,7 @@ namespace Quanenex
         public CharacterRank GetSpellRank(string _ID)
         {
             SpellBehavior tempSpell = this.GetSpellResource(_ID);
-            CharacterRank tempRank = tempSpell.GetStats().Rank;
-
-            return tempRank;
+            return tempSpell.GetStats().Rank;
         }
         /// <summary>
         /// Adds battle experience to a card and refreshes its slot on the win screen at _index.
@@ -150,8 +143,7 @@ namespace Quanenex
             UI.FightWinUI.partyProgressCard[_index].levelUpLabel.SetActive(false);
             UI.FightWinUI.partyProgressCard[_index].gameObject.SetActive(true);
             
-            // Level 40 is the cap: no experience is added and the slot is left without the refresh
-            // below.
+            // Level 40 is the cap: no experience is added.
             if(_theCardData.CardLevel.DisplayLong >= 40)
             {
                 return;
@@ -188,8 +180,7 @@ namespace Quanenex
                 Debug.Log(_id + " XP ditambah " + _xp);
 
                 // Levels up repeatedly while experience covers the price, stopping at 10, 20 and
-                // 30 (milestones) and at 40. UpgradeCard must raise CardLevel, otherwise this loop
-                // never ends.
+                // 30 (milestones) and at 40.
                 while (_theCardData.CardXP >= GetCharacterUpgradeRequirement((int)_theCardData.CardLevel.DisplayLong, GetCharacterRank(_id)) && (_theCardData.CardLevel.DisplayLong != 10 && _theCardData.CardLevel.DisplayLong != 20 && _theCardData.CardLevel.DisplayLong != 30 && _theCardData.CardLevel.DisplayLong <= 40))
                 {
                     if(_theCardData.CardLevel.DisplayLong == 40)
@@ -216,7 +207,6 @@ namespace Quanenex
 
                 int _maxXP = Resources.GetCharacterUpgradeRequirement((int)_theCardData.CardLevel.DisplayLong, _tempSpell.GetStats().Rank);
 
-                // Example: 30 XP against a price of 120 gives a fill of 0.25.
                 float _progressXP = (float)_theCardData.CardXP / (float)_maxXP;
                 
                 UI.FightWinUI.partyProgressCard[_index].progressXPLabel.text = _theCardData.CardXP + "/" + _maxXP.ToString();
@@ -257,31 +247,28 @@ namespace Quanenex
             List<CardType> _cardTypes = new List<CardType>();
             List<object> _classType = new List<object>();
             
-            int _isEquals = 0;
+            int _loweredSlots = 0;
             // How many of the strongest slots lose a third of their level: 3 for six cards, 2 for
             // five, otherwise 1.
             if(_playerCard.Count == 6)
             {
-                _isEquals = 3;
+                _loweredSlots = 3;
             }
             else if(_playerCard.Count == 5)
             {
-                _isEquals = 2;
+                _loweredSlots = 2;
             }
             else
             {
-                _isEquals = 1;
+                _loweredSlots = 1;
             }
-            
-            int _powerIteration = 0;
-            _powerIteration+= _maxPower;
             
             // Half the power window is the per-card budget; e.g. min 100, max 400 gives 150.
             int _roundedMaxPower = Mathf.RoundToInt((_maxPower - _minPower) / 2f);
 
            for (int i = 0; i < _playerCard.Count; i++)
             {
-                int _tempnumberDelegate = 0;
+                int _rankBucket = 0;
                 // Maps rank to a bucket: Basic 1, Alpha 2, Beta 3, anything else 4. A card whose
                 // prefab is not found stays 0 and is treated as bucket 4 below.
                 if(_playerCard[i].CardType == CardType.Character)
@@ -291,19 +278,19 @@ namespace Quanenex
                     {
                         if(_character.GetStats().Rank == CharacterRank.Basic)
                         {
-                            _tempnumberDelegate = 1;
+                            _rankBucket = 1;
                         }
                         else if(_character.GetStats().Rank == CharacterRank.Alpha)
                         {
-                            _tempnumberDelegate = 2;
+                            _rankBucket = 2;
                         }
                         else if(_character.GetStats().Rank == CharacterRank.Beta)
                         {
-                            _tempnumberDelegate = 3;
+                            _rankBucket = 3;
                         }
                         else
                         {
-                            _tempnumberDelegate = 4;
+                            _rankBucket = 4;
                         }
                     }
                 }
@@ -314,23 +301,23 @@ namespace Quanenex
                     {
                         if(_spell.GetStats().Rank == CharacterRank.Basic)
                         {
-                            _tempnumberDelegate = 1;
+                            _rankBucket = 1;
                         }
                         else if(_spell.GetStats().Rank == CharacterRank.Alpha)
                         {
-                            _tempnumberDelegate = 2;
+                            _rankBucket = 2;
                         }
                         else if(_spell.GetStats().Rank == CharacterRank.Beta)
                         {
-                            _tempnumberDelegate = 3;
+                            _rankBucket = 3;
                         }
                         else
                         {
-                            _tempnumberDelegate = 4;
+                            _rankBucket = 4;
                         }
                     }
                 }
-                _numericClassType.Add(_tempnumberDelegate);
+                _numericClassType.Add(_rankBucket);
             }
 
             // Buckets are sorted descending; _cardOrder holds the player cards in the same order,
@@ -343,67 +330,66 @@ namespace Quanenex
                 _cardTypes.Add(_playerCard[_cardOrder[i]].CardType);
                 _classType.Add(_playerCard[_cardOrder[i]]);
 
-                 int _levelDelegate = 0;
-                 int _powerDelegate = 0;
+                 int _enemyLevel = 0;
+                 int _rankPower = 0;
                 
                 if(_numericClassType[i] == 1)
                 {
-                    _powerDelegate = Normal_Rank_Power;
+                    _rankPower = Normal_Rank_Power;
                 }
                 else if(_numericClassType[i] == 2)
                 {
-                    _powerDelegate = Rare_Rank_Power;
+                    _rankPower = Rare_Rank_Power;
                 }
                 else if(_numericClassType[i] == 3)
                 {
-                    _powerDelegate = Epic_Rank_Power;
+                    _rankPower = Epic_Rank_Power;
                 }
                 else
                 {
-                    _powerDelegate = Jawara_Rank_Power;
+                    _rankPower = Jawara_Rank_Power;
                 }
 
 
                 // Base level is budget divided by the bucket's power, at least 1; e.g. 150 / 60
                 // gives 2 for bucket 1.
-                _levelDelegate = Mathf.FloorToInt((float)_roundedMaxPower / (float)_powerDelegate);
-                if(_levelDelegate == 0)
+                _enemyLevel = Mathf.FloorToInt((float)_roundedMaxPower / (float)_rankPower);
+                if(_enemyLevel == 0)
                 {
-                    _levelDelegate = 1;
+                    _enemyLevel = 1;
                 }
 
 
 
                 // Compares against the full max power: within it the level gains 0 to 2, otherwise
                 // it shifts by -2 to 0. Levels are clamped to 1 to 40.
-                if((_levelDelegate * _powerDelegate) <= _powerIteration)
+                if((_enemyLevel * _rankPower) <= _maxPower)
                 {
                     int _randomIndex = UnityEngine.Random.Range(0,3);
-                    _levelDelegate+= _randomIndex;
+                    _enemyLevel+= _randomIndex;
                 }
                 else
                 {
                     int _randomIndex = UnityEngine.Random.Range(0, negativeLevel.Length);
                     int _plusMin = negativeLevel[_randomIndex];
-                    _levelDelegate += _plusMin;
+                    _enemyLevel += _plusMin;
                 }
 
-                if(_levelDelegate > 40)
+                if(_enemyLevel > 40)
                 {
-                    _levelDelegate = 40;
+                    _enemyLevel = 40;
                 }
-                else if(_levelDelegate < 1)
+                else if(_enemyLevel < 1)
                 {
-                    _levelDelegate = 1;
+                    _enemyLevel = 1;
                 }
                 
-                _level.Add(_levelDelegate);
+                _level.Add(_enemyLevel);
             }
 
             //take out 1/3 level from min equality
-            for (int i = 0; i < _isEquals; i++)
+            for (int i = 0; i < _loweredSlots; i++)
             {
-                // The division is integer before rounding, so level 8 loses 2 and ends at 6.
                 int _thirds = Mathf.RoundToInt(_level[i]/3);
                 _level[i]-= _thirds;
             }

@@ -52,8 +52,7 @@ namespace Quanenex
 		/// </summary>
 		public int CurrentChapterIndex {
 			get {
-				int idx = 0;
-				idx = Chapters.FindIndex (c => c.ChapterID == Data.SaveData.CurrentChapter);
+				int idx = Chapters.FindIndex (c => c.ChapterID == Data.SaveData.CurrentChapter);
 				if (idx < 0) {
 					idx = 0;
 				}
@@ -93,8 +92,7 @@ namespace Quanenex
 		}
 
 		/// <summary>
-		/// A last stage whose ID contains "Unlimited" is skipped, so the one before it is returned;
-		/// an empty chapter throws.
+		/// A last stage whose ID contains "Unlimited" is skipped, so the one before it is returned.
 		/// </summary>
 		public string CurrentChapterLastStage {
 			get {

@@ -82,8 +82,6 @@ namespace Quanenex
 
         void Awake()
         {
-            // The first instance to wake keeps Instance. Any later copy is destroyed at once, so
-            // Instance never changes to a newer object.
             if (Instance != null)
             {
                 DestroyImmediate(gameObject);
@@ -197,10 +195,6 @@ namespace Quanenex
             PVPUI.QuickClosePanel();
 		}
 
-		/// <summary>
-		/// Every main button is reset to 1.0 first, so at most one of them stays at 1.3. btn is
-		/// scaled even if it is not in mainButton.
-		/// </summary>
 		public void highlightButton(RectTransform btn) {
 			
 			foreach(var button in mainButton) {
@@ -404,10 +398,9 @@ namespace Quanenex
         )
         {
             // The fade is wrapped in an action and handed to the callback, which runs it when
-            // Start() is called on the result, as ShowLoading does. Both arguments are
-            // dereferenced, so they must be non-null by then.
+            // Start() is called on the result, as ShowLoading does.
             UICallback _callback = new UICallback();
-            System.Action _closeLoadStart = () =>
+            System.Action _fade = () =>
             {
                 _callback.InvokeMethode("onStart");
 
@@ -425,7 +418,7 @@ namespace Quanenex
                     _callback.InvokeMethode("onComplete");
                 });
             };
-            _callback.InvokeMethode("DeclareFunction", _closeLoadStart);
+            _callback.InvokeMethode("DeclareFunction", _fade);
             return _callback;
         }
 
@@ -441,7 +434,7 @@ namespace Quanenex
         )
         {
             UICallback _callback = new UICallback();
-            System.Action _closeLoadStart = () =>
+            System.Action _fade = () =>
             {
                 _callback.InvokeMethode("onStart");
                 _callback.InvokeMethode("onMiddle");
@@ -456,7 +449,7 @@ namespace Quanenex
                     _callback.InvokeMethode("onComplete");
                 });
             };
-            _callback.InvokeMethode("DeclareFunction", _closeLoadStart);
+            _callback.InvokeMethode("DeclareFunction", _fade);
             return _callback;
         }
 
