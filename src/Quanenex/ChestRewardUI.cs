@@ -663,7 +663,7 @@ namespace Quanenex
 		public void GetVIP2ChestAction()
 		{
             int vipkurang = 2;
-			int gems = CHEST_1_PRICE;
+			int gems = 50;
 
             if(VIP.VipLevel < 2)
             {
@@ -698,10 +698,10 @@ namespace Quanenex
 			CardData _card = Data.SaveData.AddCard(
                 cardName1
                 , CardType.Character
-                , RARE_CHEST_PRICE);
+                , 150);
             CardRewardData card = new CardRewardData();
             card.CardData = _card;
-            card.AdditionalStock = RARE_CHEST_PRICE;
+            card.AdditionalStock = 150;
 			
             CurrentCardReward.Add ( card );
 			
@@ -709,10 +709,10 @@ namespace Quanenex
 			CardData _card2 = Data.SaveData.AddCard(
                 cardName2
                 , CardType.Character
-                , CHEST_1_PRICE);
+                , 50);
             CardRewardData card2 = new CardRewardData();
             card2.CardData = _card2;
-            card2.AdditionalStock = CHEST_1_PRICE;
+            card2.AdditionalStock = 50;
             CurrentCardReward.Add ( card2 );
 			
             Analytic.LogShop("Chest", "VIP2Chest");
@@ -792,10 +792,10 @@ namespace Quanenex
 			CardData _card3 = Data.SaveData.AddCard(
                 cardName3
                 , CardType.Spell
-                , CHEST_1_PRICE);
+                , 50);
             CardRewardData card3 = new CardRewardData();
             card3.CardData = _card3;
-            card3.AdditionalStock = CHEST_1_PRICE;
+            card3.AdditionalStock = 50;
             CurrentCardReward.Add ( card3 );
 			
             Analytic.LogShop("Chest", "VIP3Chest");
@@ -818,7 +818,7 @@ namespace Quanenex
 		public void GetVIP4ChestAction()
 		{
             int vipkurang = 4;
-			int gems = RARE_CHEST_PRICE;
+			int gems = 150;
 			
             if(VIP.VipLevel < 4)
             {
@@ -887,10 +887,10 @@ namespace Quanenex
 			CardData _card4 = Data.SaveData.AddCard(
                 cardName4
                 , CardType.Character
-                , RARE_CHEST_PRICE);
+                , 150);
             CardRewardData card4 = new CardRewardData();
             card4.CardData = _card4;
-            card4.AdditionalStock = RARE_CHEST_PRICE;
+            card4.AdditionalStock = 150;
             CurrentCardReward.Add ( card4 );
 			
             Analytic.LogShop("Chest", "VIP4Chest");
@@ -1039,10 +1039,10 @@ namespace Quanenex
 			CardData _card3 = Data.SaveData.AddCard(
                 cardName3
                 , CardType.Character
-                , CHEST_1_PRICE);
+                , 50);
             CardRewardData card3 = new CardRewardData();
             card3.CardData = _card3;
-            card3.AdditionalStock = CHEST_1_PRICE;
+            card3.AdditionalStock = 50;
             CurrentCardReward.Add ( card3 );
 			
 
