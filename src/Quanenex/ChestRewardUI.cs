@@ -276,30 +276,24 @@ namespace Quanenex
 
         public void GetChest1Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
             List<string> cardNum = new List<string>();
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest1");
 
@@ -346,37 +340,31 @@ namespace Quanenex
 		
         public void GetChest2Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
             List<string> cardNum = new List<string>();
 
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
 			CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);	  
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);	  
+            card2.AdditionalStock = _frame / _maxCard;
 
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest2");
 
@@ -423,43 +411,37 @@ namespace Quanenex
 		
         private void GetChest3Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
             List<string> cardNum = new List<string>();
 			
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card2.AdditionalStock = _frame / _maxCard;
                 
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card3.AdditionalStock = __frame / maxCard;
+			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card3.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card3.CardData.CardID);
             CurrentCardReward.Add ( card3 );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest3");
 
@@ -506,49 +488,43 @@ namespace Quanenex
 
         private void GetChest4Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
         	List<string> cardNum = new List<string>();
 			
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card2.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card3.AdditionalStock = __frame / maxCard;
+			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card3.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card3.CardData.CardID);
             CurrentCardReward.Add ( card3 );
 			
-			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card4.AdditionalStock = __frame / maxCard;
+			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card4.AdditionalStock = _frame / _maxCard;
 
             cardNum.Add(card4.CardData.CardID);
             CurrentCardReward.Add ( card4 );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest4");
 
@@ -595,55 +571,49 @@ namespace Quanenex
 
         private void GetChest5Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
 			List<string> cardNum = new List<string>();
 			
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card2.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card3.AdditionalStock = __frame / maxCard;
+			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card3.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card3.CardData.CardID);
             CurrentCardReward.Add ( card3 );
 			
-			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card4.AdditionalStock = __frame / maxCard;
+			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card4.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card4.CardData.CardID);
             CurrentCardReward.Add ( card4 );
 			
-			CardRewardData card5 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card5.AdditionalStock = __frame / maxCard;
+			CardRewardData card5 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card5.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card5.CardData.CardID);
             CurrentCardReward.Add ( card5 );
 
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest5");
 
