@@ -1,9 +1,6 @@
 using UnityEngine;
 
 namespace Quanenex {
-	/// <summary>
-	/// Adds nothing to BaseClass.
-	/// </summary>
 	public class CardHolder : BaseClass {
 	}
 }

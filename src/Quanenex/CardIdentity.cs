@@ -127,7 +127,6 @@ namespace Quanenex
 
             if (thisData.CardType.ToString().Equals("Character"))
             {
-                // Enum names show with underscores turned into spaces.
                 AttackSpeed = Resources.GetCharacterResource(thisData.CardID).GetStats().AttackSpeed.Type.ToString().Replace('_', ' ');
                 MovementSpeed = Resources.GetCharacterResource(thisData.CardID).GetStats().MovementSpeed.Type.ToString().Replace('_', ' ');
                 // theLevel is narrowed to int here, and the cooldown is rounded to a whole number.
@@ -147,7 +146,6 @@ namespace Quanenex
             // none, so the scene needs exactly one.
             FindObjectOfType<CardInfoData>().refreshInfo(Name, Class, Health.ToString(), Damage.ToString(), AttackSpeed, MovementSpeed, Cooldown);
 
-            // Puts the panel at this card's anchor.
             FindObjectOfType<CardInfoData>().infoPanel.transform.position = infoPos.position;
 
         }

@@ -62,7 +62,6 @@ namespace Quanenex
         {
             for (int i = 0; i < theReward.Count; i++)
             {
-                // Copied so each listener captures its own day index and not the loop variable.
                 int _id = i;
                 theReward[i].getReward.onClick.AddListener(() =>
                 {

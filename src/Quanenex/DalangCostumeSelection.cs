@@ -503,7 +503,6 @@ namespace Quanenex
             tankerCooldown.text = tankerCooldownBonus+"%";
             SpellCooldown.text = sihirCooldownBonus+"%";
 
-            // The minus sign is only added to the label, so the totals stay positive numbers.
             fighterManaCost.text = "-"+fighterManaBonus;
             rangerManaCost.text ="-"+rangerManaBonus;
             tankerManaCost.text ="-"+tankerManaBonus;

@@ -252,8 +252,6 @@ namespace Quanenex
                     {
                         Class.text = Language.GetLocalizedText("di_class_Tank");
                     }
-                    // Enum names use underscores; they become spaces before the lookup, and the
-                    // raw name is kept when the lookup returns an empty string.
                     string faction = _CharResource.GetStats().ras.Type.ToString().Replace('_', ' ');
                     string FactionLocal = Language.GetLocalizedText("di_faction_" + faction);
                     if (FactionLocal != string.Empty) faction = FactionLocal;

@@ -14,10 +14,6 @@ namespace Quanenex
 
         public string ID;
 
-        /// <summary>
-        /// Static, so drop handlers elsewhere can see which item is being dragged; only one drag is
-        /// tracked at a time.
-        /// </summary>
         public static GameObject ItemCharacter;
 
         public void OnBeginDrag(PointerEventData eventData)

@@ -181,7 +181,6 @@ namespace Quanenex
                             }
                             else
                             {
-                                // Integer division: a requirement of 5 costs 2 on failure.
                                 int _robot1 = _fusion.Robot1RequireCard / 2;
                                 int _robot2 = _fusion.Robot2RequireCard / 2;
 

@@ -88,8 +88,6 @@ namespace Quanenex
                 AdditionalHealthText.transform.DOScale(1f, 0.3f).SetEase(Ease.OutBack)
                 .OnComplete(() =>
                 {
-                    // Changes only the local copy captured by the lambda; no saved stat is touched
-                    // here.
                     _currentHealth += _additionalHealth;
                     Sound.PlayTextChangeSound();
                     HealthText.DOText(_currentHealth.ToString(), 0.3f).OnComplete(() =>

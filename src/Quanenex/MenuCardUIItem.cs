@@ -67,8 +67,6 @@ namespace Quanenex
 
                 LevelBarText.text = xp.ToString() + "/" + Requirement.ToString();
 
-                // Float division, e.g. 30 XP of 120 fills to 0.25. XP above the requirement gives
-                // more than 1, and Image.fillAmount clamps that to 1.
                 var val = (float)xp / Requirement;
                 LevelBar.fillAmount = val;
 

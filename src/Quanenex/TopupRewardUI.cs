@@ -32,9 +32,6 @@ namespace Quanenex
 
         public CharacterCardRewardUIItem[] CardRewards;
         
-        /// <summary>
-        /// Cached waits avoid a new allocation each time the reward sequence runs.
-        /// </summary>
         WaitForSeconds PlaceRewardFirstWait = new WaitForSeconds(1.8f);
         WaitForSeconds PlaceRewardSecondWait = new WaitForSeconds(0.5f);
         WaitForSeconds PlaceRewardThirdWait = new WaitForSeconds(0.7f);

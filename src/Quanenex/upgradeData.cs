@@ -15,9 +15,6 @@ namespace Quanenex
     {
         public RasType Type;
 
-        /// <summary>
-        /// Gives a 1-based number, so the first RasType maps to 1.
-        /// </summary>
         public int Value
         {
             get

@@ -1,8 +1,5 @@
 using UnityEngine;
 namespace Quanenex{
-	/// <summary>
-	/// vipN has ordinal N, and none is 0.
-	/// </summary>
 	public enum vipBonusType
 	{
 		none,
