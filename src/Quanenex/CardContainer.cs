@@ -39,9 +39,6 @@ namespace Quanenex
         public List<CardIdentity> LangkaCard;
         public List<CardIdentity> LegendaCard;
 
-        /// <summary>
-        /// cards must have at least six entries, or wiring the buttons throws.
-        /// </summary>
         void Start()
         {
             cards[0].Slot.onClick.AddListener(addSlot1);
@@ -69,8 +66,6 @@ namespace Quanenex
                 LegendaCard[i].theLevel = levelLegenda;
             }
 
-            // levelSlot must have at least as many entries as TestingEnemyCardData, because the
-            // same index reads both.
             for (int i = 0; i < Battle.TestingEnemyCardData.Count; i++)
             {
                 Battle.TestingEnemyCardData[i].CardLevel = new Currency(levelSlot[i]);

@@ -52,8 +52,6 @@ namespace Quanenex
             if (thisData.CardType.ToString().Equals("Character"))
             {
 
-                // Exact type match: a subclass of MeleeCharacter or RangedCharacter falls through
-                // to Tank.
                 if (Resources.GetCharacterResource(thisData.CardID).GetType() == typeof(MeleeCharacter))
                 {
                     Class = "Fighter";
@@ -129,7 +127,6 @@ namespace Quanenex
             {
                 AttackSpeed = Resources.GetCharacterResource(thisData.CardID).GetStats().AttackSpeed.Type.ToString().Replace('_', ' ');
                 MovementSpeed = Resources.GetCharacterResource(thisData.CardID).GetStats().MovementSpeed.Type.ToString().Replace('_', ' ');
-                // theLevel is narrowed to int here, and the cooldown is rounded to a whole number.
                 Cooldown = Mathf.RoundToInt(Resources.GetCharacterResource(thisData.CardID).GetStats().GetCooldown((int)theLevel, false)).ToString();
 
             }
@@ -142,8 +139,6 @@ namespace Quanenex
             }
 
 
-            // Uses whichever CardInfoData FindObjectOfType returns first, and null if there is
-            // none, so the scene needs exactly one.
             FindObjectOfType<CardInfoData>().refreshInfo(Name, Class, Health.ToString(), Damage.ToString(), AttackSpeed, MovementSpeed, Cooldown);
 
             FindObjectOfType<CardInfoData>().infoPanel.transform.position = infoPos.position;

@@ -22,8 +22,6 @@ namespace Quanenex
 		public void Initialize(CardRewardData _data)
 		{
 			Debug.Log("Data : "+_data.CardData.CardID);
-            // Assumes the card already exists in the save data, because _save is used below
-            // without a null check.
             CardData _save = Data.SaveData.GetCard(_data.CardData.CardID);
             if (_data.CardData.CardType == CardType.Character)
             {

@@ -14,10 +14,6 @@ namespace Quanenex
         public Image CharacterUpdateBar;
 
        
-        /// <summary>
-        /// Only the ID, mana, image, level and current bar value are shown. _targetBar and
-        /// CharacterUpdateBar are not touched here.
-        /// </summary>
         public void InitializeUI(string _id,int _manaUsage,Sprite _characterImage,int _level,int _currentBar,int _targetBar)
         {
         	ID = _id;

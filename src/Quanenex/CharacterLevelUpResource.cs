@@ -62,8 +62,6 @@ namespace Quanenex
 				}
 				break;
 			}
-			// A level past the table end uses the last row, e.g. level 12 on a 10-row table reads
-			// row 9; a negative level is not clamped.
 			if (_level >= CharacterLevelResources [lclRank].TheResource.Count) {
 				_level = CharacterLevelResources [lclRank].TheResource.Count - 1;
 			}

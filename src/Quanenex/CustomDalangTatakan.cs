@@ -25,14 +25,8 @@ namespace Quanenex
             loadCostums();
         }
 
-        /// <summary>
-        /// Runs from both Start and OnEnable, so the first enable calls it twice; it must stay
-        /// idempotent, which holds because it only toggles objects on and off.
-        /// </summary>
         public void loadCostums()
         {
-            // The Badan "Default" group is opened before the Data check, so the body is shown even
-            // when no save data exists; that group must exist in GroupBadan.
             OpenTatakan(AtributType.Badan, "Default");
 
             if (Data == null) return;
@@ -123,8 +117,6 @@ namespace Quanenex
 
                 }
 
-                // List.Find returns null when no group has this name, and the loop below then
-                // throws a NullReferenceException after the slot has already been hidden.
                 DalangObjectGroup findItem = GroupKepala.Find(c => c.name == id);
                 for (int i = 0; i < findItem.acceccory.Length; i++)
                 {

@@ -93,8 +93,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Marks days before the counter as taken and enables only the current day. The counter
-        /// must be below theReward.Count or the last line throws.
+        /// Marks days before the counter as taken and enables only the current day.
         /// </summary>
         public void checkAvaliableReward()
         {
@@ -170,8 +169,6 @@ namespace Quanenex
                     }
                 }
 
-                // The checks use the base values, so a day with zero base coin, gems or cards
-                // gives nothing whatever the multiplier.
                 if (theReward[id].coin > 0)
                 {
                     Inventory.AddCoins(coins);

@@ -39,8 +39,6 @@ namespace Quanenex
 
         public void setKepala(DalangCostum acceccory)
         {
-            // The slot is assigned before its name is saved; a null costume throws at the
-            // namaCostum read.
             this.Kepala = acceccory;
 
             this.SavedCostums.Kepala = this.Kepala.namaCostum;
@@ -78,9 +76,6 @@ namespace Quanenex
                     if (Kepala.effects[i].effect == EffectType.Damage)
                     {
 
-                        // Matching checks whether the class string contains the localized class
-                        // name, so _class must be in the current language. One effect can match
-                        // more than one class when the names overlap.
                         if (Kepala.effects[i].classEffect == ClassEffectType.Fighter && _class.Contains(Language.GetLocalizedText("di_class_Fighter")))
                             _dmg += _dmg * Kepala.effects[i].jumlah;
 
@@ -90,8 +85,6 @@ namespace Quanenex
                         if (Kepala.effects[i].classEffect == ClassEffectType.Tanker && _class.Contains(Language.GetLocalizedText("di_class_Tank")))
                             _dmg += _dmg * Kepala.effects[i].jumlah;
 
-                        // Sihir is compared against a faction name, not a class name; damage has
-                        // this branch but health does not.
                         if (Kepala.effects[i].classEffect == ClassEffectType.Sihir && _class.Contains(Language.GetLocalizedText("di_faction_Sihir")))
                             _dmg += _dmg * Kepala.effects[i].jumlah;
 

@@ -21,9 +21,6 @@ public class DalangCostumUIItem : BaseClass {
     public Text labelHarga;
     public GameObject iconGem;
     
-    /// <summary>
-    /// Adds a listener on every call, so call it only once per tile.
-    /// </summary>
     public void Initialize(){
         refreshInfo();
         icon.sprite = stats.icon;
@@ -38,8 +35,6 @@ public class DalangCostumUIItem : BaseClass {
             if(iconGem!=null){
                 iconGem.SetActive(false);
             }
-            // When the item is locked, usedLabel is left as it was, since a locked item cannot be
-            // used.
             if(used){
             usedLabel.SetActive(true);
             }

@@ -20,11 +20,6 @@ namespace Quanenex
     [System.Serializable]
     public class CostumeListData
     {
-        /// <summary>
-        /// Every name here must also appear in CostumeUIContainer, since
-        /// InitializeCostumsUIContainerData looks each one up there and dereferences the match
-        /// without a null check.
-        /// </summary>
         public List<CostumeSaveData> costume;
     }
     
@@ -39,10 +34,6 @@ namespace Quanenex
     {
 
 
-        /// <summary>
-        /// On first access with no saved costume data, the inspector's initialData object itself is
-        /// stored into the save, so later edits to the save also change initialData.
-        /// </summary>
         [SerializeField] public CostumeListData costumeSave
         {
             get
@@ -145,10 +136,6 @@ namespace Quanenex
             
         }
         public List<CostumeDataCountainer> CostumeUIContainer;
-        /// <summary>
-        /// Copies each saved record's flags onto its tile and wires the tile; a saved name with no
-        /// matching tile makes Find return null and this throws.
-        /// </summary>
         public void InitializeCostumsUIContainerData(){
             if(costumeSave!=null){
                 for(int i = 0;i<costumeSave.costume.Count;i++){
@@ -165,8 +152,6 @@ namespace Quanenex
                        if(worn.TipeAtribut == AtributType.Kaki) DalangCostums.setKaki(worn);
                    }
 
-                   // Initialize adds a click listener each time, so running this loop twice would
-                   // make each tile handle one click twice.
                    containerData.costumeItemUi.Initialize();
 
                    
@@ -246,9 +231,6 @@ namespace Quanenex
                         if(DalangCostums.Kepala.effects[i].classEffect == ClassEffectType.Tanker){
                             tankerHealthBonus += DalangCostums.Kepala.effects[i].jumlah*100;
                         }
-                        // Health bonuses go to Dalang rather than Sihir, while damage, cooldown
-                        // and mana use Sihir; an effect tagged with any other class is not
-                        // counted.
                         if(DalangCostums.Kepala.effects[i].classEffect == ClassEffectType.Dalang){
                             dalangHealthBonus +=  DalangCostums.Kepala.effects[i].jumlah*100;
                         }

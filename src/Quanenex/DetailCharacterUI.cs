@@ -58,10 +58,6 @@ namespace Quanenex
         [SerializeField]
         private Text SkillDescriptionText;
 
-        /// <summary>
-        /// Only SIHIR_FACTION and NONE are read in this class; they are the spell card's English
-        /// class label and the placeholder for stats a spell lacks.
-        /// </summary>
         private string FIGHTTER_FACTION = "Fighter";
         private string RANGE_FACTION = "Range";
         private string TANK_FACTION = "Tank";
@@ -210,8 +206,6 @@ namespace Quanenex
             //evolution
             FindObjectOfType<EvolveManager>().getRobotData(CardData.CardID, robot1ID, robot2ID, robot1Icon, robot2Icon, robotFinalIcon, robot1id, robot2id, robotFinalid, robot1FrameLabel, robot2FrameLabel, robotFinalFrameLabel);
 
-            // The level is truncated to int once and reused for stats, prices, skill unlocks and
-            // the body tier.
             int _level = (int)_data.CardLevel.DisplayLong;
 
             currentCahracterLevel = _level;
@@ -238,8 +232,6 @@ namespace Quanenex
                 _CharResource = Resources.GetCharacterResource(_data.CardID);
                 if (_CharResource != null)
                 {
-                    // Exact type match: a subclass of MeleeCharacter or RangedCharacter is
-                    // labelled as Tank.
                     if (_CharResource.GetType() == typeof(MeleeCharacter))
                     {
                         Class.text = Language.GetLocalizedText("di_class_Fighter");
@@ -276,8 +268,6 @@ namespace Quanenex
                     {
                         ExpTemp = baseHealth * _CharResource.GetStats().HealthMultiplier;
                     }
-                    // Only the player's own cards get the DalangCostums bonus, keyed by the
-                    // localized class text set above, so Class must be set before this line.
                     if (_Player)
                     {
                         Health.text = Mathf.RoundToInt(DalangCostums.getHeroHealthEffect(baseHealth, Class.text)).ToString();
@@ -347,8 +337,6 @@ namespace Quanenex
                     {
                         Cooldown.text = Mathf.RoundToInt(_CharResource.GetStats().GetCooldown((int)_data.CardLevel.DisplayLong, true)).ToString();
                     }
-                    // Cards without their own body entry fall back to the first entry, so
-                    // CharacterBodies must not be empty.
                     CurrentCharacterBodies = CharacterBodies.Find(c => c.ID == _data.CardID);
                     if (CurrentCharacterBodies == null)
                     {
@@ -379,8 +367,6 @@ namespace Quanenex
                             break;
                     }
 
-                    // All stars turn grey first, then the first `star` are lit; Stars needs at
-                    // least three entries.
                     for (int i = 0; i < Stars.Length; i++)
                     {
                         Stars[i].material = Resources.MaterialGreyscaleUI;
@@ -419,8 +405,6 @@ namespace Quanenex
                         CharacterSkillResource skillRes = Resources.GetSkill(_CharResource.GetStats().Skills[i].SkillID);
                         _SkillResources.Add(skillRes);
                     }
-                    // SkillsImage, SkillCardUI and SkillsButton are indexed by skill position, so
-                    // each needs at least as many entries as the character has skills.
                     for (int i = 0; i < _SkillResources.Count; i++)
                     {
                         SkillsImage[i].sprite = _SkillResources[i].Icon;
@@ -501,7 +485,6 @@ namespace Quanenex
 
                     if (_Player)
                     {
-                        // Unlike the character branch, the spell cooldown is not rounded.
                         Cooldown.text = _SpellResource.GetStats().GetCooldown((int)_data.CardLevel.DisplayLong, false).ToString();
                     }
                     else
@@ -583,8 +566,6 @@ namespace Quanenex
                 refreshUpgradeButton(_data);
                 LevelFrameParent.SetActive(true);
                 Level.gameObject.SetActive(true);
-                // At level 40 both the upgrade and buy buttons are hidden, even if
-                // refreshUpgradeButton showed one just before.
                 if (CardData.CardLevel.DisplayLong >= 40)
                 {
                     LevelUpgradeButton.gameObject.SetActive(false);

@@ -54,8 +54,6 @@ namespace Quanenex
 
             if (_fusion != null)
             {
-                // Assigns to the parameter copies only; the caller gets the ids through
-                // CharacterDetailUI.robot1ID and robot2ID.
                 robot1 = _fusion.RobotCombine1ID;
                 robot2 = _fusion.RobotCombine2ID;
 
@@ -86,7 +84,6 @@ namespace Quanenex
 
                 if(card_on_evole_robot1 != null && card_on_evole_robot2 != null)
                 {
-                    // Stock is cast to int for display; counts above int range would wrap.
                     int jumlahKartu1 = (int)card_on_evole_robot1.CardStock.DisplayLong;
                     int jumlahKartu2 = (int)card_on_evole_robot2.CardStock.DisplayLong;
 
@@ -160,8 +157,6 @@ namespace Quanenex
 
             if (card_on_evole_robot1 != null && card_on_evole_robot2 != null)
             {
-                // Checks for 40 but lowers by 39, leaving each card at least one level above its
-                // minimum.
                 if (card_on_evole_robot1.CardLevel.CanBeDecreasedBy(40) && card_on_evole_robot2.CardLevel.CanBeDecreasedBy(40))
                 {
                     if (card_on_evole_robot1.CardStock.CanBeDecreasedBy(_fusion.Robot1RequireCard) && card_on_evole_robot2.CardStock.CanBeDecreasedBy(_fusion.Robot2RequireCard))

@@ -88,10 +88,6 @@ namespace Quanenex
             CharacterBase.sprite = State.EmptyCardBase;
         }
 
-        /// <summary>
-        /// The slot is emptied on every drag start, also when it held no card, so the card appears
-        /// to leave its slot while being dragged.
-        /// </summary>
         public void OnBeginDrag(PointerEventData eventData)
         {
             if (CardData != null)
@@ -107,8 +103,6 @@ namespace Quanenex
                 UI.InventoryUI.CardDrag.CardData = CardData;
                 if (CardData.CardType == CardType.Character)
                 {
-                    // The icon comes from the resource cached in Initialize, so a card has to be
-                    // initialized before it can be dragged.
                     UI.InventoryUI.CardDrag.CardIcon.sprite = _characterResource.GetStats().GetIcon((int)CardData.CardLevel.DisplayLong);
                 }
                 else
@@ -183,8 +177,6 @@ namespace Quanenex
             Data.SaveData.ActivateCard(UI.InventoryUI.CardDrag.CardData.CardID, id - 1);
             this.Initialize(UI.InventoryUI.CardDrag.CardData);
             UI.InventoryUI.RefreshCardInventory();
-            // CardData is cleared after Initialize has read it; clearing it earlier would leave
-            // this slot empty.
             UI.InventoryUI.CardDrag.CardData = null;
             UI.InventoryUI.CardDrag.gameObject.SetActive(false);
             if (Tutorial.TutorialActive)

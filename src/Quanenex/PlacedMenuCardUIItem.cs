@@ -47,8 +47,6 @@ namespace Quanenex
                     _characterResource = TempCharacterResource;
                     if (TempCharacterResource != null)
                     {
-                        // CardUsed and CardData are re-read on every call, so the drag guards
-                        // always see the current save state.
                         CardUsed = Data.SaveData.CardActive(ID);
                         CardData = Data.SaveData.GetCard(ID);
                         // This level 1 icon is only a default for the in-use and locked looks. The
@@ -76,15 +74,10 @@ namespace Quanenex
 
                                 long TempLevel = CardData.CardLevel.DisplayLong;
                                 long TempXP = CardData.CardXP;
-                                // The XP needed comes from the card's level and rank. This spell
-                                // branch below uses the same character rank table.
                                 int TempMaxXP = Resources.GetCharacterUpgradeRequirement((int)TempLevel, Resources.GetCharacterRank(CardData.CardID));
                                 Level.text = TempLevel.ToString();
                                 LevelBarText.text = TempXP.ToString() + "/" + TempMaxXP.ToString();
 
-                                // Fill ratio, for example 30 XP of 60 needed gives 0.5. It can
-                                // pass 1 once XP reaches the requirement, and a requirement of 0
-                                // divides by zero.
                                 float Filling = (float)TempXP / (float)TempMaxXP;
                                 LevelBar.fillAmount = Filling;
 
@@ -238,8 +231,6 @@ namespace Quanenex
         public void OnEndDrag(PointerEventData eventData)
         {
             UI.InventoryUI.RefreshPartySide();
-            // The party side is refreshed before the guards, so it runs even when a drag was
-            // refused.
             if (CardUsed || CardOwned)
                 return;
 

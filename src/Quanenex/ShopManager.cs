@@ -28,8 +28,6 @@ namespace Quanenex
         }
         public void RefreshChestBonus(Action<float> OnCallback)
         {
-            // Local time is used on both sides, so a device clock change shifts the cooldown.
-            // Example: a 3600 s cooldown activated 600 s ago reports 3000.
             TimeSpan Duration = DateTime.Now - LastChestBonusActive;
             float i = ChestBonusCooldownTime - (float)(Duration.TotalSeconds);
             // Elapsed cooldowns report exactly 0, never a negative value.

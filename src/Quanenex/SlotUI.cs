@@ -13,7 +13,6 @@ namespace Quanenex
         {
             get
             {
-                // The first child is treated as the card; any extra children are ignored.
                 if (transform.childCount > 0) //Is we have any child that mean there's a card in this SlotUI.
                     return transform.GetChild(0).gameObject;
                 return null;
@@ -24,8 +23,6 @@ namespace Quanenex
         #region Function
         public void OnDrop(PointerEventData eventData)
         {
-            // Reads the ID from whatever DragNDropUI.ItemCharacter currently holds, so a drop with
-            // no dragged card set would fail here.
             Drag.ID = DragNDropUI.ItemCharacter.GetComponent<DragNDropUI>().ID;
 
             if (!Drag.gameObject.activeInHierarchy)

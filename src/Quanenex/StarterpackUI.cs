@@ -20,8 +20,6 @@ namespace Quanenex
     #region Function
         public void CallMe()
         {
-            // Each call adds another listener, so calling this more than once would buy more than
-            // once per click.
             BuyButton.onClick.AddListener(InApp.buyStarterPack);
             OpenStarterPackPanel();
         }

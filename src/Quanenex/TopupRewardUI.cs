@@ -96,8 +96,6 @@ namespace Quanenex
                     // reward.
                     State.UIWindowPosition = UIWindowPosition.ChestReward;
                     NextButtonCanvas.alpha = 0;
-                    // CardRewards must be at least as long as CardRewardsPosition, and
-                    // CurrentCardReward no longer, or indexing goes out of range.
                     for (int i = 0; i < CardRewardsPosition.Length; i++)
                     {
                         CardRewardsPosition[i].gameObject.SetActive(false);
@@ -182,8 +180,6 @@ namespace Quanenex
 
             CoinsContainer.DOFade(1, 0.5f);
             yield return PlaceRewardSecondWait;
-            // Coins and gems are credited only here; closing the panel early skips the credit and
-            // save.
             Inventory.AddCoins(CurrentCoinsReward, false);
             Sound.PlayTextChangeSound();
             CoinsText.DOText(CurrentCoinsReward.ToString(), 0.7f, richTextEnabled: false, scrambleMode: ScrambleMode.All);

@@ -41,10 +41,6 @@ namespace Quanenex
 		void Start () {
 		}
 
-		/// <summary>
-		/// Call once. Each call adds another listener to every tab button. VIPButton needs at least
-		/// five entries, and button i opens VIPPanelPage[i].
-		/// </summary>
 		public void setStart(){
 			refreshProgress ();
 			VIPButton [0].onClick.AddListener (openPage1);
@@ -186,15 +182,12 @@ namespace Quanenex
 				int val = 25000 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 5) {
-				// At level 5 the slider and top-up button are hidden and the done marker is shown.
-				// Any other level leaves the slider at 0.
 				ProgressSlider.gameObject.SetActive (false);
 				GemTopupButton.gameObject.SetActive (false);
 				VIPDone.SetActive (true);
 			} else {
 				Debug.Log ("hauwhauwa");
 			}
-			// No space is added, so level 3 shows as "VIP3".
 			VIPLabel.text = "VIP" + VIP.VipLevel;
 			
 		}
