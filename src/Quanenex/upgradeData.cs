@@ -19,8 +19,7 @@ namespace Quanenex
         {
             get
             {
-                int v = (int)Type + 1;
-                return v;
+                return (int)Type + 1;
             }
         }
     }
