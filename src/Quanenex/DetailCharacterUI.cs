@@ -438,17 +438,17 @@ namespace Quanenex
                         CurrentCharacterBodies = CharacterBodies[0];
                     }
                     // English uses the constant; other languages use the localized faction text.
-                    string SIHIR_FACTION_Improved = SIHIR_FACTION;
+                    string sihirFaction = SIHIR_FACTION;
                     if (Language.ActiveLanguage != Languages.English)
                     {
-                        SIHIR_FACTION_Improved = Language.GetLocalizedText("di_faction_Sihir");
+                        sihirFaction = Language.GetLocalizedText("di_faction_Sihir");
                     }
-                    Class.text = SIHIR_FACTION_Improved;
+                    Class.text = sihirFaction;
                     Health.text = NONE;
                     HealthPlus.text = string.Empty;
                     AttackSpeed.text = NONE;
                     MovementSpeed.text = NONE;
-                    Faction.text = SIHIR_FACTION_Improved;
+                    Faction.text = sihirFaction;
 
                     float baseDamage = 0;
                     baseDamage += _SpellResource.GetStats().Attack;
@@ -468,7 +468,7 @@ namespace Quanenex
                     if (_Player)
                     {
                         // Spells get the DalangCostums bonus keyed by the spell class label.
-                        Attack.text = Mathf.RoundToInt(DalangCostums.getDamageEffect(baseDamage, SIHIR_FACTION_Improved)).ToString();
+                        Attack.text = Mathf.RoundToInt(DalangCostums.getDamageEffect(baseDamage, sihirFaction)).ToString();
                     }
                     else
                     {
