@@ -156,28 +156,28 @@ namespace Quanenex
 			if (VIP.VipLevel == 1) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/200 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 2";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 200;
+				ProgressSlider.maxValue = VIPManager.gemVIP2;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 200 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 2) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/1000 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 3";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 1000;
+				ProgressSlider.maxValue = VIPManager.gemVIP3;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 1000 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 3) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/5000 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 4";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 5000;
+				ProgressSlider.maxValue = VIPManager.gemVIP4;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 5000 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 4) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/25000 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 5";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 25000;
+				ProgressSlider.maxValue = VIPManager.gemVIP5;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 25000 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
