@@ -194,7 +194,6 @@ namespace Quanenex
                             Data.SaveData.CardInventory.Find(obj => obj.CardID == robot2).CardLevel.DecreaseBy(39);
                             Notif.ShowNotification("Evolved !!!", 1);
                         }
-                        // Kept, as an upgrade or a bought frame is.
                         Data.SaveGameData();
                     }
                 }
