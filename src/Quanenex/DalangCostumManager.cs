@@ -153,8 +153,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Works like getDamageEffect but for HP effects; there is no Sihir case, so Sihir bonuses
-        /// never change health.
+        /// Works like getDamageEffect but for Health effects.
         /// </summary>
         public float getHeroHealthEffect(float _health, string _class)
         {

@@ -130,7 +130,7 @@ namespace Quanenex
                 .OnStart(() =>
                 {
                     // While the inventory is open, its canvases stop overriding sorting so this
-                    // panel can draw above them; nothing in this class turns overriding back on.
+                    // panel can draw above them.
                     if (UI.InventoryUI.Background.gameObject.activeInHierarchy)
                     {
                         for (int i = 0; i < UI.InventoryUI.CanvasToDisable.Count; i++)
