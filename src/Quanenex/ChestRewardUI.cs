@@ -276,30 +276,24 @@ namespace Quanenex
 
         public void GetChest1Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
             List<string> cardNum = new List<string>();
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest1");
 
@@ -346,37 +340,31 @@ namespace Quanenex
 		
         public void GetChest2Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
             List<string> cardNum = new List<string>();
 
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
 			CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);	  
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);	  
+            card2.AdditionalStock = _frame / _maxCard;
 
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest2");
 
@@ -423,43 +411,37 @@ namespace Quanenex
 		
         private void GetChest3Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
             List<string> cardNum = new List<string>();
 			
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card2.AdditionalStock = _frame / _maxCard;
                 
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card3.AdditionalStock = __frame / maxCard;
+			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card3.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card3.CardData.CardID);
             CurrentCardReward.Add ( card3 );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest3");
 
@@ -506,49 +488,43 @@ namespace Quanenex
 
         private void GetChest4Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 			
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
         	List<string> cardNum = new List<string>();
 			
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card2.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card3.AdditionalStock = __frame / maxCard;
+			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card3.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card3.CardData.CardID);
             CurrentCardReward.Add ( card3 );
 			
-			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card4.AdditionalStock = __frame / maxCard;
+			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card4.AdditionalStock = _frame / _maxCard;
 
             cardNum.Add(card4.CardData.CardID);
             CurrentCardReward.Add ( card4 );
 			
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest4");
 
@@ -595,55 +571,49 @@ namespace Quanenex
 
         private void GetChest5Action(int _coin,int _frame,int _price, int _maxCard)
         {
-            var __coin = _coin;
-            var __frame = _frame;
-			var __price = _price;
-			
-			var maxCard = _maxCard;
-
-            if(Inventory.HaveEnoughGems(__price) == false)
+            if(Inventory.HaveEnoughGems(_price) == false)
             {
                 Notif.ShowNotification(Language.GetLocalizedText("gemnotenough"),1f);
                 return;
             }
 
-            Inventory.ReduceGems(__price);
+            Inventory.ReduceGems(_price);
 
             this.CurrentCardReward.Clear ( );
 			
 			List<string> cardNum = new List<string>();
 			
-			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, null);
-            card.AdditionalStock = __frame / maxCard;
+			CardRewardData card = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, null);
+            card.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card.CardData.CardID);
             CurrentCardReward.Add ( card );
 			
-			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card2.AdditionalStock = __frame / maxCard;
+			CardRewardData card2 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card2.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card2.CardData.CardID);
             CurrentCardReward.Add ( card2 );
 			
-			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card3.AdditionalStock = __frame / maxCard;
+			CardRewardData card3 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card3.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card3.CardData.CardID);
             CurrentCardReward.Add ( card3 );
 			
-			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card4.AdditionalStock = __frame / maxCard;
+			CardRewardData card4 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card4.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card4.CardData.CardID);
             CurrentCardReward.Add ( card4 );
 			
-			CardRewardData card5 = Data.SaveData.GenerateRandomCommonCard(__frame / maxCard, cardNum);
-            card5.AdditionalStock = __frame / maxCard;
+			CardRewardData card5 = Data.SaveData.GenerateRandomCommonCard(_frame / _maxCard, cardNum);
+            card5.AdditionalStock = _frame / _maxCard;
             
             cardNum.Add(card5.CardData.CardID);
             CurrentCardReward.Add ( card5 );
 
-            CurrentCoinsReward = __coin;
+            CurrentCoinsReward = _coin;
 
             Analytic.LogShop("Chest", "chest5");
 
@@ -663,7 +633,7 @@ namespace Quanenex
 		public void GetVIP2ChestAction()
 		{
             int vipkurang = 2;
-			int gems = CHEST_1_PRICE;
+			int gems = 50;
 
             if(VIP.VipLevel < 2)
             {
@@ -698,10 +668,10 @@ namespace Quanenex
 			CardData _card = Data.SaveData.AddCard(
                 cardName1
                 , CardType.Character
-                , RARE_CHEST_PRICE);
+                , 150);
             CardRewardData card = new CardRewardData();
             card.CardData = _card;
-            card.AdditionalStock = RARE_CHEST_PRICE;
+            card.AdditionalStock = 150;
 			
             CurrentCardReward.Add ( card );
 			
@@ -709,10 +679,10 @@ namespace Quanenex
 			CardData _card2 = Data.SaveData.AddCard(
                 cardName2
                 , CardType.Character
-                , CHEST_1_PRICE);
+                , 50);
             CardRewardData card2 = new CardRewardData();
             card2.CardData = _card2;
-            card2.AdditionalStock = CHEST_1_PRICE;
+            card2.AdditionalStock = 50;
             CurrentCardReward.Add ( card2 );
 			
             Analytic.LogShop("Chest", "VIP2Chest");
@@ -792,10 +762,10 @@ namespace Quanenex
 			CardData _card3 = Data.SaveData.AddCard(
                 cardName3
                 , CardType.Spell
-                , CHEST_1_PRICE);
+                , 50);
             CardRewardData card3 = new CardRewardData();
             card3.CardData = _card3;
-            card3.AdditionalStock = CHEST_1_PRICE;
+            card3.AdditionalStock = 50;
             CurrentCardReward.Add ( card3 );
 			
             Analytic.LogShop("Chest", "VIP3Chest");
@@ -818,7 +788,7 @@ namespace Quanenex
 		public void GetVIP4ChestAction()
 		{
             int vipkurang = 4;
-			int gems = RARE_CHEST_PRICE;
+			int gems = 150;
 			
             if(VIP.VipLevel < 4)
             {
@@ -887,10 +857,10 @@ namespace Quanenex
 			CardData _card4 = Data.SaveData.AddCard(
                 cardName4
                 , CardType.Character
-                , RARE_CHEST_PRICE);
+                , 150);
             CardRewardData card4 = new CardRewardData();
             card4.CardData = _card4;
-            card4.AdditionalStock = RARE_CHEST_PRICE;
+            card4.AdditionalStock = 150;
             CurrentCardReward.Add ( card4 );
 			
             Analytic.LogShop("Chest", "VIP4Chest");
@@ -1039,10 +1009,10 @@ namespace Quanenex
 			CardData _card3 = Data.SaveData.AddCard(
                 cardName3
                 , CardType.Character
-                , CHEST_1_PRICE);
+                , 50);
             CardRewardData card3 = new CardRewardData();
             card3.CardData = _card3;
-            card3.AdditionalStock = CHEST_1_PRICE;
+            card3.AdditionalStock = 50;
             CurrentCardReward.Add ( card3 );
 			
 

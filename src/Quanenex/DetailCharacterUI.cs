@@ -58,10 +58,6 @@ namespace Quanenex
         [SerializeField]
         private Text SkillDescriptionText;
 
-        /// <summary>
-        /// Only SIHIR_FACTION and NONE are read in this class; they are the spell card's English
-        /// class label and the placeholder for stats a spell lacks.
-        /// </summary>
         private string FIGHTTER_FACTION = "Fighter";
         private string RANGE_FACTION = "Range";
         private string TANK_FACTION = "Tank";
@@ -134,7 +130,7 @@ namespace Quanenex
                 .OnStart(() =>
                 {
                     // While the inventory is open, its canvases stop overriding sorting so this
-                    // panel can draw above them; nothing in this class turns overriding back on.
+                    // panel can draw above them.
                     if (UI.InventoryUI.Background.gameObject.activeInHierarchy)
                     {
                         for (int i = 0; i < UI.InventoryUI.CanvasToDisable.Count; i++)
@@ -210,8 +206,6 @@ namespace Quanenex
             //evolution
             FindObjectOfType<EvolveManager>().getRobotData(CardData.CardID, robot1ID, robot2ID, robot1Icon, robot2Icon, robotFinalIcon, robot1id, robot2id, robotFinalid, robot1FrameLabel, robot2FrameLabel, robotFinalFrameLabel);
 
-            // The level is truncated to int once and reused for stats, prices, skill unlocks and
-            // the body tier.
             int _level = (int)_data.CardLevel.DisplayLong;
 
             currentCahracterLevel = _level;
@@ -238,8 +232,6 @@ namespace Quanenex
                 _CharResource = Resources.GetCharacterResource(_data.CardID);
                 if (_CharResource != null)
                 {
-                    // Exact type match: a subclass of MeleeCharacter or RangedCharacter is
-                    // labelled as Tank.
                     if (_CharResource.GetType() == typeof(MeleeCharacter))
                     {
                         Class.text = Language.GetLocalizedText("di_class_Fighter");
@@ -252,8 +244,6 @@ namespace Quanenex
                     {
                         Class.text = Language.GetLocalizedText("di_class_Tank");
                     }
-                    // Enum names use underscores; they become spaces before the lookup, and the
-                    // raw name is kept when the lookup returns an empty string.
                     string faction = _CharResource.GetStats().ras.Type.ToString().Replace('_', ' ');
                     string FactionLocal = Language.GetLocalizedText("di_faction_" + faction);
                     if (FactionLocal != string.Empty) faction = FactionLocal;
@@ -278,8 +268,6 @@ namespace Quanenex
                     {
                         ExpTemp = baseHealth * _CharResource.GetStats().HealthMultiplier;
                     }
-                    // Only the player's own cards get the DalangCostums bonus, keyed by the
-                    // localized class text set above, so Class must be set before this line.
                     if (_Player)
                     {
                         Health.text = Mathf.RoundToInt(DalangCostums.getHeroHealthEffect(baseHealth, Class.text)).ToString();
@@ -349,8 +337,6 @@ namespace Quanenex
                     {
                         Cooldown.text = Mathf.RoundToInt(_CharResource.GetStats().GetCooldown((int)_data.CardLevel.DisplayLong, true)).ToString();
                     }
-                    // Cards without their own body entry fall back to the first entry, so
-                    // CharacterBodies must not be empty.
                     CurrentCharacterBodies = CharacterBodies.Find(c => c.ID == _data.CardID);
                     if (CurrentCharacterBodies == null)
                     {
@@ -381,8 +367,6 @@ namespace Quanenex
                             break;
                     }
 
-                    // All stars turn grey first, then the first `star` are lit; Stars needs at
-                    // least three entries.
                     for (int i = 0; i < Stars.Length; i++)
                     {
                         Stars[i].material = Resources.MaterialGreyscaleUI;
@@ -421,8 +405,6 @@ namespace Quanenex
                         CharacterSkillResource skillRes = Resources.GetSkill(_CharResource.GetStats().Skills[i].SkillID);
                         _SkillResources.Add(skillRes);
                     }
-                    // SkillsImage, SkillCardUI and SkillsButton are indexed by skill position, so
-                    // each needs at least as many entries as the character has skills.
                     for (int i = 0; i < _SkillResources.Count; i++)
                     {
                         SkillsImage[i].sprite = _SkillResources[i].Icon;
@@ -456,17 +438,17 @@ namespace Quanenex
                         CurrentCharacterBodies = CharacterBodies[0];
                     }
                     // English uses the constant; other languages use the localized faction text.
-                    string SIHIR_FACTION_Improved = SIHIR_FACTION;
+                    string sihirFaction = SIHIR_FACTION;
                     if (Language.ActiveLanguage != Languages.English)
                     {
-                        SIHIR_FACTION_Improved = Language.GetLocalizedText("di_faction_Sihir");
+                        sihirFaction = Language.GetLocalizedText("di_faction_Sihir");
                     }
-                    Class.text = SIHIR_FACTION_Improved;
+                    Class.text = sihirFaction;
                     Health.text = NONE;
                     HealthPlus.text = string.Empty;
                     AttackSpeed.text = NONE;
                     MovementSpeed.text = NONE;
-                    Faction.text = SIHIR_FACTION_Improved;
+                    Faction.text = sihirFaction;
 
                     float baseDamage = 0;
                     baseDamage += _SpellResource.GetStats().Attack;
@@ -486,7 +468,7 @@ namespace Quanenex
                     if (_Player)
                     {
                         // Spells get the DalangCostums bonus keyed by the spell class label.
-                        Attack.text = Mathf.RoundToInt(DalangCostums.getDamageEffect(baseDamage, SIHIR_FACTION_Improved)).ToString();
+                        Attack.text = Mathf.RoundToInt(DalangCostums.getDamageEffect(baseDamage, sihirFaction)).ToString();
                     }
                     else
                     {
@@ -503,7 +485,6 @@ namespace Quanenex
 
                     if (_Player)
                     {
-                        // Unlike the character branch, the spell cooldown is not rounded.
                         Cooldown.text = _SpellResource.GetStats().GetCooldown((int)_data.CardLevel.DisplayLong, false).ToString();
                     }
                     else
@@ -585,8 +566,6 @@ namespace Quanenex
                 refreshUpgradeButton(_data);
                 LevelFrameParent.SetActive(true);
                 Level.gameObject.SetActive(true);
-                // At level 40 both the upgrade and buy buttons are hidden, even if
-                // refreshUpgradeButton showed one just before.
                 if (CardData.CardLevel.DisplayLong >= 40)
                 {
                     LevelUpgradeButton.gameObject.SetActive(false);

@@ -41,10 +41,6 @@ namespace Quanenex
 		void Start () {
 		}
 
-		/// <summary>
-		/// Call once. Each call adds another listener to every tab button. VIPButton needs at least
-		/// five entries, and button i opens VIPPanelPage[i].
-		/// </summary>
 		public void setStart(){
 			refreshProgress ();
 			VIPButton [0].onClick.AddListener (openPage1);
@@ -160,41 +156,38 @@ namespace Quanenex
 			if (VIP.VipLevel == 1) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/200 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 2";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 200;
+				ProgressSlider.maxValue = VIPManager.gemVIP2;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 200 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 2) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/1000 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 3";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 1000;
+				ProgressSlider.maxValue = VIPManager.gemVIP3;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 1000 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 3) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/5000 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 4";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 5000;
+				ProgressSlider.maxValue = VIPManager.gemVIP4;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 5000 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 4) {
 				ProgressAmount.text = Data.SaveData.GemsVIPHistory.DisplayLong + "/25000 "+Language.GetLocalizedText("VIP_UntukMenjadi") +" VIP 5";
 				ProgressSlider.minValue = 0;
-				ProgressSlider.maxValue = 25000;
+				ProgressSlider.maxValue = VIPManager.gemVIP5;
 				ProgressSlider.value = Data.SaveData.GemsVIPHistory.DisplayLong;
 				int val = 25000 - (int)Data.SaveData.GemsVIPHistory.DisplayLong;
 				GemLeftButton.text = Language.GetLocalizedText("VIP_TopupGem",val.ToString());
 			} else if (VIP.VipLevel == 5) {
-				// At level 5 the slider and top-up button are hidden and the done marker is shown.
-				// Any other level leaves the slider at 0.
 				ProgressSlider.gameObject.SetActive (false);
 				GemTopupButton.gameObject.SetActive (false);
 				VIPDone.SetActive (true);
 			} else {
 				Debug.Log ("hauwhauwa");
 			}
-			// No space is added, so level 3 shows as "VIP3".
 			VIPLabel.text = "VIP" + VIP.VipLevel;
 			
 		}

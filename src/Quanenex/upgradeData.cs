@@ -15,15 +15,11 @@ namespace Quanenex
     {
         public RasType Type;
 
-        /// <summary>
-        /// Gives a 1-based number, so the first RasType maps to 1.
-        /// </summary>
         public int Value
         {
             get
             {
-                int v = (int)Type + 1;
-                return v;
+                return (int)Type + 1;
             }
         }
     }
