@@ -143,12 +143,12 @@ namespace Quanenex
 			if (Battle.isPause)
 				return;
 
-			// Refills at ManaFillSpeed per second and clamps to exactly 10 once it passes the cap.
-			if (Mana < 10)
+			// Refills at ManaFillSpeed per second and clamps to exactly MaxMana once it passes the cap.
+			if (Mana < MaxMana)
 				Mana += Time.deltaTime * ManaFillSpeed;
 			else
-				if (Mana != 10)
-					Mana = 10;
+				if (Mana != MaxMana)
+					Mana = MaxMana;
 		}
 
 		public virtual void RefreshHealthBar ()

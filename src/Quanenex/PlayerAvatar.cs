@@ -131,8 +131,8 @@ namespace Quanenex
         /// </summary>
         void RefreshManaBar()
         {
-            // Treats 10 as full mana: 7.5 mana fills the bar to 0.75 and shows "7".
-            var percentage = Mana / 10f;
+            // MaxMana is full mana: 7.5 mana fills the bar to 0.75 and shows "7".
+            var percentage = Mana / MaxMana;
             Battle.BattleUI.ManaText.text = Mathf.FloorToInt(Mana).ToString();
             Battle.BattleUI.ManaBar.fillAmount = percentage;
         }
