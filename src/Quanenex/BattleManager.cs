@@ -569,7 +569,7 @@ namespace Quanenex
             {
 				SpellBehavior _skillResource = Resources.GetSpellResource(id);
 
-				_referencedSpell = Instantiate (_skillResource, InstantietedSpellParent) as SpellBehavior;
+				_referencedSpell = Instantiate (_skillResource, InstantietedSpellParent);
 
 				this.InstantiatedSpell.Add (_referencedSpell);
 			}

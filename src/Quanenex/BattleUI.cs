@@ -61,8 +61,6 @@ namespace Quanenex {
             StartBattleButton.onClick.AddListener(StartBattle);
 
             QuitBattleButton.onClick.AddListener(Battle.QuitBattle);
-
-            EnemyAvatar _enemyAvatarsetting = (EnemyAvatar)Battle.EnemySpawner;
         }
 
         /// <summary>

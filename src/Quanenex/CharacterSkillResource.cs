@@ -267,8 +267,7 @@ namespace Quanenex {
         public int Value{
             get{
                 // The enum ordinal is shifted by one, so the first SkillType member gives 1.
-                int i = (int)Type + 1;
-                return i;
+                return (int)Type + 1;
             }
         }
 

@@ -127,9 +127,7 @@ namespace Quanenex {
 		/// This always returns the first icon and ignores _level. An empty Icons list throws here.
 		/// </summary>
 		public Sprite GetIcon(int _level = 1){
-            Sprite _result = null;
-				_result = Icons[0].Icon;
-			return _result;
+			return Icons[0].Icon;
 		}
 	}
 	

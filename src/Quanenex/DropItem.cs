@@ -402,7 +402,7 @@ namespace Quanenex
                 // Each enemy gets a fresh SlowParameter, 4 for the timer and 0.5 for the
                 // percentage, so no object is shared between enemies.
                 SlowParameter Slow = new SlowParameter();
-                Slow.timer = (float)4;
+                Slow.timer = 4f;
                 Slow.percentage = 0.5f;
                 Battle.InstantiatedEnemyCharacter[j].setSlowDown(Slow);
             }

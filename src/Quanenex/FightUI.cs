@@ -586,7 +586,7 @@ namespace Quanenex
         {
             if (_success)
             {
-                bool _replaceName = Data.SaveData.ReplaceEnemyName(CurrentStageData.ID, _name);
+                Data.SaveData.ReplaceEnemyName(CurrentStageData.ID, _name);
             }
 
             Data.SaveGameData(true);
