@@ -108,19 +108,15 @@ namespace Quanenex
             CurrentExperienceReward = 0;
             CurrentCoinsReward = 8000;
 
-            string ssR = "Tanah";
-            CardType nsR = CardType.Spell;
-            bool tnsR = true;
-            int asR = 0;
-            CardData normalR = new CardData();
-            normalR.CardID = ssR;
-            normalR.CardType = nsR;
-            normalR.CardStock = new Currency(asR);
-            CardRewardData randR = new CardRewardData();
-            randR.CardData = normalR;
-            randR.NewCard = tnsR;
-            randR.AdditionalStock = 1;
-            CurrentCardReward.Add(randR);
+            CardData cardData = new CardData();
+            cardData.CardID = "Tanah";
+            cardData.CardType = CardType.Spell;
+            cardData.CardStock = new Currency(0);
+            CardRewardData rewardData = new CardRewardData();
+            rewardData.CardData = cardData;
+            rewardData.NewCard = true;
+            rewardData.AdditionalStock = 1;
+            CurrentCardReward.Add(rewardData);
 
             OpenPanel ();
 		}
