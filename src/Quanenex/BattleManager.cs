@@ -567,9 +567,9 @@ namespace Quanenex
 
 			if (_referencedSpell == null)
             {
-				SpellBehavior _skillResource = Resources.GetSpellResource(id);
+				SpellBehavior _spellResource = Resources.GetSpellResource(id);
 
-				_referencedSpell = Instantiate (_skillResource, InstantietedSpellParent);
+				_referencedSpell = Instantiate (_spellResource, InstantietedSpellParent);
 
 				this.InstantiatedSpell.Add (_referencedSpell);
 			}

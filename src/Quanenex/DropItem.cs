@@ -367,9 +367,9 @@ namespace Quanenex
         public void addGem(Button but,GameObject parent,int index)
         {
             // Same exclusive upper bound, so GemMax + 1 lets GemMax itself be granted.
-            int coinBonus = UnityEngine.Random.Range(GemMin, GemMax + 1);
-            Inventory.AddGems(coinBonus, true);
-            but.GetComponentInChildren<Text>().text = "+" + coinBonus.ToString();
+            int gemBonus = UnityEngine.Random.Range(GemMin, GemMax + 1);
+            Inventory.AddGems(gemBonus, true);
+            but.GetComponentInChildren<Text>().text = "+" + gemBonus.ToString();
             Vector2 posi = but.transform.position;
             parent.transform.position = posi;
             but.transform.position = posi;

@@ -42,7 +42,7 @@ namespace Quanenex
                 Level.gameObject.SetActive(true);
 
                 CardData = _data;
-                int _maxLevel = 0;
+                int _requiredXP = 0;
                 if (_data.CardType == CardType.Character)
                 {
                     BasicBehaviour _characterBehaviour = Resources.GetCharacterResource(_data.CardID);
@@ -52,7 +52,7 @@ namespace Quanenex
 
                     // The XP needed for the next level depends on the current level and the card's
                     // rank; spells reuse the character requirement table with the spell rank.
-                    _maxLevel = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetCharacterRank(_data.CardID));
+                    _requiredXP = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetCharacterRank(_data.CardID));
 
                 }
                 else
@@ -60,7 +60,7 @@ namespace Quanenex
                     SpellBehavior _spellBehaviour = Resources.GetSpellResource(_data.CardID);
                     ManaUsage.text = _spellBehaviour.GetStats().getManaUsage(!PlayerCard) + "";
                     CharacterBase.sprite = _spellBehaviour.GetStats().Icon;
-                    _maxLevel = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetSpellRank(_data.CardID));
+                    _requiredXP = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetSpellRank(_data.CardID));
                 }
 
                 Level.text = _data.CardLevel.Display;
@@ -69,15 +69,15 @@ namespace Quanenex
                 {
                     LevelBarParent.SetActive(true);
                     long _currentXP = _data.CardXP;
-                    LevelBarText.text = _currentXP + "/" + _maxLevel;
+                    LevelBarText.text = _currentXP + "/" + _requiredXP;
                     // Fill is XP over requirement, for example 30/120 gives 0.25. Both sides are
                     // cast to float so the division is not integer division, and a zero
                     // requirement gives infinity or NaN rather than an exception.
-                    float _value = (float)_currentXP / (float)_maxLevel;
+                    float _value = (float)_currentXP / (float)_requiredXP;
                     LevelBar.fillAmount = _value;
                     // The upgrade icon shows once XP reaches or exceeds the requirement, so the
                     // bar can be full or overfilled while the icon is on.
-                    if (_currentXP >= _maxLevel)
+                    if (_currentXP >= _requiredXP)
                     {
                         LevelUpgradeIcon.SetActive(true);
                     }

@@ -20,19 +20,19 @@ namespace Quanenex {
 		/// in ascending Level order.
 		/// </summary>
 		public Vector2 GetSpellRadius(int _level){
-			Vector2 _normalized = Vector2.zero;
+			Vector2 _radius = Vector2.zero;
 			for (int i = 0; i < SpellRadiuse.Length; i++) {
 				if (_level <= SpellRadiuse [i].Level) {
-					_normalized = SpellRadiuse [i].Radius;
+					_radius = SpellRadiuse [i].Radius;
 					break;
 				}
 			}
 			// A configured radius of exactly zero is treated as not found and also falls back to
 			// the last entry. An empty array throws here.
-			if (_normalized == Vector2.zero) { //means fail to get radius. max it;
-				_normalized = SpellRadiuse [SpellRadiuse.Length-1].Radius;
+			if (_radius == Vector2.zero) { //means fail to get radius. max it;
+				_radius = SpellRadiuse [SpellRadiuse.Length-1].Radius;
 			}
-			return _normalized;
+			return _radius;
 		}
 
 		[SerializeField]
