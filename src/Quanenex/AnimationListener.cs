@@ -13,8 +13,7 @@ namespace Quanenex
 	public class AnimationListener : BaseClass
 	{
 		/// <summary>
-		/// Animation events send SendEvent with an index into this list; an index out of range
-		/// throws.
+		/// Animation events send SendEvent with an index into this list.
 		/// </summary>
 		public List<AnimationEventReceiver> AnimListener;
         public List<GameObject> ObjectToDeactivate;

@@ -122,8 +122,6 @@ namespace Quanenex
 					hitTextPos
 				);
 
-			// May run on every later hit too, because nothing stops damage once health is at or
-			// below zero.
 			if (Health <= 0)
 			{
 				SetDead ();

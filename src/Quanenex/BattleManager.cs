@@ -192,8 +192,6 @@ namespace Quanenex
                     {
 						BattleReadyCharacterData _currentCharacter = new BattleReadyCharacterData();
 						_currentCharacter.CharacterData = Resources.GetCharacterResource(_playerData[i].CardID);
-						// The level comes from DisplayLong and is narrowed to int, so values above
-						// int.MaxValue wrap.
 						_currentCharacter.Level = (int)_playerData[i].CardLevel.DisplayLong;
 
 						this.CachedPlayerCharacterData.Add(_currentCharacter);

@@ -10,8 +10,7 @@ namespace Quanenex
         private ChallangeEnemyAvatar _cea;
 
         /// <summary>
-        /// Caches the enemy card IDs. Each spawner reads a fixed index, so fewer than three IDs
-        /// throws when the third timer fires.
+        /// Caches the enemy card IDs and starts the timed spawns.
         /// </summary>
         public void StartSpawn()
         {
@@ -22,7 +21,6 @@ namespace Quanenex
                 theID[i] = Battle.TestingEnemyCardData[i].CardID;
             }
 
-            // Throws if EnemySpawner is not a ChallangeEnemyAvatar.
             _cea = (ChallangeEnemyAvatar)Battle.EnemySpawner;
 
             StartCoroutine(firstSpawnLogic());

@@ -242,8 +242,7 @@ namespace Quanenex
 
 		/// <summary>
 		/// Picks a tip index different from the current one when more than one tip exists; with one
-		/// tip the same index is allowed to avoid endless recursion. An empty TipsList makes the
-		/// later array access fail.
+		/// tip the same index is allowed to avoid endless recursion.
 		/// </summary>
 		private int GenerateRandomTipsIndex ()
 		{

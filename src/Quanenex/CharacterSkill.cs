@@ -48,10 +48,6 @@ namespace Quanenex
             }
         }
 
-        /// <summary>
-        /// ActiveSkill is never cleared, so calling Initialize again would add every handler a
-        /// second time.
-        /// </summary>
         void OnDisable()
         {
             if (ActiveSkill.Count != 0)

@@ -459,7 +459,6 @@ namespace Quanenex {
             {
                 if (UnityEngine.Random.value <= chance)
                 { 
-                    // No null check. A destroyed entry at TargetIndex fails here.
                     var _target = bb.Targets[bb.TargetIndex];
                     PoisonParam.duration = duration;
                     PoisonParam.damageMultiplied = damageMultipield;

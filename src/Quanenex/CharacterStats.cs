@@ -32,13 +32,10 @@ namespace Quanenex {
 		/// <summary>
 		/// Costume cooldown effects compound, and each one is applied to the already-reduced value.
 		/// Example: 10s base with two matching 0.2 effects gives 10 -&gt; 8 -&gt; 6.4, not 6.
-		/// _level is not read.
 		/// </summary>
 		public float GetCooldown(int _level, bool _ignoreCustoms){
 			FinalCooldowns = Cooldowns;
 			if (!_ignoreCustoms) {
-				// This looks the manager up in the scene on every call, while getManaUsage reads
-				// it from GlobalManager. The two can see different managers.
 				DalangCostumManager _dalangCostum = FindObjectOfType<DalangCostumManager>();
 				if (_dalangCostum != null) {
 					if (_dalangCostum.Kepala != null) {
@@ -123,9 +120,6 @@ namespace Quanenex {
 			return FinalManaUsage;
 		}
 
-		/// <summary>
-		/// This always returns the first icon and ignores _level. An empty Icons list throws here.
-		/// </summary>
 		public Sprite GetIcon(int _level = 1){
 			return Icons[0].Icon;
 		}

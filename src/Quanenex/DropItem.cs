@@ -173,8 +173,6 @@ namespace Quanenex
                     }
                     else
                     {
-                        // Recursion ends only when a roll misses chanceDrop, so with a chance of 1
-                        // and every kind blocked it never returns.
                         ShowDropItem(sentPos);
                     }
                 }

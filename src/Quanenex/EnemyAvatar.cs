@@ -80,9 +80,6 @@ namespace Quanenex
                         Cooldowns[i].Cooldown = Cooldowns[i].StartingCooldown;
                         if(Cooldowns[i].CardType == CardType.Character)
                         {
-                            // The ID is passed where the overrides below take a list index, so it
-                            // must line up with the index into PlayerCharacterData or
-                            // PlayerSpellData.
                             SpawnCharacter(Cooldowns[i].ID);
                         }
                         else
@@ -117,8 +114,6 @@ namespace Quanenex
 
             if (CharacterSpawnQueued && Mana >= SpawnQueueManaRequirement)
             {
-                // Find returns null when no cooldown has the queued ID, and the next line then
-                // throws.
                 EnemyCooldown cool = Cooldowns.Find(c => c.ID == SpawnQueueCharacterID);
 
                 if (cool.Cooldown <= 0)
@@ -377,9 +372,6 @@ namespace Quanenex
             }
         }
 
-        /// <summary>
-        /// Throws when the deck has no characters, since Random.Range(0, 0) returns 0.
-        /// </summary>
         void SpawnNextCharacterQueue()
         {
             int _randomIndex = Random.Range(0, PlayerCharacterData.Count);
@@ -397,8 +389,6 @@ namespace Quanenex
 
         void SpawnNextSpellQueue()
         {
-            // Count is read before the null check, so a null list throws here rather than falling
-            // back.
             if(PlayerSpellData.Count == 0 ||  PlayerSpellData == null)
             {
                 SpawnNextCharacterQueue();

@@ -253,8 +253,7 @@ namespace Quanenex
                 }
             }
 
-            // The rank chain treats every rank other than Normal and Alpha as epic. A card with no
-            // resource adds 0. The sum is an int, so very high levels times 24000 can overflow.
+            // Every rank other than Basic and Alpha counts as epic; a card with no resource adds 0.
             int _currentPowerSum = 0;
             for (int i = 0; i < PlayerCardsItem.Count; i++)
             {
@@ -453,8 +452,6 @@ namespace Quanenex
                 UnlimitedRewardCanvas.DOFade(1, 0.5f).SetDelay(1);
             }
 
-            // Assumes EnemyCards has at least as many slots as PlayerCards, and both have at least
-            // as many as their item lists. Otherwise the indexing throws.
             for (int i = 0; i < PlayerCards.Count; i++)
             {
                 PlayerCards[i].gameObject.SetActive(false);

@@ -24,7 +24,6 @@ namespace Quanenex
             for (int i = 0; i < Battle.BattleUI.CharacterSpawner.Count; i++)
                 Battle.BattleUI.CharacterSpawner[i].gameObject.SetActive(false);
 
-            // Assumes the UI has at least as many spawners as deck entries, else indexing throws.
             for (int i = 0; i < PlayerCharacterData.Count; i++)
             {
                 Battle.BattleUI.CharacterSpawner[i].gameObject.SetActive(true);

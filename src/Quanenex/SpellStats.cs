@@ -27,8 +27,6 @@ namespace Quanenex {
 					break;
 				}
 			}
-			// A configured radius of exactly zero is treated as not found and also falls back to
-			// the last entry. An empty array throws here.
 			if (_radius == Vector2.zero) { //means fail to get radius. max it;
 				_radius = SpellRadiuse [SpellRadiuse.Length-1].Radius;
 			}
@@ -47,12 +45,11 @@ namespace Quanenex {
 
 		/// <summary>
 		/// Costume cooldown effects compound. Example: 10s with 0.2 and 0.5 effects gives 10 -&gt;
-		/// 8 -&gt; 4. _level is not read.
+		/// 8 -&gt; 4.
 		/// </summary>
 		public float GetCooldown(int _level, bool ignoreCostums){
 			FinalCooldowns = Cooldowns;
 			if (!ignoreCostums) {
-				// This is a scene lookup on every call, while getManaUsage reads GlobalManager.
 				DalangCostumManager _dalangCostum = FindObjectOfType<DalangCostumManager>();
 				if (_dalangCostum != null) {
 					if (_dalangCostum.Kepala != null) {

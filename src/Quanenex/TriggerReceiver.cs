@@ -6,9 +6,6 @@ namespace Quanenex
     // ---------------------------------------------------------------------------------------------------- //
     public class TriggerReceiver : BaseClass
     {
-        /// <summary>
-        /// Behaviour must be assigned. Each trigger event is passed on with no null check.
-        /// </summary>
         public BasicBehaviour Behaviour;
 
         public void OnTriggerEnter2D(Collider2D collision)

@@ -6,8 +6,7 @@ namespace Quanenex
 {
 
 	/// <summary>
-	/// One step of a tutorial; arrays left empty are skipped, but a null array throws when the step
-	/// is shown or hidden.
+	/// One step of a tutorial; arrays left empty are skipped.
 	/// </summary>
 	[Serializable]
 	public class TutorialUISubItem
@@ -293,7 +292,6 @@ namespace Quanenex
 
 		public void EnemySpawnPetruk()
 		{
-			// The cast throws if the battle's spawner is not a TutorialEnemyAvatar.
 			TutorialEnemyAvatar tutEnemyAvatar = (TutorialEnemyAvatar)Battle.EnemySpawner;
 			tutEnemyAvatar.SpawnCharacter ("Orange Magma");
 		}
