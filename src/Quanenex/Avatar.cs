@@ -46,7 +46,7 @@ namespace Quanenex
 		public float HitTextHeigh = 2f;
 		#endregion
 
-		#region Public API (Application Programming Interface)
+		#region Public API
 		/// <summary>
 		/// A null list keeps the one set in the inspector. Mana starts full.
 		/// </summary>

@@ -247,8 +247,6 @@ namespace Quanenex
             this.BattleOn = true;
 
 
-			// Spawners get the filled caches only after BattleOn is true; both lists are passed by
-			// reference, not copied.
 			this.PlayerSpawner.Initialize (CachedPlayerCharacterData, CachedPlayerSpellData, _playerHealth);
 			this.EnemySpawner.Initialize (CachedEnemyCharacterData, CachedEnemySpellData, _enemyHealth);
 
@@ -469,8 +467,6 @@ namespace Quanenex
 				Destroy (_allCharacter [i].gameObject);
 			}
 
-			// The lists are cleared after Destroy; Unity destroys objects at the end of the frame,
-			// so the objects last until then.
 			this.InstantiatedPlayerCharacter.Clear();
 			this.InstantiatedEnemyCharacter.Clear();
 		}

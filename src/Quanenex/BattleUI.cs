@@ -161,8 +161,6 @@ namespace Quanenex {
 
             Battle.CurrentStageData = Battle.TestingStageResourceData;
 
-            // The upper bound of Random.Range with ints is exclusive, so every index is valid; an
-            // empty list would fail here.
             int _environtmentRandom = Random.Range(0, Battle.TestingBattleEnvirontment.Count);
             Battle.InitializeBattle(Battle.TestingPlayerCardData, 500, Battle.TestingEnemyCardData, 500, Battle.TestingBattleEnvirontment[_environtmentRandom]);
         }

@@ -17,8 +17,6 @@ namespace Quanenex {
 
         public override void BlessedByGod(BasicBehaviour bb)
         {
-            // Random.value includes 1.0, so a chance of 1 always triggers and a chance of 0 still
-            // triggers on an exact 0.
             if (UnityEngine.Random.value <= chance)
             {
                 // Invulnerability lasts durasi, which defaults to 3.

@@ -21,8 +21,6 @@ namespace Quanenex
             // This is where the logic begins
 
             Battle.CurrentStageData = Battle.TestingStageResourceData;
-            // The int overload excludes the maximum, so the index is always valid. An empty
-            // environment list throws at the indexer instead.
             int randomBG = UnityEngine.Random.Range(0, Battle.TestingBattleEnvirontment.Count);
 
             CardContainer cc = FindObjectOfType<CardContainer>();

@@ -162,8 +162,7 @@ namespace Quanenex {
                 SlowParam.timer = timer;
                 SlowParam.percentage = percentage;
                 for (int i = 0; i < bb.Targets.Count; i++) {
-                    // DontRequireReceiver makes a target without setSlowDown a silent no-op. A
-                    // destroyed entry is skipped.
+                    // A destroyed entry is skipped.
                     if (bb.Targets[i] != null)
                         bb.Targets[i].gameObject.SendMessage("setSlowDown", SlowParam, SendMessageOptions.DontRequireReceiver);
                 }

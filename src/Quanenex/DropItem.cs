@@ -83,7 +83,7 @@ namespace Quanenex
         public float delayToDestroy = 5;
         public float delayClickDestroy= 1.5f;
         /// <summary>
-        /// Compared to Random.value, which lies in 0..1, so 0.3 gives about a 30% chance per call.
+        /// Chance per call, from 0 to 1, that a drop appears.
         /// </summary>
         public float chanceDrop = 0.3f;
         public List<dropItemObject> DropItems = new List<dropItemObject>();
@@ -161,8 +161,6 @@ namespace Quanenex
             float dropChance = UnityEngine.Random.value;
             if (dropChance <= chanceDrop)
             {
-                // The int overload of Random.Range excludes its max, so this yields 0..6, one
-                // value per drop kind.
                 int itemIndex = UnityEngine.Random.Range(0, 7);
                 if (itemIndex == 0)
                 {

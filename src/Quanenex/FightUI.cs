@@ -70,9 +70,7 @@ namespace Quanenex
                     LevelBarParent.SetActive(true);
                     long _currentXP = _data.CardXP;
                     LevelBarText.text = _currentXP + "/" + _requiredXP;
-                    // Fill is XP over requirement, for example 30/120 gives 0.25. Both sides are
-                    // cast to float so the division is not integer division, and a zero
-                    // requirement gives infinity or NaN rather than an exception.
+                    // Fill is XP over requirement, for example 30/120 gives 0.25.
                     float _value = (float)_currentXP / (float)_requiredXP;
                     LevelBar.fillAmount = _value;
                     // The upgrade icon shows once XP reaches or exceeds the requirement, so the

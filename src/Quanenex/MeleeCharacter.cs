@@ -22,8 +22,6 @@ namespace Quanenex
                     {
                         DamageParam.Damage = Damage;
                         DamageParam.Sender = this;
-                        // The message finds TakeDamage on whichever component the target has, and
-                        // a target without one is ignored.
                         Targets[TargetIndex].gameObject.SendMessage("TakeDamage", DamageParam, SendMessageOptions.DontRequireReceiver);
                     }
                 }

@@ -93,9 +93,8 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Tracks the target each frame until the effect is deactivated. The null check relies on
-        /// Unity's destroyed-object comparison, so a destroyed target ends tracking and the effect
-        /// is deactivated.
+        /// Tracks the target each frame until the effect is deactivated; a destroyed target ends
+        /// tracking and the effect is deactivated.
         /// </summary>
         private IEnumerator followObject(GameObject theObject, Transform theTarget)
         {
