@@ -19,7 +19,6 @@ namespace Quanenex {
         {
             if (UnityEngine.Random.value <= chance)
             {
-                // Invulnerability lasts durasi, which defaults to 3.
                 bb.setKebal(durasi);
             }
         }

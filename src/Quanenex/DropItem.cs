@@ -379,7 +379,6 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedEnemyCharacter.Count; j++)
             {
-                // The 2 passed to setStun applies to every enemy alive at the moment of the tap.
                 Battle.InstantiatedEnemyCharacter[j].setStun(2);
             }
             but.GetComponentInChildren<Text>().text = "Enemy Stuned";
@@ -395,8 +394,6 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedEnemyCharacter.Count; j++)
             {
-                // Each enemy gets a fresh SlowParameter, 4 for the timer and 0.5 for the
-                // percentage, so no object is shared between enemies.
                 SlowParameter Slow = new SlowParameter();
                 Slow.timer = 4f;
                 Slow.percentage = 0.5f;
@@ -415,8 +412,6 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedPlayerCharacter.Count; j++)
             {
-                // Passes 5, 0.3 and true to every player character; DecreaseEnemyDamage passes 5,
-                // 0.5 and false to enemies.
                 Battle.InstantiatedPlayerCharacter[j].setDamageModifier(5, 0.3f, true);
             }
             but.GetComponentInChildren<Text>().text = "Team Damage Increased";
@@ -447,8 +442,6 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedPlayerCharacter.Count; j++)
             {
-                // Half of StartingHealth goes to setHealth; with StartingHealth 200 the value is
-                // 100.
                 float hpIncreases = Battle.InstantiatedPlayerCharacter[j].StartingHealth * 0.5f;
                 Battle.InstantiatedPlayerCharacter[j].setHealth(hpIncreases);
             }
