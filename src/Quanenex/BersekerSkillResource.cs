@@ -5,7 +5,6 @@ namespace Quanenex {
     
         /// <summary>
         /// This flag lives on the shared asset, so it spans every character using this asset.
-        /// Nothing shown resets it.
         /// </summary>
         bool actived = false;
 

@@ -190,8 +190,6 @@ namespace Quanenex
 				CardRewards [i].transform
 					.DOScale (1, .5f);
 
-				// Cards are placed strictly one after another because the loop yields inside each
-				// iteration.
 				yield return PlaceRewardSecondWait;
 			}
 

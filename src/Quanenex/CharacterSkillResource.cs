@@ -480,7 +480,7 @@ namespace Quanenex {
 
 
         /// <summary>
-        /// Sets the resistance flags on every attack. Nothing shown clears them.
+        /// Sets the resistance flags on every attack.
         /// </summary>
         public override void KnockbackResistance(BasicBehaviour bb)
         {

@@ -96,8 +96,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Clicking the slot opens the detail panel with PlayerCard passed for both flags, so enemy
-        /// cards open read-only in whatever way that panel treats false.
+        /// Clicking the slot opens the detail panel with PlayerCard passed for both flags.
         /// </summary>
         public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
         {
