@@ -780,7 +780,7 @@ namespace Quanenex
 
         public void TargetPlayerDalang(Collider2D col)
         {
-            if (!Targets.Contains(col) && !Targets.Contains(col))
+            if (!Targets.Contains(col))
             {
                 targetCol = col;
                 // Remembered as targetCol so later spawned targets can be placed ahead of it.

@@ -233,7 +233,7 @@ namespace Quanenex
                 Sound.PlayUpgradeSound();
                 CardRewards[i].transform.DOScale(1.2f, 0.8f).SetEase(Ease.OutBack).OnComplete(() =>
                  {
-                 }); ;
+                 });
 
                 yield return this.PlaceRewardFirstWait;
 
