@@ -157,7 +157,6 @@ namespace Quanenex
         /// </summary>
         public void ShowDropItem(Vector2 DropPosition)
         {
-            Vector2 sentPos = DropPosition;
             float dropChance = UnityEngine.Random.value;
             if (dropChance <= chanceDrop)
             {
@@ -171,7 +170,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 1)
@@ -183,7 +182,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 2)
@@ -194,7 +193,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 3)
@@ -205,7 +204,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 4)
@@ -216,7 +215,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 5)
@@ -227,7 +226,7 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 6)
@@ -238,12 +237,12 @@ namespace Quanenex
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else
                 {
-                    ShowDropItem(sentPos);
+                    ShowDropItem(DropPosition);
                 }
             }
         }
