@@ -187,7 +187,7 @@ namespace Quanenex
             {
 				for (int i = 0; i < _playerData.Count; i++)
                 {
-					// Any card that is not a Hero is treated as a spell, whatever its other type.
+					// Any card that is not a Character is treated as a spell.
 					if (_playerData[i].CardType == CardType.Character)
                     {
 						BattleReadyCharacterData _currentCharacter = new BattleReadyCharacterData();
