@@ -82,7 +82,7 @@ namespace Tests
                 Assert.True(GameObject.Find("BG1") != null && GameObject.Find("BG2") == null);
 
                 // A coin drop pays once, however often it is tapped.
-                Object.FindObjectOfType<DropItem>().getButtonListener(Vector2.zero, 0);
+                Object.FindObjectOfType<DropItem>().showDropInFreeSlot(Vector2.zero, 0);
                 game.Do("click Drop1", "click Drop1", "click Drop1");
                 Assert.Equal(8000 + int.Parse(GameObject.Find("DropText").GetComponent<Text>().text), Save.Coins.DisplayLong);
 

@@ -166,7 +166,7 @@ namespace Quanenex
                     if (coinShowed < CoinShow)
                     {
                         coinShowed += 1;
-                        getButtonListener(DropPosition,0);
+                        showDropInFreeSlot(DropPosition,0);
                     }
                     else
                     {
@@ -178,7 +178,7 @@ namespace Quanenex
                     if (gemShowed < GemShow)
                     {
                         gemShowed += 1;
-                        getButtonListener(DropPosition,1);
+                        showDropInFreeSlot(DropPosition,1);
                     }
                     else
                     {
@@ -189,7 +189,7 @@ namespace Quanenex
                 {
                     if (DropBuffHeal)
                     {
-                        getButtonListener(DropPosition,2);
+                        showDropInFreeSlot(DropPosition,2);
                     }
                     else
                     {
@@ -200,7 +200,7 @@ namespace Quanenex
                 {
                     if (DropBuffIncreaseDamage)
                     {
-                        getButtonListener(DropPosition,3);
+                        showDropInFreeSlot(DropPosition,3);
                     }
                     else
                     {
@@ -211,7 +211,7 @@ namespace Quanenex
                 {
                     if (DropBuffStunEnemies)
                     {
-                        getButtonListener(DropPosition,4);
+                        showDropInFreeSlot(DropPosition,4);
                     }
                     else
                     {
@@ -222,7 +222,7 @@ namespace Quanenex
                 {
                     if (DropBuffReduceDamageEnemies)
                     {
-                        getButtonListener(DropPosition,5);
+                        showDropInFreeSlot(DropPosition,5);
                     }
                     else
                     {
@@ -233,7 +233,7 @@ namespace Quanenex
                 {
                     if (DropBuffSlowDownMove)
                     {
-                        getButtonListener(DropPosition,6);
+                        showDropInFreeSlot(DropPosition,6);
                     }
                     else
                     {
@@ -250,7 +250,7 @@ namespace Quanenex
         /// Uses the first inactive pool entry; when every entry is active nothing is shown, though
         /// a coin or gem still counted toward its cap.
         /// </summary>
-        public void getButtonListener(Vector2 pos,int id)
+        public void showDropInFreeSlot(Vector2 pos,int id)
         {
 			int index = 0;
             for(int i = 0; i < DropItems.Count; i++)
