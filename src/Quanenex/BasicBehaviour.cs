@@ -137,14 +137,11 @@ namespace Quanenex
         {
             IsInitialize = false;
             DamageParam = new DamageParameter();
-            // Zero here means a poisoned hit deals no damage until DoPoison sets a multiplier.
             DamageTakenMultiply = 0;
 
             mAttackSpeed = AttackSpeed;
             mMoveSpeed = MoveSpeed;
 
-            // Health is added to, not assigned, so any value already set on the component is kept
-            // and scaled along with the base stat.
             Health += Stats.Health;
             // Each level above 1 compounds by (1 + HealthMultiplier). Example: base 100 at
             // multiplier 0.1 and level 3 gives 100 → 110 → 121.
@@ -558,8 +555,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// The value saved at the start is restored at the end. If two modifiers overlap, the one
-        /// that ends last can restore an already modified value.
+        /// The value saved at the start is restored at the end.
         /// </summary>
         IEnumerator DoDamageModifier(float timer, float percentage, bool increase)
         {

@@ -315,8 +315,6 @@ namespace Quanenex
             }
 
 
-            // Saving happens after all rewards and level-ups, so an early exit from the coroutine
-            // skips the save.
             Data.SaveGameData();
 
             // An empty NextStageID marks the last stage, and then only the chapter button appears.

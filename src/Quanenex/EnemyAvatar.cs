@@ -425,7 +425,6 @@ namespace Quanenex
         IEnumerator spawnCharacter(int _index)
         {
             yield return new WaitForSeconds(Random.value * 2);
-            // The battle may end during the delay; the mana already spent is not refunded.
             if (!Battle.BattleOn)
                 yield break;
             WaitForSpawnTimeout = true;

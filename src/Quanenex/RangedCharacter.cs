@@ -118,8 +118,7 @@ namespace Quanenex
 
             peluruPanah.SetActive(true);
 
-            // The projectile counts as arrived within 0.4 units. Its speed does not depend on
-            // frame rate.
+            // The projectile counts as arrived within 0.4 units.
             while (Vector2.Distance(peluruPanah.transform.position, theTarget) > 0.4f)
             {
                 peluruPanah.transform.right = theTarget - peluruPanah.transform.position;
