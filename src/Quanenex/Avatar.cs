@@ -46,7 +46,7 @@ namespace Quanenex
 		public float HitTextHeigh = 2f;
 		#endregion
 
-		#region Public API (Application Programming Interface)
+		#region Public API
 		/// <summary>
 		/// A null list keeps the one set in the inspector. Mana starts full.
 		/// </summary>
@@ -122,8 +122,6 @@ namespace Quanenex
 					hitTextPos
 				);
 
-			// May run on every later hit too, because nothing stops damage once health is at or
-			// below zero.
 			if (Health <= 0)
 			{
 				SetDead ();
@@ -143,12 +141,12 @@ namespace Quanenex
 			if (Battle.isPause)
 				return;
 
-			// Refills at ManaFillSpeed per second and clamps to exactly 10 once it passes the cap.
-			if (Mana < 10)
+			// Refills at ManaFillSpeed per second and clamps to exactly MaxMana once it passes the cap.
+			if (Mana < MaxMana)
 				Mana += Time.deltaTime * ManaFillSpeed;
 			else
-				if (Mana != 10)
-					Mana = 10;
+				if (Mana != MaxMana)
+					Mana = MaxMana;
 		}
 
 		public virtual void RefreshHealthBar ()

@@ -187,13 +187,11 @@ namespace Quanenex
             {
 				for (int i = 0; i < _playerData.Count; i++)
                 {
-					// Any card that is not a Hero is treated as a spell, whatever its other type.
+					// Any card that is not a Character is treated as a spell.
 					if (_playerData[i].CardType == CardType.Character)
                     {
 						BattleReadyCharacterData _currentCharacter = new BattleReadyCharacterData();
 						_currentCharacter.CharacterData = Resources.GetCharacterResource(_playerData[i].CardID);
-						// The level comes from DisplayLong and is narrowed to int, so values above
-						// int.MaxValue wrap.
 						_currentCharacter.Level = (int)_playerData[i].CardLevel.DisplayLong;
 
 						this.CachedPlayerCharacterData.Add(_currentCharacter);
@@ -249,8 +247,6 @@ namespace Quanenex
             this.BattleOn = true;
 
 
-			// Spawners get the filled caches only after BattleOn is true; both lists are passed by
-			// reference, not copied.
 			this.PlayerSpawner.Initialize (CachedPlayerCharacterData, CachedPlayerSpellData, _playerHealth);
 			this.EnemySpawner.Initialize (CachedEnemyCharacterData, CachedEnemySpellData, _enemyHealth);
 
@@ -471,8 +467,6 @@ namespace Quanenex
 				Destroy (_allCharacter [i].gameObject);
 			}
 
-			// The lists are cleared after Destroy; Unity destroys objects at the end of the frame,
-			// so the objects last until then.
 			this.InstantiatedPlayerCharacter.Clear();
 			this.InstantiatedEnemyCharacter.Clear();
 		}
@@ -567,9 +561,9 @@ namespace Quanenex
 
 			if (_referencedSpell == null)
             {
-				SpellBehavior _skillResource = Resources.GetSpellResource(id);
+				SpellBehavior _spellResource = Resources.GetSpellResource(id);
 
-				_referencedSpell = Instantiate (_skillResource, InstantietedSpellParent) as SpellBehavior;
+				_referencedSpell = Instantiate (_spellResource, InstantietedSpellParent);
 
 				this.InstantiatedSpell.Add (_referencedSpell);
 			}

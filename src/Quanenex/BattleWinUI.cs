@@ -233,7 +233,7 @@ namespace Quanenex
                 Sound.PlayUpgradeSound();
                 CardRewards[i].transform.DOScale(1.2f, 0.8f).SetEase(Ease.OutBack).OnComplete(() =>
                  {
-                 }); ;
+                 });
 
                 yield return this.PlaceRewardFirstWait;
 
@@ -315,8 +315,6 @@ namespace Quanenex
             }
 
 
-            // Saving happens after all rewards and level-ups, so an early exit from the coroutine
-            // skips the save.
             Data.SaveGameData();
 
             // An empty NextStageID marks the last stage, and then only the chapter button appears.

@@ -108,19 +108,15 @@ namespace Quanenex
             CurrentExperienceReward = 0;
             CurrentCoinsReward = 8000;
 
-            string ssR = "Tanah";
-            CardType nsR = CardType.Spell;
-            bool tnsR = true;
-            int asR = 0;
-            CardData normalR = new CardData();
-            normalR.CardID = ssR;
-            normalR.CardType = nsR;
-            normalR.CardStock = new Currency(asR);
-            CardRewardData randR = new CardRewardData();
-            randR.CardData = normalR;
-            randR.NewCard = tnsR;
-            randR.AdditionalStock = 1;
-            CurrentCardReward.Add(randR);
+            CardData cardData = new CardData();
+            cardData.CardID = "Tanah";
+            cardData.CardType = CardType.Spell;
+            cardData.CardStock = new Currency(0);
+            CardRewardData rewardData = new CardRewardData();
+            rewardData.CardData = cardData;
+            rewardData.NewCard = true;
+            rewardData.AdditionalStock = 1;
+            CurrentCardReward.Add(rewardData);
 
             OpenPanel ();
 		}
@@ -194,8 +190,6 @@ namespace Quanenex
 				CardRewards [i].transform
 					.DOScale (1, .5f);
 
-				// Cards are placed strictly one after another because the loop yields inside each
-				// iteration.
 				yield return PlaceRewardSecondWait;
 			}
 
@@ -246,8 +240,7 @@ namespace Quanenex
 
 		/// <summary>
 		/// Picks a tip index different from the current one when more than one tip exists; with one
-		/// tip the same index is allowed to avoid endless recursion. An empty TipsList makes the
-		/// later array access fail.
+		/// tip the same index is allowed to avoid endless recursion.
 		/// </summary>
 		private int GenerateRandomTipsIndex ()
 		{

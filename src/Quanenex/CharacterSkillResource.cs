@@ -162,8 +162,7 @@ namespace Quanenex {
                 SlowParam.timer = timer;
                 SlowParam.percentage = percentage;
                 for (int i = 0; i < bb.Targets.Count; i++) {
-                    // DontRequireReceiver makes a target without setSlowDown a silent no-op. A
-                    // destroyed entry is skipped.
+                    // A destroyed entry is skipped.
                     if (bb.Targets[i] != null)
                         bb.Targets[i].gameObject.SendMessage("setSlowDown", SlowParam, SendMessageOptions.DontRequireReceiver);
                 }
@@ -267,8 +266,7 @@ namespace Quanenex {
         public int Value{
             get{
                 // The enum ordinal is shifted by one, so the first SkillType member gives 1.
-                int i = (int)Type + 1;
-                return i;
+                return (int)Type + 1;
             }
         }
 
@@ -460,7 +458,6 @@ namespace Quanenex {
             {
                 if (UnityEngine.Random.value <= chance)
                 { 
-                    // No null check. A destroyed entry at TargetIndex fails here.
                     var _target = bb.Targets[bb.TargetIndex];
                     PoisonParam.duration = duration;
                     PoisonParam.damageMultiplied = damageMultipield;
@@ -483,7 +480,7 @@ namespace Quanenex {
 
 
         /// <summary>
-        /// Sets the resistance flags on every attack. Nothing shown clears them.
+        /// Sets the resistance flags on every attack.
         /// </summary>
         public override void KnockbackResistance(BasicBehaviour bb)
         {

@@ -83,7 +83,7 @@ namespace Quanenex
         public float delayToDestroy = 5;
         public float delayClickDestroy= 1.5f;
         /// <summary>
-        /// Compared to Random.value, which lies in 0..1, so 0.3 gives about a 30% chance per call.
+        /// Chance per call, from 0 to 1, that a drop appears.
         /// </summary>
         public float chanceDrop = 0.3f;
         public List<dropItemObject> DropItems = new List<dropItemObject>();
@@ -157,25 +157,20 @@ namespace Quanenex
         /// </summary>
         public void ShowDropItem(Vector2 DropPosition)
         {
-            Vector2 sentPos = DropPosition;
             float dropChance = UnityEngine.Random.value;
             if (dropChance <= chanceDrop)
             {
-                // The int overload of Random.Range excludes its max, so this yields 0..6, one
-                // value per drop kind.
                 int itemIndex = UnityEngine.Random.Range(0, 7);
                 if (itemIndex == 0)
                 {
                     if (coinShowed < CoinShow)
                     {
                         coinShowed += 1;
-                        getButtonListener(DropPosition,0);
+                        showDropInFreeSlot(DropPosition,0);
                     }
                     else
                     {
-                        // Recursion ends only when a roll misses chanceDrop, so with a chance of 1
-                        // and every kind blocked it never returns.
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 1)
@@ -183,71 +178,71 @@ namespace Quanenex
                     if (gemShowed < GemShow)
                     {
                         gemShowed += 1;
-                        getButtonListener(DropPosition,1);
+                        showDropInFreeSlot(DropPosition,1);
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 2)
                 {
                     if (DropBuffHeal)
                     {
-                        getButtonListener(DropPosition,2);
+                        showDropInFreeSlot(DropPosition,2);
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 3)
                 {
                     if (DropBuffIncreaseDamage)
                     {
-                        getButtonListener(DropPosition,3);
+                        showDropInFreeSlot(DropPosition,3);
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 4)
                 {
                     if (DropBuffStunEnemies)
                     {
-                        getButtonListener(DropPosition,4);
+                        showDropInFreeSlot(DropPosition,4);
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 5)
                 {
                     if (DropBuffReduceDamageEnemies)
                     {
-                        getButtonListener(DropPosition,5);
+                        showDropInFreeSlot(DropPosition,5);
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else if (itemIndex == 6)
                 {
                     if (DropBuffSlowDownMove)
                     {
-                        getButtonListener(DropPosition,6);
+                        showDropInFreeSlot(DropPosition,6);
                     }
                     else
                     {
-                        ShowDropItem(sentPos);
+                        ShowDropItem(DropPosition);
                     }
                 }
                 else
                 {
-                    ShowDropItem(sentPos);
+                    ShowDropItem(DropPosition);
                 }
             }
         }
@@ -255,7 +250,7 @@ namespace Quanenex
         /// Uses the first inactive pool entry; when every entry is active nothing is shown, though
         /// a coin or gem still counted toward its cap.
         /// </summary>
-        public void getButtonListener(Vector2 pos,int id)
+        public void showDropInFreeSlot(Vector2 pos,int id)
         {
 			int index = 0;
             for(int i = 0; i < DropItems.Count; i++)
@@ -367,9 +362,9 @@ namespace Quanenex
         public void addGem(Button but,GameObject parent,int index)
         {
             // Same exclusive upper bound, so GemMax + 1 lets GemMax itself be granted.
-            int coinBonus = UnityEngine.Random.Range(GemMin, GemMax + 1);
-            Inventory.AddGems(coinBonus, true);
-            but.GetComponentInChildren<Text>().text = "+" + coinBonus.ToString();
+            int gemBonus = UnityEngine.Random.Range(GemMin, GemMax + 1);
+            Inventory.AddGems(gemBonus, true);
+            but.GetComponentInChildren<Text>().text = "+" + gemBonus.ToString();
             Vector2 posi = but.transform.position;
             parent.transform.position = posi;
             but.transform.position = posi;
@@ -383,7 +378,6 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedEnemyCharacter.Count; j++)
             {
-                // The 2 passed to setStun applies to every enemy alive at the moment of the tap.
                 Battle.InstantiatedEnemyCharacter[j].setStun(2);
             }
             but.GetComponentInChildren<Text>().text = "Enemy Stuned";
@@ -399,10 +393,8 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedEnemyCharacter.Count; j++)
             {
-                // Each enemy gets a fresh SlowParameter, 4 for the timer and 0.5 for the
-                // percentage, so no object is shared between enemies.
                 SlowParameter Slow = new SlowParameter();
-                Slow.timer = (float)4;
+                Slow.timer = 4f;
                 Slow.percentage = 0.5f;
                 Battle.InstantiatedEnemyCharacter[j].setSlowDown(Slow);
             }
@@ -419,8 +411,6 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedPlayerCharacter.Count; j++)
             {
-                // Passes 5, 0.3 and true to every player character; DecreaseEnemyDamage passes 5,
-                // 0.5 and false to enemies.
                 Battle.InstantiatedPlayerCharacter[j].setDamageModifier(5, 0.3f, true);
             }
             but.GetComponentInChildren<Text>().text = "Team Damage Increased";
@@ -451,8 +441,6 @@ namespace Quanenex
         {
             for (int j = 0; j < Battle.InstantiatedPlayerCharacter.Count; j++)
             {
-                // Half of StartingHealth goes to setHealth; with StartingHealth 200 the value is
-                // 100.
                 float hpIncreases = Battle.InstantiatedPlayerCharacter[j].StartingHealth * 0.5f;
                 Battle.InstantiatedPlayerCharacter[j].setHealth(hpIncreases);
             }

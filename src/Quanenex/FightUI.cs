@@ -42,7 +42,7 @@ namespace Quanenex
                 Level.gameObject.SetActive(true);
 
                 CardData = _data;
-                int _maxLevel = 0;
+                int _requiredXP = 0;
                 if (_data.CardType == CardType.Character)
                 {
                     BasicBehaviour _characterBehaviour = Resources.GetCharacterResource(_data.CardID);
@@ -52,7 +52,7 @@ namespace Quanenex
 
                     // The XP needed for the next level depends on the current level and the card's
                     // rank; spells reuse the character requirement table with the spell rank.
-                    _maxLevel = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetCharacterRank(_data.CardID));
+                    _requiredXP = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetCharacterRank(_data.CardID));
 
                 }
                 else
@@ -60,7 +60,7 @@ namespace Quanenex
                     SpellBehavior _spellBehaviour = Resources.GetSpellResource(_data.CardID);
                     ManaUsage.text = _spellBehaviour.GetStats().getManaUsage(!PlayerCard) + "";
                     CharacterBase.sprite = _spellBehaviour.GetStats().Icon;
-                    _maxLevel = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetSpellRank(_data.CardID));
+                    _requiredXP = Resources.GetCharacterUpgradeRequirement((int)_data.CardLevel.DisplayLong, Resources.GetSpellRank(_data.CardID));
                 }
 
                 Level.text = _data.CardLevel.Display;
@@ -69,15 +69,13 @@ namespace Quanenex
                 {
                     LevelBarParent.SetActive(true);
                     long _currentXP = _data.CardXP;
-                    LevelBarText.text = _currentXP + "/" + _maxLevel;
-                    // Fill is XP over requirement, for example 30/120 gives 0.25. Both sides are
-                    // cast to float so the division is not integer division, and a zero
-                    // requirement gives infinity or NaN rather than an exception.
-                    float _value = (float)_currentXP / (float)_maxLevel;
+                    LevelBarText.text = _currentXP + "/" + _requiredXP;
+                    // Fill is XP over requirement, for example 30/120 gives 0.25.
+                    float _value = (float)_currentXP / (float)_requiredXP;
                     LevelBar.fillAmount = _value;
                     // The upgrade icon shows once XP reaches or exceeds the requirement, so the
                     // bar can be full or overfilled while the icon is on.
-                    if (_currentXP >= _maxLevel)
+                    if (_currentXP >= _requiredXP)
                     {
                         LevelUpgradeIcon.SetActive(true);
                     }
@@ -98,8 +96,7 @@ namespace Quanenex
         }
 
         /// <summary>
-        /// Clicking the slot opens the detail panel with PlayerCard passed for both flags, so enemy
-        /// cards open read-only in whatever way that panel treats false.
+        /// Clicking the slot opens the detail panel with PlayerCard passed for both flags.
         /// </summary>
         public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
         {
@@ -253,8 +250,7 @@ namespace Quanenex
                 }
             }
 
-            // The rank chain treats every rank other than Normal and Alpha as epic. A card with no
-            // resource adds 0. The sum is an int, so very high levels times 24000 can overflow.
+            // Every rank other than Basic and Alpha counts as epic; a card with no resource adds 0.
             int _currentPowerSum = 0;
             for (int i = 0; i < PlayerCardsItem.Count; i++)
             {
@@ -453,8 +449,6 @@ namespace Quanenex
                 UnlimitedRewardCanvas.DOFade(1, 0.5f).SetDelay(1);
             }
 
-            // Assumes EnemyCards has at least as many slots as PlayerCards, and both have at least
-            // as many as their item lists. Otherwise the indexing throws.
             for (int i = 0; i < PlayerCards.Count; i++)
             {
                 PlayerCards[i].gameObject.SetActive(false);
@@ -586,7 +580,7 @@ namespace Quanenex
         {
             if (_success)
             {
-                bool _replaceName = Data.SaveData.ReplaceEnemyName(CurrentStageData.ID, _name);
+                Data.SaveData.ReplaceEnemyName(CurrentStageData.ID, _name);
             }
 
             Data.SaveGameData(true);

@@ -24,7 +24,6 @@ namespace Quanenex
             for (int i = 0; i < Battle.BattleUI.CharacterSpawner.Count; i++)
                 Battle.BattleUI.CharacterSpawner[i].gameObject.SetActive(false);
 
-            // Assumes the UI has at least as many spawners as deck entries, else indexing throws.
             for (int i = 0; i < PlayerCharacterData.Count; i++)
             {
                 Battle.BattleUI.CharacterSpawner[i].gameObject.SetActive(true);
@@ -131,8 +130,8 @@ namespace Quanenex
         /// </summary>
         void RefreshManaBar()
         {
-            // Treats 10 as full mana: 7.5 mana fills the bar to 0.75 and shows "7".
-            var percentage = Mana / 10f;
+            // MaxMana is full mana: 7.5 mana fills the bar to 0.75 and shows "7".
+            var percentage = Mana / MaxMana;
             Battle.BattleUI.ManaText.text = Mathf.FloorToInt(Mana).ToString();
             Battle.BattleUI.ManaBar.fillAmount = percentage;
         }

@@ -20,19 +20,17 @@ namespace Quanenex {
 		/// in ascending Level order.
 		/// </summary>
 		public Vector2 GetSpellRadius(int _level){
-			Vector2 _normalized = Vector2.zero;
+			Vector2 _radius = Vector2.zero;
 			for (int i = 0; i < SpellRadiuse.Length; i++) {
 				if (_level <= SpellRadiuse [i].Level) {
-					_normalized = SpellRadiuse [i].Radius;
+					_radius = SpellRadiuse [i].Radius;
 					break;
 				}
 			}
-			// A configured radius of exactly zero is treated as not found and also falls back to
-			// the last entry. An empty array throws here.
-			if (_normalized == Vector2.zero) { //means fail to get radius. max it;
-				_normalized = SpellRadiuse [SpellRadiuse.Length-1].Radius;
+			if (_radius == Vector2.zero) { //means fail to get radius. max it;
+				_radius = SpellRadiuse [SpellRadiuse.Length-1].Radius;
 			}
-			return _normalized;
+			return _radius;
 		}
 
 		[SerializeField]
@@ -47,12 +45,11 @@ namespace Quanenex {
 
 		/// <summary>
 		/// Costume cooldown effects compound. Example: 10s with 0.2 and 0.5 effects gives 10 -&gt;
-		/// 8 -&gt; 4. _level is not read.
+		/// 8 -&gt; 4.
 		/// </summary>
 		public float GetCooldown(int _level, bool ignoreCostums){
 			FinalCooldowns = Cooldowns;
 			if (!ignoreCostums) {
-				// This is a scene lookup on every call, while getManaUsage reads GlobalManager.
 				DalangCostumManager _dalangCostum = FindObjectOfType<DalangCostumManager>();
 				if (_dalangCostum != null) {
 					if (_dalangCostum.Kepala != null) {
